@@ -1,0 +1,20 @@
+using FairyGUI;
+using FairyGUI.Utils;
+
+namespace UI.GamePlay {
+    public class UIsy1_1 : GComponent {
+        public Transition t0;
+
+        public const string URL = "ui://36y9pv8tw2kahn";
+
+        public static UIsy1_1 CreateInstance() {
+            return (UIsy1_1)UIPackage.CreateObject("GamePlay", "sy1_1");
+        }
+
+        public override void ConstructFromXML(XML xml) {
+            base.ConstructFromXML(xml);
+
+            t0 = GetTransition("t0");
+        }
+    }
+}

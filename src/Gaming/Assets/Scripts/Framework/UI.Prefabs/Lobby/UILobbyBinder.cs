@@ -1,0 +1,148 @@
+using UnityEngine;
+using FairyGUI;
+
+namespace UI.Lobby
+{
+	public class LobbyBinder
+	{
+		public LobbyBinder()
+		{
+		}
+		
+		public static void BindAll()
+		{
+			UIObjectFactory.SetPackageItemExtension(UIUnlockPictureCom.URL, typeof(UIUnlockPictureCom));
+			UIObjectFactory.SetPackageItemExtension(UISplitPictureCom.URL, typeof(UISplitPictureCom));
+			UIObjectFactory.SetPackageItemExtension(UIPictureOpInfoFrame.URL, typeof(UIPictureOpInfoFrame));
+			UIObjectFactory.SetPackageItemExtension(UIBtnLike.URL, typeof(UIBtnLike));
+			UIObjectFactory.SetPackageItemExtension(UIPictureNameCom.URL, typeof(UIPictureNameCom));
+			UIObjectFactory.SetPackageItemExtension(UIPictureShearsImg.URL, typeof(UIPictureShearsImg));
+			UIObjectFactory.SetPackageItemExtension(UIAsyncProcessFrame.URL, typeof(UIAsyncProcessFrame));
+			UIObjectFactory.SetPackageItemExtension(UIDailyPackItem.URL, typeof(UIDailyPackItem));
+			UIObjectFactory.SetPackageItemExtension(UIDailyPackagesFrame.URL, typeof(UIDailyPackagesFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPictureWallCom.URL, typeof(UIPictureWallCom));
+			UIObjectFactory.SetPackageItemExtension(UIBriefItem.URL, typeof(UIBriefItem));
+			UIObjectFactory.SetPackageItemExtension(UIPictureOpFrame.URL, typeof(UIPictureOpFrame));
+			UIObjectFactory.SetPackageItemExtension(UIFullLoadingTipFrame.URL, typeof(UIFullLoadingTipFrame));
+			UIObjectFactory.SetPackageItemExtension(UIVIPFrame.URL, typeof(UIVIPFrame));
+			UIObjectFactory.SetPackageItemExtension(UILobbyScrollProbe.URL, typeof(UILobbyScrollProbe));
+			UIObjectFactory.SetPackageItemExtension(UIWindowBgImg.URL, typeof(UIWindowBgImg));
+			UIObjectFactory.SetPackageItemExtension(UIBtnPurpleLite.URL, typeof(UIBtnPurpleLite));
+			UIObjectFactory.SetPackageItemExtension(UISSBtnPurpleLite.URL, typeof(UISSBtnPurpleLite));
+			UIObjectFactory.SetPackageItemExtension(UIVIPOffSub.URL, typeof(UIVIPOffSub));
+			UIObjectFactory.SetPackageItemExtension(UIPictureItemMark.URL, typeof(UIPictureItemMark));
+			UIObjectFactory.SetPackageItemExtension(UINativeAdItem.URL, typeof(UINativeAdItem));
+			UIObjectFactory.SetPackageItemExtension(UINewMark.URL, typeof(UINewMark));
+			UIObjectFactory.SetPackageItemExtension(UIVIPSingEffect.URL, typeof(UIVIPSingEffect));
+			UIObjectFactory.SetPackageItemExtension(UINewRecordIcon.URL, typeof(UINewRecordIcon));
+			UIObjectFactory.SetPackageItemExtension(UIPictureLockBriefImg.URL, typeof(UIPictureLockBriefImg));
+			UIObjectFactory.SetPackageItemExtension(UIUnlockEffectCom.URL, typeof(UIUnlockEffectCom));
+			UIObjectFactory.SetPackageItemExtension(UIPieceSltThumb.URL, typeof(UIPieceSltThumb));
+			UIObjectFactory.SetPackageItemExtension(UIAdaptTitle.URL, typeof(UIAdaptTitle));
+			UIObjectFactory.SetPackageItemExtension(UISceneSplashFrame.URL, typeof(UISceneSplashFrame));
+			UIObjectFactory.SetPackageItemExtension(UIEditorIcon.URL, typeof(UIEditorIcon));
+			UIObjectFactory.SetPackageItemExtension(UIPackItemMark.URL, typeof(UIPackItemMark));
+			UIObjectFactory.SetPackageItemExtension(UIDailyFreeFrame.URL, typeof(UIDailyFreeFrame));
+			UIObjectFactory.SetPackageItemExtension(UIJoinPictureFrame.URL, typeof(UIJoinPictureFrame));
+			UIObjectFactory.SetPackageItemExtension(UIUnlockPictureFrame.URL, typeof(UIUnlockPictureFrame));
+			UIObjectFactory.SetPackageItemExtension(UIItemWrapper.URL, typeof(UIItemWrapper));
+			UIObjectFactory.SetPackageItemExtension(UIBuyCoinMark.URL, typeof(UIBuyCoinMark));
+			UIObjectFactory.SetPackageItemExtension(UIMainTitleFrame.URL, typeof(UIMainTitleFrame));
+			UIObjectFactory.SetPackageItemExtension(UIMainFrame.URL, typeof(UIMainFrame));
+			UIObjectFactory.SetPackageItemExtension(UIBillboardsItem.URL, typeof(UIBillboardsItem));
+			UIObjectFactory.SetPackageItemExtension(UIBillboardsCom.URL, typeof(UIBillboardsCom));
+			UIObjectFactory.SetPackageItemExtension(UIThemeListFrame.URL, typeof(UIThemeListFrame));
+			UIObjectFactory.SetPackageItemExtension(UIThemeItem.URL, typeof(UIThemeItem));
+			UIObjectFactory.SetPackageItemExtension(UIPictureListFrame.URL, typeof(UIPictureListFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPictureItem.URL, typeof(UIPictureItem));
+			UIObjectFactory.SetPackageItemExtension(UIDailyPackUnlockFrame.URL, typeof(UIDailyPackUnlockFrame));
+			UIObjectFactory.SetPackageItemExtension(UIVideoFarmCoinFrame.URL, typeof(UIVideoFarmCoinFrame));
+			UIObjectFactory.SetPackageItemExtension(UIAchieveCoinFrame.URL, typeof(UIAchieveCoinFrame));
+			UIObjectFactory.SetPackageItemExtension(UIGuidePopCom.URL, typeof(UIGuidePopCom));
+			UIObjectFactory.SetPackageItemExtension(UIFullGuideFrame.URL, typeof(UIFullGuideFrame));
+			UIObjectFactory.SetPackageItemExtension(UIGuidePieceOp.URL, typeof(UIGuidePieceOp));
+			UIObjectFactory.SetPackageItemExtension(UICustomFilterItem.URL, typeof(UICustomFilterItem));
+			UIObjectFactory.SetPackageItemExtension(UICustomFilterSltCom.URL, typeof(UICustomFilterSltCom));
+			UIObjectFactory.SetPackageItemExtension(UILobbyThemeWall.URL, typeof(UILobbyThemeWall));
+			UIObjectFactory.SetPackageItemExtension(UIPackFrame.URL, typeof(UIPackFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPackItemAnm.URL, typeof(UIPackItemAnm));
+			UIObjectFactory.SetPackageItemExtension(UIPackList.URL, typeof(UIPackList));
+			UIObjectFactory.SetPackageItemExtension(UIPictureFrame.URL, typeof(UIPictureFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPictureList.URL, typeof(UIPictureList));
+			UIObjectFactory.SetPackageItemExtension(UIPictureBriefItem.URL, typeof(UIPictureBriefItem));
+			UIObjectFactory.SetPackageItemExtension(UIPictureItemAnm.URL, typeof(UIPictureItemAnm));
+			UIObjectFactory.SetPackageItemExtension(UIMineDetailItem.URL, typeof(UIMineDetailItem));
+			UIObjectFactory.SetPackageItemExtension(UIMineItem.URL, typeof(UIMineItem));
+			UIObjectFactory.SetPackageItemExtension(UIPictureMarkCom.URL, typeof(UIPictureMarkCom));
+			UIObjectFactory.SetPackageItemExtension(UIMyPictureFrame.URL, typeof(UIMyPictureFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPictureScreenProbe.URL, typeof(UIPictureScreenProbe));
+			UIObjectFactory.SetPackageItemExtension(UIEditorTitleCom.URL, typeof(UIEditorTitleCom));
+			UIObjectFactory.SetPackageItemExtension(UIDailyPackCvtFrame.URL, typeof(UIDailyPackCvtFrame));
+			UIObjectFactory.SetPackageItemExtension(UILobbyFrame.URL, typeof(UILobbyFrame));
+			UIObjectFactory.SetPackageItemExtension(UIBriefListFrame.URL, typeof(UIBriefListFrame));
+			UIObjectFactory.SetPackageItemExtension(UIBtnBuyPackBillboard.URL, typeof(UIBtnBuyPackBillboard));
+			UIObjectFactory.SetPackageItemExtension(UIPictureFullShingCom.URL, typeof(UIPictureFullShingCom));
+			UIObjectFactory.SetPackageItemExtension(UIPictureEditorFrame.URL, typeof(UIPictureEditorFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPictureShears.URL, typeof(UIPictureShears));
+			UIObjectFactory.SetPackageItemExtension(UIPictureHunter.URL, typeof(UIPictureHunter));
+			UIObjectFactory.SetPackageItemExtension(UIContinueMark.URL, typeof(UIContinueMark));
+			UIObjectFactory.SetPackageItemExtension(UILeftMarkImg.URL, typeof(UILeftMarkImg));
+			UIObjectFactory.SetPackageItemExtension(UIWaitingProcessFrame.URL, typeof(UIWaitingProcessFrame));
+			UIObjectFactory.SetPackageItemExtension(UICollectEmptyTipsFrame.URL, typeof(UICollectEmptyTipsFrame));
+			UIObjectFactory.SetPackageItemExtension(UIBuyPackIcon.URL, typeof(UIBuyPackIcon));
+			UIObjectFactory.SetPackageItemExtension(UIBuyPackPannel.URL, typeof(UIBuyPackPannel));
+			UIObjectFactory.SetPackageItemExtension(UIBuyPackCom.URL, typeof(UIBuyPackCom));
+			UIObjectFactory.SetPackageItemExtension(UIPackIconSlider.URL, typeof(UIPackIconSlider));
+			UIObjectFactory.SetPackageItemExtension(UISignFrame.URL, typeof(UISignFrame));
+			UIObjectFactory.SetPackageItemExtension(UISignItem.URL, typeof(UISignItem));
+			UIObjectFactory.SetPackageItemExtension(UIPackDetailItem.URL, typeof(UIPackDetailItem));
+			UIObjectFactory.SetPackageItemExtension(UIPacksDetailFrame.URL, typeof(UIPacksDetailFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPackProg.URL, typeof(UIPackProg));
+			UIObjectFactory.SetPackageItemExtension(UISettingFrame.URL, typeof(UISettingFrame));
+			UIObjectFactory.SetPackageItemExtension(UIOneMoreTimeAchieveFrame.URL, typeof(UIOneMoreTimeAchieveFrame));
+			UIObjectFactory.SetPackageItemExtension(UIAutoPopVideoFarmCoinFrame.URL, typeof(UIAutoPopVideoFarmCoinFrame));
+			UIObjectFactory.SetPackageItemExtension(UIMainFrameHolder.URL, typeof(UIMainFrameHolder));
+			UIObjectFactory.SetPackageItemExtension(UIBuyCoinBtn.URL, typeof(UIBuyCoinBtn));
+			UIObjectFactory.SetPackageItemExtension(UIBuyCoinFrame.URL, typeof(UIBuyCoinFrame));
+			UIObjectFactory.SetPackageItemExtension(UITagsComHolder.URL, typeof(UITagsComHolder));
+			UIObjectFactory.SetPackageItemExtension(UIDailyPackExpiredFrame.URL, typeof(UIDailyPackExpiredFrame));
+			UIObjectFactory.SetPackageItemExtension(UIVIPSliderCom.URL, typeof(UIVIPSliderCom));
+			UIObjectFactory.SetPackageItemExtension(UISignInRwdItem.URL, typeof(UISignInRwdItem));
+			UIObjectFactory.SetPackageItemExtension(UICoinFlyInFrameboom.URL, typeof(UICoinFlyInFrameboom));
+			UIObjectFactory.SetPackageItemExtension(UIPieceSltSlider.URL, typeof(UIPieceSltSlider));
+			UIObjectFactory.SetPackageItemExtension(UIPieceSltItem.URL, typeof(UIPieceSltItem));
+			UIObjectFactory.SetPackageItemExtension(UIRateUsFrame.URL, typeof(UIRateUsFrame));
+			UIObjectFactory.SetPackageItemExtension(UIRateUsStar.URL, typeof(UIRateUsStar));
+			UIObjectFactory.SetPackageItemExtension(UIStoryFrame.URL, typeof(UIStoryFrame));
+			UIObjectFactory.SetPackageItemExtension(UIGuideContext.URL, typeof(UIGuideContext));
+			UIObjectFactory.SetPackageItemExtension(UIGuideArrow.URL, typeof(UIGuideArrow));
+			UIObjectFactory.SetPackageItemExtension(UIFlyCoinCom.URL, typeof(UIFlyCoinCom));
+			UIObjectFactory.SetPackageItemExtension(UIVIPPrivilegeTitleCom.URL, typeof(UIVIPPrivilegeTitleCom));
+			UIObjectFactory.SetPackageItemExtension(UIGameTitleBar.URL, typeof(UIGameTitleBar));
+			UIObjectFactory.SetPackageItemExtension(UIMyCoinCom.URL, typeof(UIMyCoinCom));
+			UIObjectFactory.SetPackageItemExtension(UIBtnTitle.URL, typeof(UIBtnTitle));
+			UIObjectFactory.SetPackageItemExtension(UIThemeFrame.URL, typeof(UIThemeFrame));
+			UIObjectFactory.SetPackageItemExtension(UIThemeIcon.URL, typeof(UIThemeIcon));
+			UIObjectFactory.SetPackageItemExtension(UIPackItem.URL, typeof(UIPackItem));
+			UIObjectFactory.SetPackageItemExtension(UISettleEffectCom.URL, typeof(UISettleEffectCom));
+			UIObjectFactory.SetPackageItemExtension(UIPrefabEffectWrapper.URL, typeof(UIPrefabEffectWrapper));
+			UIObjectFactory.SetPackageItemExtension(UICurvedPictureList.URL, typeof(UICurvedPictureList));
+			UIObjectFactory.SetPackageItemExtension(UICurvedPictureItemHolder.URL, typeof(UICurvedPictureItemHolder));
+			UIObjectFactory.SetPackageItemExtension(UITextScrollBar.URL, typeof(UITextScrollBar));
+			UIObjectFactory.SetPackageItemExtension(UIJigsawSplitFrame.URL, typeof(UIJigsawSplitFrame));
+			UIObjectFactory.SetPackageItemExtension(UISltPieceBtn.URL, typeof(UISltPieceBtn));
+			UIObjectFactory.SetPackageItemExtension(UIAuthInfoCom.URL, typeof(UIAuthInfoCom));
+			UIObjectFactory.SetPackageItemExtension(UITagsCom.URL, typeof(UITagsCom));
+			UIObjectFactory.SetPackageItemExtension(UISltPieceBtnOld.URL, typeof(UISltPieceBtnOld));
+			UIObjectFactory.SetPackageItemExtension(UIPictureItemAdaptProbe.URL, typeof(UIPictureItemAdaptProbe));
+			UIObjectFactory.SetPackageItemExtension(UISubscprtionBtn.URL, typeof(UISubscprtionBtn));
+			UIObjectFactory.SetPackageItemExtension(UISubscriptionDecCom.URL, typeof(UISubscriptionDecCom));
+			UIObjectFactory.SetPackageItemExtension(UISubscprtionTestBtn.URL, typeof(UISubscprtionTestBtn));
+			UIObjectFactory.SetPackageItemExtension(UIVipFreeJoinBtn.URL, typeof(UIVipFreeJoinBtn));
+			UIObjectFactory.SetPackageItemExtension(UIBtnBuyCoin.URL, typeof(UIBtnBuyCoin));
+			UIObjectFactory.SetPackageItemExtension(UIBuyCoinBtnShing.URL, typeof(UIBuyCoinBtnShing));
+			UIObjectFactory.SetPackageItemExtension(UICoinFlyInFrame.URL, typeof(UICoinFlyInFrame));
+			UIObjectFactory.SetPackageItemExtension(UIThemeDetailItem.URL, typeof(UIThemeDetailItem));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace UI.Common
+{
+    public class UIAsyncBillboardIconCom
+    {
+    }
+}

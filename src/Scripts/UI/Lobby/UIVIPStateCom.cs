@@ -1,0 +1,6 @@
+using FairyGUI;
+using UnityEngine;
+
+namespace UI.Lobby
+{
+}
