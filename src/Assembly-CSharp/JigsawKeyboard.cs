@@ -19,7 +19,7 @@ public class JigsawKeyboard : MonoBehaviour {
     }
 
     private void InitKeyboard() {
-        _keyboard = new TouchScreenKeyboard();
+        _keyboard = new FairyGUI.TouchScreenKeyboard();
     }
 
     public void OpenKeyboard(string text, DelegateDef.calleeStr2Void calleeDone) {

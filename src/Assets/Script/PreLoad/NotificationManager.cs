@@ -25,7 +25,7 @@ public class NotificationManager {
         hasInit = true;
         InitControl();
         ThirdSDK.inst.SetNotificationInitParams(false, true);
-        ThirdSDK.inst.InitSdk(THIRD_SDK_TYPE.TST_UTNOTIFICATIONS);
+        ThirdSDK.inst.InitSdk(THIRD_SDK_TYPE.TST_UTNOTIFICATIONS, null);
     }
 
     public void PresetNotify() {

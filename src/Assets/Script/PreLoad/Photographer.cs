@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ImageEffects;
 
 public class Photographer : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Tyrant.Utility;
 using UnityEngine;
 
 public class JigsawPool

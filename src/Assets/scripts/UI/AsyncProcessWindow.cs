@@ -1,4 +1,3 @@
-using LuaEngine;
 using UI.GamePlay;
 using UI.Lobby;
 using UnityEngine;

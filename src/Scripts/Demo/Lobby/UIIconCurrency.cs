@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using FairyGUI;
-using GameEvent;
 using UnityEngine;
 
 namespace UI.Lobby

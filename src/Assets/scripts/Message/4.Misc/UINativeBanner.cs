@@ -1,6 +1,5 @@
 using Ad;
 using FairyGUI;
-using FBUnityInterface.Android;
 using UnityEngine;
 
 namespace UI.GamePlay

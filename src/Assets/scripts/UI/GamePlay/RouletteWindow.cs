@@ -1,6 +1,5 @@
 using System;
 using FairyGUI;
-using QFramework;
 using UI.GamePlay;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using FairyGUI;
-using QFramework;
 using UI.Lobby;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FairyGUI;
-using QFramework;
 using ThirdSdk;
 using UI.Lobby;
 using UnityEngine;

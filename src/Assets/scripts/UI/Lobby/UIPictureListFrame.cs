@@ -1,5 +1,4 @@
 using System;
-using BrasaNix;
 using UnityEngine;
 
 namespace UI.Lobby
@@ -262,7 +261,7 @@ namespace UI.Lobby
                 uIPictureItem.Switch2Mine(pictureId, index);
 			else uIPictureItem.Switch2Lock(
 				pictureId, 
-				index);
+				index, 0, false);
 		}
 
 		private void OnPictureRender(int index, FairyGUI.GObject item)

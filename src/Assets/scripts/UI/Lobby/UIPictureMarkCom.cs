@@ -11,7 +11,10 @@ namespace UI.Lobby
 		New = 2,
 		Finish = 3,
 		AngleDown = 4,
-		AngleUp = 5
+		AngleUp = 5,
+		RCMD = 6,
+		FREE = 7,
+		LOCK = 8
 	}
 
 	public class UIPictureMarkCom : FairyGUI.GComponent

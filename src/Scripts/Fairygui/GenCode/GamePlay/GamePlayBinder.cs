@@ -1,6 +1,5 @@
 using FairyGUI;
 using UI.Common;
-using UI.SwitchUI;
 
 namespace UI.GamePlay
 {

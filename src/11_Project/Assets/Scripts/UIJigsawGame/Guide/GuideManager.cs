@@ -1,4 +1,3 @@
-using Analysis;
 using FairyGUI;
 using UI.GamePlay;
 using UnityEngine;
@@ -50,7 +49,7 @@ public class GuideManager
 
         if (GlobalDef.LockOrent || GuideUtil.guideRotateOnce) { return; }
 
-        if (piece._curOrient != ORIENT_TYPE.NORMAL) {
+        if (piece._curOrient != ORIENT.UP) {
             GuideUtil.TryGuideRotate(UIPlayOpBar.objGuidePos);
         }
     }

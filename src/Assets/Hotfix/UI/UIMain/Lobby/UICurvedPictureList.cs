@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FairyGUI;
-using MathUtil;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using FairyGUI;
-using MathUtil;
 
 namespace UI.Lobby
 {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using FairyGUI;
 using UnityEngine;
-using MathUtil;
 
 namespace UI.Lobby
 {

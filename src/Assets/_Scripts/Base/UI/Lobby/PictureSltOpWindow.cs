@@ -256,7 +256,7 @@ public class PictureSltOpWindow : WindowExtend
         _frmPictureOp.comProbe.ResetPicture(GameSltInfo.CurSltPictureInfo
             , GameSltInfo.CurSltPackId
             , GameSltInfo.CurSltThemeId
-            , _lstPictures.IndexOf(pictureId));
+            , _lstPictures.IndexOf(pictureId), _lstPictures.IndexOf(pictureId));
 
         if (_curPackInfo != null)
         {
@@ -397,13 +397,13 @@ public class PictureSltOpWindow : WindowExtend
     private void                        OnComfirmBuy(bool fromAd)
     {
         //消耗金币
-        var consumeCoin = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NULL
+        var consumeCoin = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE
             ? GameSltInfo.CurSltPictureInfo.coin
             : 0;
         _model.ConsumeCoin(consumeCoin);
         AnalysticsUtil.CollectCoinOut(GameSltInfo.CurSltPictureInfo.coin, COIN_OUT.UNLOCK);
 
-        if (GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NULL) DailyResetModel.inst.OnUnlockPicture();
+        if (GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE) DailyResetModel.inst.OnUnlockPicture();
 
         _model.AddPicture2Mine(GameSltInfo.CurSltPictureInfo
             , ACHIEVE_TYPE.COIN

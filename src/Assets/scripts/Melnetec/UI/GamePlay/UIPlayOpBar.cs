@@ -152,7 +152,7 @@ namespace UI.GamePlay{
                 return;
             }
             PlaySweepSound();
-            this.comMainList.PieceIn(p);
+            this.comMainList.PieceIn(p, 0);
         }
         
 

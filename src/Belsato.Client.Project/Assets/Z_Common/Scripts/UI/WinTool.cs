@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UI.Common;
 using UI;
 using FairyGUI;
-using Core;
+using Business.Lobby;
 
 public static class WinTool
 {

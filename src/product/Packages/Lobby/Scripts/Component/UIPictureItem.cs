@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FairyGUI;
-using Integration;
 using UI.Common;
 
 namespace UI.Lobby
@@ -192,7 +191,7 @@ namespace UI.Lobby
                     else if (_info.coin == 0)
                         GameSltInfo.CurFreeType = FREE_PICTURE_TYPE.COIN;
                     else
-                        GameSltInfo.CurFreeType = GameDataUtil.CanUseVipFree ? FREE_PICTURE_TYPE.VIP : FREE_PICTURE_TYPE.NONE;
+                        GameSltInfo.CurFreeType = GameDataUtil.CanUseVipFree ? FREE_PICTURE_TYPE.SUB : FREE_PICTURE_TYPE.NONE;
                     WindowManager.Open(WindowId.PICTURE_OP, new object[] { false });
                     break;
                 default:
@@ -245,13 +244,13 @@ namespace UI.Lobby
         {
             if (RecordModel.inst.CanContinue(_info.id))
             {
-                comMark.state = MarkState.CONTINUE;
+                comMark.state = MarkState.Continue;
                 comNewRecord.Hide();
             }
             else
             {
                 comNewRecord.SetRecordInfo(RecordModel.inst.FetchNewRecordInfo(_info.id));
-                comMark.state = MarkState.NONE;
+                comMark.state = MarkState.Nil;
             }
         }
 

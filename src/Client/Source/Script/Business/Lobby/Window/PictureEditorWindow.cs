@@ -161,7 +161,7 @@ namespace Business.Lobby
             var brief = file;
             JigsawAssetUtil.Save2Local("Brief/" + brief, bytes, false);
 
-            var info = GameDataUtil.GenCustomPicture(file, brief);
+            var info = GameDataUtil.GenCustomPicture(file, brief, string.Empty);
             GameModel.inst.CachePictureInfo(info);
             GameModel.inst.AddPicture2Mine(info, ACHIEVE_TYPE.CUSTOM, -109);
 

@@ -16,7 +16,7 @@ namespace UI.Lobby
         /// <summary>
         /// 标题栏
         /// </summary>
-        public UI.Common.UIGameTitleBar comTitleBar;
+        public UI.Lobby.UIGameTitleBar comTitleBar;
         /// <summary>
         /// 淡入
         /// </summary>
@@ -38,7 +38,7 @@ namespace UI.Lobby
 
             imgBg = (GComponent)GetChild("imgBg");
             comPackList = (UIPackList)GetChild("comPackList");
-            comTitleBar = (UI.Common.UIGameTitleBar)GetChild("comTitleBar");
+            comTitleBar = (UI.Lobby.UIGameTitleBar)GetChild("comTitleBar");
             tlFadeIn = GetTransition("tlFadeIn");
             tlFadeOut = GetTransition("tlFadeOut");
         }

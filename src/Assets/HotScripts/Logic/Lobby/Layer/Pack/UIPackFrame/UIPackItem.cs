@@ -24,7 +24,7 @@ namespace UI.Lobby
         /// 组件 进度
         /// </summary>
         public UIPackItemMark comMark;
-        public UI.Common.UIPictureScreenProbe comProbe;
+        public UI.Lobby.UIPictureScreenProbe comProbe;
         public const string URL = "ui://37b09f24sb22wez";
 
         public static UIPackItem CreateInstance()
@@ -40,7 +40,7 @@ namespace UI.Lobby
             imgMask = (GImage)GetChild("imgMask");
             lblPackName = (GTextField)GetChild("lblPackName");
             comMark = (UIPackItemMark)GetChild("comMark");
-            comProbe = (UI.Common.UIPictureScreenProbe)GetChild("comProbe");
+            comProbe = (UI.Lobby.UIPictureScreenProbe)GetChild("comProbe");
         }
     }
 

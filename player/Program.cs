@@ -1,0 +1,63 @@
+// The player: does Unity's part (data folder, the Preload scene, the frame loop) and feeds the game commands read one a line from standard input.
+using System;
+using System.Globalization;
+using FairyGUI;
+using NativeMedia;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+string data = "player-data";
+for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i + 1];
+
+EngineHost.Log = line => Console.WriteLine("[log] " + line.Replace("\n", "\n[log] "));
+EngineHost.Init(data);
+EngineHost.RegisterScene("Preload", () => new GameObject("PreloadInit").AddComponent<PreloadInit>());
+SceneManager.LoadScene("Preload");
+EngineHost.Seconds(1f);
+
+string cmd;
+while ((cmd = Console.ReadLine()) != null)
+{
+	cmd = cmd.Trim();
+	if (cmd.Length == 0 || cmd.StartsWith("#")) continue;
+	Console.WriteLine("> " + cmd);
+	string[] a = cmd.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+	if (a[0] == "quit") break;
+	string error;
+	try { error = Run(a); }
+	catch (Exception e) { error = "error: " + e.Message; }
+	if (error != null) Console.WriteLine("! " + error);
+	EngineHost.Seconds(0.5f);
+}
+
+static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+static string Run(string[] a)
+{
+	switch (a[0])
+	{
+		case "tap": return UIHost.Tap(a[1]) ? null : "not found: " + a[1];
+		case "item": return UIHost.TapItem(a[1], int.Parse(a[2])) ? null : "not found: " + a[1] + " item " + a[2];
+		case "drag": return UIHost.Drag(a[1], F(a[2]), F(a[3])) ? null : "not found: " + a[1];
+		case "down": EngineHost.TouchDown(new Vector2(F(a[1]), F(a[2]))); return null;
+		case "move": EngineHost.TouchMove(new Vector2(F(a[1]), F(a[2]))); return null;
+		case "up": EngineHost.TouchUp(); return null;
+		case "swipe":
+			Vector2 from = new Vector2(F(a[1]), F(a[2])), to = new Vector2(F(a[3]), F(a[4]));
+			EngineHost.TouchDown(from);
+			EngineHost.Frame();
+			for (int i = 1; i <= 10; i++)
+			{
+				EngineHost.TouchMove(Vector2.Lerp(from, to, i / 10f));
+				EngineHost.Frame();
+			}
+			EngineHost.TouchUp();
+			return null;
+		case "back": EngineHost.KeyPress(KeyCode.Escape); return null;
+		case "wait": EngineHost.Seconds(F(a[1])); return null;
+		case "screen": Console.Write("--- screen ---\n" + UIHost.Dump() + "--- end ---\n"); return null;
+		case "photo": PhotoDevice.cameraPhoto = PhotoDevice.galleryPhoto = System.IO.Path.GetFullPath(a[1]); return null;
+		case "share": PhotoDevice.sharedPhoto = System.IO.Path.GetFullPath(a[1]); return null;
+		default: return "unknown command: " + a[0];
+	}
+}
