@@ -40,6 +40,7 @@ public static class JigsawUtil
             _frmLobby = null;
         }
         CreatePlayStage();
+        UIStacker.OcclusionFullWinUpdate(true);
     }
 
     public static void ExistGame(bool finished = false)
