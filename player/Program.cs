@@ -11,11 +11,12 @@ for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i
 
 EngineHost.Log = line => Console.WriteLine("[log] " + line.Replace("\n", "\n[log] "));
 EngineHost.Init(data);
-EngineHost.RegisterScene("Preload", () => new GameObject("PreloadInit").AddComponent<PreloadInit>());
+EngineHost.RegisterScene("Preload", () => { new GameObject("PreloadInit").AddComponent<PreloadInit>(); new GameObject("JigsawKeyboard").AddComponent<JigsawKeyboard>(); });
 SceneManager.LoadScene("Preload");
 EngineHost.Seconds(1f);
 
 string cmd;
+int urls = 0;
 while ((cmd = Console.ReadLine()) != null)
 {
 	cmd = cmd.Trim();
@@ -28,6 +29,8 @@ while ((cmd = Console.ReadLine()) != null)
 	catch (Exception e) { error = "error: " + e.Message; }
 	if (error != null) Console.WriteLine("! " + error);
 	EngineHost.Seconds(0.5f);
+	for (; urls < EngineHost.openedUrls.Count; urls++) Console.WriteLine("[url] " + EngineHost.openedUrls[urls]);
+	if (EngineHost.quitRequested) { Console.WriteLine("[quit]"); break; }
 }
 
 static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -58,6 +61,10 @@ static string Run(string[] a)
 		case "screen": Console.Write("--- screen ---\n" + UIHost.Dump() + "--- end ---\n"); return null;
 		case "photo": PhotoDevice.cameraPhoto = PhotoDevice.galleryPhoto = System.IO.Path.GetFullPath(a[1]); return null;
 		case "share": PhotoDevice.sharedPhoto = System.IO.Path.GetFullPath(a[1]); return null;
+		case "notifications":
+			foreach (var n in UTNotifications.Manager.scheduled) Console.WriteLine("[notification] " + n.id + " " + n.triggerDateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) + " " + n.text);
+			return null;
+		case "type": TouchScreenKeyboard.typed = string.Join(" ", a, 1, a.Length - 1); return null;
 		default: return "unknown command: " + a[0];
 	}
 }

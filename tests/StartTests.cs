@@ -23,9 +23,12 @@ public class StartTests
 		var themes = catalog["label"].AsArray().Where(t => (int)t["type"] == 0).Select(t => (string)t["name"]).ToList();
 		string data = PlayerRun.NewDataFolder();
 
-		string first = PlayerRun.LastScreen(PlayerRun.Run(data, Script));
+		// the first run earns the shop's free video coins (+25 on the first-install 125)
+		string first = PlayerRun.LastScreen(PlayerRun.Run(data, Script.Replace("screen\n",
+			"tap comCoin\nwait 2\ntap btnFreeCoin/BuyCoinBtn\nwait 1\ntap btnClose\nwait 3\nscreen\n")));
 		foreach (string theme in themes) Assert.Contains("\"" + theme + "\"", first);
 		string coins = Coins(first);
+		Assert.Equal("150", coins);
 
 		string second = PlayerRun.LastScreen(PlayerRun.Run(data, Script));
 		Assert.Equal(coins, Coins(second));

@@ -131,7 +131,8 @@ namespace FairyGUI
 			if (numChildren == 0) return;
 			if (_loop) index = ((index % numChildren) + numChildren) % numChildren;
 			index = Mathf.Clamp(index, 0, numChildren - 1);
-			scrollPane.ScrollToView(GetChildAt(index), ani, setFirst);
+			// a virtual list always scrolls the item to the first place
+			scrollPane.ScrollToView(GetChildAt(index), ani, setFirst || _virtual);
 		}
 		public int GetFirstChildInView()
 		{

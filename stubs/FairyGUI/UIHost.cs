@@ -59,7 +59,9 @@ namespace FairyGUI
 		{
 			var list = Find(listPath) as GList;
 			if (list == null || index < 0 || index >= list.numChildren) return false;
-			return TapObject(list.GetChildAt(index));
+			// the finger lands on what lies under the item's centre; the click bubbles through the item to the list
+			GObject item = list.GetChildAt(index);
+			return TapObject(item.HitTest(Center(item)) ?? item);
 		}
 
 		static bool TapObject(GObject obj)

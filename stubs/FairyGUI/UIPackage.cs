@@ -189,6 +189,7 @@ namespace FairyGUI
 		{
 			XElement e = item.xml;
 			com.SetSize(Num(e, "width", 100), Num(e, "height", 100));
+			com.opaque = (string)e.Attribute("opaque") != "false";
 			if (com is GButton btn) btn.mode = Mode(e);
 
 			foreach (XElement ce in e.Elements("controller"))
@@ -235,6 +236,9 @@ namespace FairyGUI
 				if (icon != null) child.icon = icon;
 				if ((string)ce.Attribute("visible") == "false") child.visible = false;
 				if ((string)ce.Attribute("touchable") == "false") child.touchable = false;
+				string[] pages = ((string)ce.Attribute("controllers"))?.Split(',');
+				for (int i = 0; pages != null && i + 1 < pages.Length; i += 2)
+					((GComponent)child).GetController(pages[i]).selectedIndex = int.Parse(pages[i + 1]);
 				com.AddChild(child);
 			}
 

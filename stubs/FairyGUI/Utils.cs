@@ -115,15 +115,17 @@ namespace FairyGUI
 		void Close();
 	}
 
-	// no device keyboard: an opened keyboard is done at once with the text it was given
+	// no device keyboard: an opened keyboard is done at once with what the host typed (typed, used once), else the text it was given
 	public class TouchScreenKeyboard : IKeyboard
 	{
+		public static string typed;
 		string _text;
 		public bool done { get; private set; }
 		public string GetInput() { return _text; }
 		public void Open(string text, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder, int keyboardType, bool hideInput)
 		{
-			_text = text;
+			_text = typed ?? text;
+			typed = null;
 			done = true;
 		}
 		public void Close() { done = false; }

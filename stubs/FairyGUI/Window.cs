@@ -13,6 +13,7 @@ namespace FairyGUI
 		public Window()
 		{
 			name = GetType().Name;
+			opaque = false; // made in code: only its content pane catches touches
 		}
 
 		public GComponent contentPane

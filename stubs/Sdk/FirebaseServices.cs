@@ -16,14 +16,21 @@ namespace Firebase
 	{
 		public static FirebaseUser CurrentUser { get; private set; }
 
+		// the device keeps its anonymous user (id and token) across launches, in the data folder
+		static string SavedUserPath => System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "firebase_user");
+
 		public static FirebaseUser SignInAnonymously()
 		{
 			if (CurrentUser == null)
-				CurrentUser = new FirebaseUser { UserId = Guid.NewGuid().ToString("N"), Token = Guid.NewGuid().ToString("N"), IsAnonymous = true };
+			{
+				string[] saved = System.IO.File.Exists(SavedUserPath) ? System.IO.File.ReadAllText(SavedUserPath).Split(' ') : null;
+				CurrentUser = new FirebaseUser { UserId = saved != null ? saved[0] : Guid.NewGuid().ToString("N"), Token = saved != null ? saved[1] : Guid.NewGuid().ToString("N"), IsAnonymous = true };
+				System.IO.File.WriteAllText(SavedUserPath, CurrentUser.UserId + " " + CurrentUser.Token);
+			}
 			return CurrentUser;
 		}
 
-		public static void SignOut() { CurrentUser = null; }
+		public static void SignOut() { CurrentUser = null; System.IO.File.Delete(SavedUserPath); }
 	}
 
 	// No server: a fetch activates nothing, the values are the defaults.

@@ -97,7 +97,7 @@ class Catalog
 			case "fetch_all_themesbrief":
 			{
 				var themes = Themes.Where(t => (int)t["type"] != _daily).ToList();
-				var packIds = themes.SelectMany(t => Ids(t["bfAids"]).Concat(Ids(t["newAids"]))).Distinct();
+				var packIds = themes.SelectMany(t => Ids(t["aids"]).Concat(Ids(t["newAids"]))).Distinct();
 				return new JsonObject
 				{
 					["label"] = Arr(themes.Select(t => Out(t, lang))),

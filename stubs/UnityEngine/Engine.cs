@@ -380,7 +380,7 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static void OpenURL(string url) => EngineHost.openedUrls.Add(url);
-		public static void Quit() { }
+		public static void Quit() => EngineHost.quitRequested = true;
 	}
 
 	public struct Resolution
@@ -508,8 +508,9 @@ namespace UnityEngine
 	{
 		public static Action<string> Log = Console.WriteLine;
 		public static List<string> openedUrls = new List<string>();
+		public static bool quitRequested;
 
-		public static void Init(string dataFolder, int screenWidth = 1080, int screenHeight = 1920)
+		public static void Init(string dataFolder, int screenWidth = 1920, int screenHeight = 1080)
 		{
 			Engine.Reset();
 			Time.Reset();
@@ -517,6 +518,7 @@ namespace UnityEngine
 			Random.InitState(20240601);
 			Resources.ClearCache();
 			openedUrls.Clear();
+			quitRequested = false;
 			Application.persistentDataPath = Path.GetFullPath(dataFolder);
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.Load();

@@ -95,6 +95,7 @@ namespace UI.Lobby
 			//尝试打开分享给自己的内容
 			GameUtil.Try2OpenEditorFromShare ();
             NotificationManager.inst.OnJoinMain();
+            NotificationManager.inst.PresetNotify();
         }
 
 		/// <summary>

@@ -181,7 +181,7 @@ namespace UI.Lobby
                 case PICTURE_STATE.PASSED:
                     GameSltInfo.CurSltPackId = _packId;
                     GameSltInfo.CurSltPictureInfo = _info;
-                    WindowManager.Open(WindowId.PICTURE_OP, new object[] { true });
+                    WindowManager.Open(WindowId.PICTURE_OP, new[] { _info.id }, _info.id, _info.name);
                     break;
                 case PICTURE_STATE.LOCK:
                     GameSltInfo.CurSltPackId = _packId;
@@ -192,7 +192,7 @@ namespace UI.Lobby
                         GameSltInfo.CurFreeType = FREE_PICTURE_TYPE.COIN;
                     else
                         GameSltInfo.CurFreeType = GameDataUtil.CanUseVipFree ? FREE_PICTURE_TYPE.SUB : FREE_PICTURE_TYPE.NONE;
-                    WindowManager.Open(WindowId.PICTURE_OP, new object[] { false });
+                    WindowManager.Open(WindowId.PICTURE_OP, new[] { _info.id }, _info.id, _info.name);
                     break;
                 default:
                     return;
