@@ -7,10 +7,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 string data = "player-data";
-for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i + 1];
+int width = 1920, height = 1080;
+for (int i = 0; i + 1 < args.Length; i++)
+	if (args[i] == "--data") data = args[i + 1];
+	else if (args[i] == "--screen") { string[] wh = args[i + 1].Split('x'); width = int.Parse(wh[0]); height = int.Parse(wh[1]); }
 
 EngineHost.Log = line => Console.WriteLine("[log] " + line.Replace("\n", "\n[log] "));
-EngineHost.Init(data);
+EngineHost.Init(data, width, height);
 EngineHost.RegisterScene("Preload", () => { new GameObject("PreloadInit").AddComponent<PreloadInit>(); new GameObject("JigsawKeyboard").AddComponent<JigsawKeyboard>(); });
 SceneManager.LoadScene("Preload");
 EngineHost.Seconds(1f);
@@ -47,11 +50,13 @@ static string Run(string[] a)
 		case "up": EngineHost.TouchUp(); return null;
 		case "swipe":
 			Vector2 from = new Vector2(F(a[1]), F(a[2])), to = new Vector2(F(a[3]), F(a[4]));
+			// a finger moves at most 20 px a frame (a faster one leaves a tray slot before the game sees it move)
+			int steps = Math.Max(10, (int)Math.Ceiling(Vector2.Distance(from, to) / 20f));
 			EngineHost.TouchDown(from);
 			EngineHost.Frame();
-			for (int i = 1; i <= 10; i++)
+			for (int i = 1; i <= steps; i++)
 			{
-				EngineHost.TouchMove(Vector2.Lerp(from, to, i / 10f));
+				EngineHost.TouchMove(Vector2.Lerp(from, to, (float)i / steps));
 				EngineHost.Frame();
 			}
 			EngineHost.TouchUp();
@@ -59,6 +64,7 @@ static string Run(string[] a)
 		case "back": EngineHost.KeyPress(KeyCode.Escape); return null;
 		case "wait": EngineHost.Seconds(F(a[1])); return null;
 		case "screen": Console.Write("--- screen ---\n" + UIHost.Dump() + "--- end ---\n"); return null;
+		case "stage": Console.Write("--- stage ---\n" + EngineHost.CameraView() + "--- end ---\n"); return null;
 		case "photo": PhotoDevice.cameraPhoto = PhotoDevice.galleryPhoto = System.IO.Path.GetFullPath(a[1]); return null;
 		case "share": PhotoDevice.sharedPhoto = System.IO.Path.GetFullPath(a[1]); return null;
 		case "notifications":

@@ -92,6 +92,13 @@ public class AdStoreTests
         Assert.False(StoreModel.inst.hasSubscribe);
         Assert.False(IAPCenter.inst.isNoAd);
 
+        // a picture got through the subscription plays only while subscribed; a bought one always
+        MyCareerModel.inst.Init();
+        GameModel.inst.AddPicture2Mine(new PictureInfo { id = 901 }, ACHIEVE_TYPE.COIN, 1, true);
+        GameModel.inst.AddPicture2Mine(new PictureInfo { id = 902 }, ACHIEVE_TYPE.SUB, 1, true);
+        Assert.True(GameDataUtil.CanPlayDirectly(901));
+        Assert.False(GameDataUtil.CanPlayDirectly(902));
+
         // the test pays for one purchase
         BillingService.PayNext = true;
         ThirdSdk.ThirdSDK.inst.DoIapPurchase(coin500);
@@ -110,6 +117,7 @@ public class AdStoreTests
         Assert.True(StoreModel.inst.subscribed);
         Assert.True(StoreModel.inst.hasSubscribe);
         Assert.True(IAPCenter.inst.isNoAd);
+        Assert.True(GameDataUtil.CanPlayDirectly(902));
         Assert.Contains(FirebaseAnalytics.events, e => e.Key == "VIP_SUBSCRIPTION_NEW");
 
         // the store no longer holds it: restore takes the subscription away
@@ -117,5 +125,6 @@ public class AdStoreTests
         ThirdSdk.ThirdSDK.inst.Restore();
         Assert.False(StoreModel.inst.subscribed);
         Assert.False(IAPCenter.inst.isNoAd);
+        Assert.False(GameDataUtil.CanPlayDirectly(902));
     }
 }

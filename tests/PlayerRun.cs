@@ -17,14 +17,15 @@ public static class PlayerRun
 		return Path.Combine(Path.GetTempPath(), "player-tests-" + Guid.NewGuid().ToString("N"));
 	}
 
-	// what the player printed (standard output, then standard error) for the commands, one a line
-	public static string Run(string dataFolder, string script)
+	// what the player printed (standard output, then standard error) for the commands, one a line; args: more player options (--screen WxH)
+	public static string Run(string dataFolder, string script, params string[] args)
 	{
 		EnsureServer();
 		var psi = new ProcessStartInfo(dotnet) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
 		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
 		psi.ArgumentList.Add("--data");
 		psi.ArgumentList.Add(dataFolder);
+		foreach (string a in args) psi.ArgumentList.Add(a);
 		using Process p = Process.Start(psi);
 		var output = p.StandardOutput.ReadToEndAsync();
 		var error = p.StandardError.ReadToEndAsync();

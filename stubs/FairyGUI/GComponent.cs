@@ -172,6 +172,7 @@ namespace FairyGUI
 		int _selectedIndex;
 		int _previousIndex = -1;
 		EventListener _onChanged;
+		internal List<Action> _gears;	// children shown on some pages only (gearDisplay)
 
 		internal Controller(string name, int pageCount)
 		{
@@ -203,6 +204,7 @@ namespace FairyGUI
 			if (value > _pageCount - 1) throw new IndexOutOfRangeException("" + value);
 			_previousIndex = _selectedIndex;
 			_selectedIndex = value;
+			if (_gears != null) foreach (Action gear in _gears) gear();
 		}
 	}
 

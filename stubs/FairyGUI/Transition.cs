@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI (UI library): Transition (no keyframes; a play completes on a later frame and calls back; labels checked).
+// Stand-in for FairyGUI (UI library): Transition (no tweening: a play completes on a later frame, sets its end values and calls back; labels checked).
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +17,8 @@ namespace FairyGUI
 		int _times, _startFrame;
 		float _delay, _elapsed;
 		PlayCompleteCallback _onComplete;
+		// end values of the last keyframes: child name, "x" or "y", value
+		internal readonly List<(string target, string prop, float value)> ends = new List<(string, string, float)>();
 
 		internal Transition(GComponent owner, string name, string[] labels)
 		{
@@ -48,6 +50,7 @@ namespace FairyGUI
 			if (!_playing) return;
 			_playing = false;
 			Stage.playing.Remove(this);
+			if (setToComplete) SetEnds();
 			PlayCompleteCallback cb = _onComplete;
 			_onComplete = null;
 			if (processCallback) cb?.Invoke();
@@ -65,6 +68,16 @@ namespace FairyGUI
 			_hooks[label] = callback;
 		}
 
+		void SetEnds()
+		{
+			foreach (var (target, prop, value) in ends)
+			{
+				GObject obj = _owner.GetChild(target);
+				if (obj == null) continue;
+				if (prop == "x") obj.x = value; else obj.y = value;
+			}
+		}
+
 		internal void Update(float dt)
 		{
 			if (_owner.isDisposed) { Stop(false, false); return; }
@@ -72,6 +85,7 @@ namespace FairyGUI
 			if (_times < 0 || Stage.frame <= _startFrame || _elapsed < _delay - 0.0001f) return;
 			_playing = false;
 			Stage.playing.Remove(this);
+			SetEnds();
 			foreach (TransitionHook h in new List<TransitionHook>(_hooks.Values)) Stage.Guard(() => h());
 			PlayCompleteCallback cb = _onComplete;
 			_onComplete = null;

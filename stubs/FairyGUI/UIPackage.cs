@@ -239,13 +239,27 @@ namespace FairyGUI
 				string[] pages = ((string)ce.Attribute("controllers"))?.Split(',');
 				for (int i = 0; pages != null && i + 1 < pages.Length; i += 2)
 					((GComponent)child).GetController(pages[i]).selectedIndex = int.Parse(pages[i + 1]);
+				XElement gd = ce.Element("gearDisplay");
+				if (gd != null)
+				{
+					Controller c = com.GetController((string)gd.Attribute("controller"));
+					string[] on = ((string)gd.Attribute("pages")).Split(',');
+					GObject g = child;
+					Action gear = () => g.visible = Array.IndexOf(on, c.selectedIndex.ToString()) >= 0;
+					(c._gears ??= new List<Action>()).Add(gear);
+					gear();
+				}
 				com.AddChild(child);
 			}
 
 			foreach (XElement te in e.Elements("transition"))
 			{
 				string labels = (string)te.Attribute("labels");
-				com._transitions.Add(new Transition(com, (string)te.Attribute("name"), labels == null ? new string[0] : labels.Split(',')));
+				var tr = new Transition(com, (string)te.Attribute("name"), labels == null ? new string[0] : labels.Split(','));
+				foreach (XElement se in te.Elements("set"))
+					foreach (string prop in new[] { "x", "y" })
+						if (se.Attribute(prop) != null) tr.ends.Add(((string)se.Attribute("target"), prop, Num(se, prop, 0)));
+				com._transitions.Add(tr);
 			}
 		}
 

@@ -538,6 +538,24 @@ namespace UnityEngine
 		public static void TouchUp() => Input.Feed(2, Vector2.zero);
 		// a key (the device's back button is KeyCode.Escape) pressed during the next frame
 		public static void KeyPress(KeyCode key) => Input.PressKey(key);
+
+		// what the main camera shows of the world: one line per active mesh showing a region of a texture,
+		// "name x y rot u v": screen position of its centre, rotation in degrees, the region's left-bottom uv
+		public static string CameraView()
+		{
+			Camera cam = Camera.main;
+			var sb = new System.Text.StringBuilder();
+			if (cam == null) return string.Empty;
+			foreach (GameObject go in Engine.objects)
+			{
+				MeshFilter mf = go.GetComponent<MeshFilter>();
+				if (!go.activeInHierarchy || go.GetComponent<MeshRenderer>() == null || mf == null || mf.mesh.uv.Length == 0) continue;
+				Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+				if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) continue;
+				sb.Append(FormattableString.Invariant($"{go.name} {p.x:F0} {p.y:F0} {go.transform.eulerAngles.z:F0} {mf.mesh.uv[0].x:F4} {mf.mesh.uv[0].y:F4}\n"));
+			}
+			return sb.ToString();
+		}
 	}
 }
 

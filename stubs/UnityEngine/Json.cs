@@ -43,7 +43,24 @@ namespace UnityEngine
 			{
 				JsonProperty p = base.CreateProperty(member, memberSerialization);
 				p.Readable = p.Writable = true;
+				p.ValueProvider = new NoNull(p.ValueProvider, p.PropertyType);
 				return p;
+			}
+			// Unity writes no nulls: an empty string, array or list, or a default object in their place
+			class NoNull : IValueProvider
+			{
+				readonly IValueProvider inner;
+				readonly Type type;
+				public NoNull(IValueProvider inner, Type type) { this.inner = inner; this.type = type; }
+				public void SetValue(object target, object value) => inner.SetValue(target, value);
+				public object GetValue(object target)
+				{
+					object v = inner.GetValue(target);
+					if (v != null || type.IsValueType) return v;
+					if (type == typeof(string)) return "";
+					if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+					return Activator.CreateInstance(type, true);
+				}
 			}
 			static bool Storable(Type t)
 			{

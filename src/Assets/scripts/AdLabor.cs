@@ -65,8 +65,24 @@ public static class AdLabor
         });
     }
 
+    /// <summary>
+    /// 金币窗口关闭: 金币飞入到账后再回到解锁
+    /// </summary>
     private static void OnUnlockCoinAchieve()
     {
+        if (WindowManager.IsOpened(WindowId.COIN_FLY_IN))
+        {
+            Message.AddListener(MsgType.COIN_CHANGE, OnUnlockCoinIn);
+        }
+        else
+        {
+            Message.Send(MsgType.LOBBY_UNLOCK_COIN_FLY_IN);
+        }
+    }
+
+    private static void OnUnlockCoinIn(object param)
+    {
+        Message.RemoveListener(MsgType.COIN_CHANGE, OnUnlockCoinIn);
         Message.Send(MsgType.LOBBY_UNLOCK_COIN_FLY_IN);
     }
 

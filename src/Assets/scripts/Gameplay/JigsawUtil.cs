@@ -58,6 +58,7 @@ public static class JigsawUtil
         RecordModel.inst.SaveLastPlayRecord(id, GlobalDef.CurPieceCnt, !GlobalDef.LockOrent, progress, mdl.TotalDurationSec);
         GameModel.inst.Save4Continue(id, finished);
 
+        GuideUtil.CloseAllGuide();
         GameSltInfo.BackFromGame = true;
         GameBackDefSltInfo.FromSettle = finished;
         GameBackDefSltInfo.SetSltCacheWhenBack();

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Issue 17: settings, rate us, the guide, notifications, own photo to jigsaw, through the player.
+public class SettingsJobTests
+{
+	const string Lobby = "wait 5\ntap btnJoinGame\nwait 8\n";
+	// the free pack's first picture makes the free pictures the player's own ("My Photos" tile comes first then)
+	const string FreePicture = "item lstEnters 0\nwait 3\nitem lstPictures 3\nwait 3\n";
+
+	[Fact]
+	public void SettingsSwitchSoundHdAndLanguageAndKeepThemAfterTheRestart()
+	{
+		string data = PlayerRun.NewDataFolder();
+		string first = PlayerRun.Run(data, Lobby + "tap btnSetting\nwait 1\ntap btnSoundOff\ntap btnAntiOff\ntap btnChinese\nscreen\ntap btnConfirm\nwait 1\nscreen\n");
+		Assert.Contains("\"The language takes effect after a restart. Restart now?\"", PlayerRun.LastScreen(first));
+		Assert.EndsWith("[quit]\n", first);
+
+		string screen = PlayerRun.LastScreen(PlayerRun.Run(data, Lobby + "screen\ntap btnSetting\nwait 1\nscreen\nquit\n"));
+		Assert.Contains("lblSltTitle GTextField \"我的拼图\"", screen);
+		Assert.Contains("lblThemeName GTextField \"动物\"", screen);
+		Assert.Contains("btnSoundOff UISSBtnPurpleLite selected", screen);
+		Assert.Contains("btnAntiOff UISSBtnPurpleLite selected", screen);
+		Assert.Contains("btnChinese UISSBtnPurpleLite \"简体中文\" selected", screen);
+		Assert.DoesNotContain("btnSoundOn UISSBtnPurpleLite selected", screen);
+	}
+
+	[Fact]
+	public void TheGuideLeadsANewPlayerOnceFromThePackToTheFirstDragAndRotation()
+	{
+		string data = PlayerRun.NewDataFolder();
+		// rotation on; a piece dragged from the tray's first slot onto the board, then tapped there (turns it)
+		string first = PlayerRun.Run(data, Lobby + "screen\nitem lstEnters 0\nwait 3\nscreen\nitem lstPictures 3\nwait 3\nscreen\n"
+			+ "tap btnRotate\ntap btnJoinPuzzle\nwait 6\nscreen\nswipe 1820 930 444 760\nwait 1\nscreen\ndown 444 760\nup\nwait 1\nscreen\nquit\n");
+		string[] screens = first.Split("--- screen ---").Skip(1).ToArray();
+		Assert.Contains("\"Tap to open the pack\"", screens[0]);
+		Assert.Contains("\"Tap a picture to start\"", screens[1]);
+		Assert.Contains("\"Tap to start\"", screens[2]);
+		Assert.Contains("PlayFrame UIPlayFrame", screens[3]);
+		Assert.Contains("GuidePieceOp UIGuidePieceOp ctrlType=0", screens[3]);
+		Assert.Contains("GuidePieceOp UIGuidePieceOp ctrlType=1", screens[4]);
+		Assert.DoesNotContain("FullGuideWindow", screens[5]);
+		string prefs = File.ReadAllText(Path.Combine(data, "playerprefs.json"));
+		foreach (string key in new[] { "guide_pack_click", "guide_picture_click", "guide_start_click", "guide_drag", "guide_rotate" })
+			Assert.Contains("\"" + key + "\":\"i:1\"", prefs);
+
+		string again = PlayerRun.Run(data, Lobby + "screen\nitem lstEnters 1\nwait 3\nscreen\nquit\n");
+		Assert.Equal(2, again.Split("--- screen ---").Length - 1);
+		Assert.DoesNotContain("FullGuideWindow", again);
+		Assert.Contains("PictureWallWindow", PlayerRun.LastScreen(again)); // "In progress"
+	}
+
+	[Fact]
+	public void ANewPlayerGetsTheThreeInstallNotifications()
+	{
+		string printed = PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby + "notifications\nquit\n");
+		foreach (var (id, days) in new[] { (2, 1), (3, 3), (4, 5) })
+			Assert.Contains("[notification] " + id + " " + DateTime.Today.AddDays(days).ToString("yyyy-MM-dd") + " 13:30 ", printed);
+	}
+
+	[Fact]
+	public void APhotoBecomesAnOwnJigsawThatCanBeRenamedAndDeletedAndNeedsTheSubscription()
+	{
+		string data = PlayerRun.NewDataFolder();
+		string photo = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Illustrate", "p1001.png");
+		string first = PlayerRun.Run(data, Lobby + FreePicture
+			+ "tap JoinSelectWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 2\nitem lstEnters 0\nwait 3\nscreen\n"
+			+ "photo " + photo + "\nitem lstPictures 3\nwait 3\nitem lstFilters 2\ntap btnRotate\nscreen\ntap btnGenMyPicture\nwait 2\n"
+			+ "type Our Cat\ntap comPictureName/btnEditor\nscreen\nitem lstPictures 5\nwait 2\nscreen\nquit\n");
+		string[] screens = first.Split("--- screen ---").Skip(1).ToArray();
+		Assert.Contains("lblSltTitle GTextField \"My Photos\"", screens[0]);
+		Assert.Contains("lblPictureName GTextField \"Camera\"", screens[0]);
+		Assert.Contains("PictureEditorFrame UIPictureEditorFrame ctrlState=1", screens[1]);
+		Assert.Contains("CustomFilterItem UICustomFilterItem selected\n          imgDefault GImage\n          lblName GTextField \"Cubicle\"", screens[1]);
+		Assert.Contains("lblPictureName GTextField \"Our Cat\"", screens[2]);
+		Assert.Contains("SubscriptionWindow", screens[3]);
+		Assert.Single(Directory.GetFiles(Path.Combine(data, "Illustrate"), "*.jpg"));
+		Assert.Single(Directory.GetFiles(Path.Combine(data, "Brief"), "*.jpg"));
+
+		string again = PlayerRun.Run(data, Lobby + "item lstEnters 0\nwait 3\nscreen\ntap comPictureName/btnDelete\nwait 1\ntap btnConfirm\nwait 2\nscreen\nquit\n");
+		Assert.Contains("lblPictureName GTextField \"Our Cat\"", again.Split("--- screen ---")[1]);
+		Assert.Contains("lblPictureName GTextField \"Camera\"", PlayerRun.LastScreen(again));
+		Assert.DoesNotContain("Our Cat", PlayerRun.LastScreen(again));
+		Assert.Empty(Directory.GetFiles(Path.Combine(data, "Illustrate"), "*.jpg"));
+	}
+}
