@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // Issue 17: settings, rate us, the guide, notifications, own photo to jigsaw, through the player.
@@ -25,6 +27,51 @@ public class SettingsJobTests
 		Assert.Contains("btnAntiOff UISSBtnPurpleLite selected", screen);
 		Assert.Contains("btnChinese UISSBtnPurpleLite \"简体中文\" selected", screen);
 		Assert.DoesNotContain("btnSoundOn UISSBtnPurpleLite selected", screen);
+	}
+
+	// Rate us pops after a finished picture once 3 are finished. Prepared: a player who started the free Kitten
+	// (35 pieces, no rotation) and left; then, in their saved data, 2 pictures finished and 34 of its pieces in place.
+	static string PlayerBeforeTheThirdFinish()
+	{
+		string data = PlayerRun.NewDataFolder();
+		PlayerRun.Run(data, Lobby + FreePicture + "tap btnJoinPuzzle\nwait 4\ntap btnMenu\ntap frmMenus/btnBack\nwait 3\nquit\n");
+		string file = Path.Combine(data, "playerprefs.json");
+		var prefs = JsonNode.Parse(File.ReadAllText(file));
+		var career = JsonNode.Parse(((string)prefs["jigsaw_career"]).Substring(2));
+		career["completCnt"] = 2;
+		prefs["jigsaw_career"] = "s:" + career.ToJsonString();
+		var placed = Enumerable.Range(0, 34).Select(i => new { idx = i, anchorIdx = i, ort = 0 });
+		prefs["Replay_1001_CNT_35_True"] = "s:" + JsonSerializer.Serialize(new { cnt = 0, isRotated = true, dur = 60f, infos = placed });
+		File.WriteAllText(file, prefs.ToJsonString());
+		return data;
+	}
+
+	// continue the Kitten ("In progress"), bring the last piece from the tray to its place (bottom right), settle, back to the pictures
+	const string FinishKitten = "item lstEnters 1\nwait 3\nitem lstPack 0\nwait 3\nitem lstPictures 3\nwait 3\ntap btnJoinPuzzle\nwait 6\n"
+		+ "swipe 1820 930 1500 930\nswipe 1500 972 1500 108\nwait 3\ntap btnSettle\nwait 5\ntap btnExit\nwait 8\n";
+
+	[Fact]
+	public void RateUsAfterTheThirdFinishedPictureOpensTheStoreOrTheFeedbackMail()
+	{
+		string data = PlayerBeforeTheThirdFinish(), other = PlayerRun.NewDataFolder();
+		CopyFolder(data, other);
+
+		string five = PlayerRun.Run(data, Lobby + FinishKitten + "screen\nitem lstStar 4\ntap btnRate\nwait 1\nscreen\nquit\n");
+		Assert.Contains("RateUsWindow RateUsWindow", five.Split("--- screen ---")[1]);
+		Assert.Contains("[url] market://details?id=com.jigsaw.puzzle\n", five);
+		Assert.DoesNotContain("RateUsWindow", PlayerRun.LastScreen(five));
+
+		string three = PlayerRun.Run(other, Lobby + FinishKitten + "item lstStar 2\ntap btnRate\nwait 1\nscreen\ntap btnSendMail\nwait 1\nquit\n");
+		Assert.Contains("RateUsFrame UIRateUsFrame ctrlState=1", PlayerRun.LastScreen(three));
+		Assert.DoesNotContain("[url] market:", three);
+		Assert.Contains("[url] mailto:feedback@puzzle-support.example?subject=Jigsaw%20Puzzle%20Feedback", three);
+	}
+
+	static void CopyFolder(string from, string to)
+	{
+		Directory.CreateDirectory(to);
+		foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(dir.Replace(from, to));
+		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(f, f.Replace(from, to));
 	}
 
 	[Fact]

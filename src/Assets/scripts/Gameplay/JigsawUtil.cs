@@ -51,6 +51,7 @@ public static class JigsawUtil
         if (finished) {
             mdl.ClearReplayCache();
             MyCareerModel.inst.OnCompletOnce();
+            PictureSltOpWindow.Cache4PlayNewrecordEffect(id);
         } else if (mdl.NeedSave) {
             mdl.SaveReplayCache();
             mdl.NeedSave = false;
@@ -62,6 +63,11 @@ public static class JigsawUtil
         GameSltInfo.BackFromGame = true;
         GameBackDefSltInfo.FromSettle = finished;
         GameBackDefSltInfo.SetSltCacheWhenBack();
+        GuideUtil.CloseAllGuide();
+        if (finished) {
+            //结算幕布盖住切回大厅, 大厅建好后收起(GAME_CLOSE_SETTLE_CURTAIN)
+            Message.Send(MsgType.GAME_SHOW_SETTLE_CURTAIN);
+        }
 
         if (_frmPlay != null) {
             _frmPlay.Dispose();
