@@ -17,6 +17,7 @@ public class ViewTests
 		WinTool.RegisterWindows();
 		// what the start and the lobby window set up before these skins fill themselves
 		LoaderCluster.inst.Init(Core.inst);
+		new GameObject("JigsawKeyboard").AddComponent<JigsawKeyboard>();
 		MyCareerModel.inst.Init();
 		GameModel.inst.InitCfgInfo();
 		var missing = new System.Collections.Generic.List<string>();
@@ -35,6 +36,7 @@ public class ViewTests
 					&& f.GetValue(obj) == null)
 					missing.Add(t.Name + "." + f.Name);
 			}
+			obj.Dispose();
 		}
 		Assert.True(missing.Count == 0, string.Join("\n", missing));
 	}
