@@ -55,7 +55,7 @@ public static class PlayerRun
 		catch (Exception) { return false; }
 	}
 
-	static void EnsureServer()
+	public static void EnsureServer()
 	{
 		if (server != null || Answers()) return;
 		var psi = new ProcessStartInfo(dotnet);

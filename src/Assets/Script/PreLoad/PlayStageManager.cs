@@ -46,7 +46,7 @@ public class PlayStageManager : MonoBehaviour {
         Message.AddListener(MsgType.GAME_PLAY_SIZE_CHANGE, OnPlaySizeChange);
         Message.AddListener(MsgType.GAME_PLAY_POS_CHANGE, OnPlayPosChange);
         Message.AddListener(MsgType.GAME_PICTURE_BACK_TO_STAGE, OnPictureBack2Stage);
-        TimeManager.Add(30f, OnAutoSave);
+        TimeManager.Add(30f, OnAutoSave, true);
     }
 
     //通关

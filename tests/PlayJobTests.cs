@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using FairyGUI;
+using UnityEngine;
+using Xunit;
+
+// Issue 15: play a jigsaw through the player with touches, the in-game menu, saving and resuming, completion, roulette.
+public class PlayJobTests
+{
+	// the lobby, the pack "Cats & Dogs", its first picture (Kitten, free)
+	const string ToPicture = "wait 5\ntap btnJoinGame\nwait 8\nitem lstPack 1\nwait 3\nitem lstPictures 3\nwait 3\n";
+
+	// a piece as the game camera shows it (the player's "stage" print): screen centre, rotation, grid cell of the picture region it shows
+	record Piece(int x, int y, int rot, int col, int row)
+	{
+		public bool InTray => x >= 1720 && y >= 100 && y <= 980;
+		public bool IsBorder => col == 0 || row == 0 || col == Cfg.vCnt - 1 || row == Cfg.hCnt - 1;
+		public bool Neighbours(Piece o) => Math.Abs(col - o.col) + Math.Abs(row - o.row) == 1;
+		// its place: the picture fills the screen height left of the 200 px tray (UIPlayFrame.AdapateBorder, 888x640 board)
+		public (int x, int y) Target => ((int)Math.Round(Cfg.left + (col + 0.5f) * (Cfg.w / Cfg.vCnt) * Cfg.scale), (int)Math.Round((row + 0.5f) * (Cfg.h / Cfg.hCnt) * Cfg.scale));
+		public bool AtTarget => Math.Abs(x - Target.x) <= 2 && Math.Abs(y - Target.y) <= 2;
+	}
+
+	// the grid of a 35 piece jigsaw as the game ships it (rows counted from the bottom, as the uv)
+	static class Cfg
+	{
+		static readonly JsonNode cfg = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Jigsaw/35/cfg.json")));
+		public static readonly int w = (int)cfg["w"], h = (int)cfg["h"], vCnt = (int)cfg["vCnt"], hCnt = (int)cfg["hCnt"];
+		public static readonly float scale = 1080f / h, left = (1720 - 1080 * 888f / 640) / 2;
+	}
+
+	// the player, fed one command at a time; each call ends with a "stage" print
+	sealed class Session : IDisposable
+	{
+		readonly Process p;
+		public readonly StringBuilder all = new StringBuilder();
+		public List<Piece> pieces;
+
+		public Session(string data, string script)
+		{
+			PlayerRun.EnsureServer();
+			var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+			psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+			psi.ArgumentList.Add("--data");
+			psi.ArgumentList.Add(data);
+			p = Process.Start(psi);
+			Do(script);
+		}
+
+		public string Do(string commands)
+		{
+			p.StandardInput.Write(commands + "stage\n");
+			p.StandardInput.Flush();
+			var sb = new StringBuilder();
+			bool inStage = false;
+			pieces = new List<Piece>();
+			for (string line; (line = p.StandardOutput.ReadLine()) != null;)
+			{
+				sb.Append(line).Append('\n');
+				if (line == "--- stage ---") inStage = true;
+				else if (inStage && line == "--- end ---") break;
+				else if (inStage)
+				{
+					string[] a = line.Split(' ');
+					float u = float.Parse(a[4], System.Globalization.CultureInfo.InvariantCulture), v = float.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+					pieces.Add(new Piece(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), (int)Math.Round(u * Cfg.vCnt), (int)Math.Round(v * Cfg.hCnt)));
+				}
+			}
+			all.Append(sb);
+			Assert.True(inStage, "the player stopped:\n" + all);
+			return sb.ToString();
+		}
+
+		public Piece Top => pieces.Where(q => q.InTray).OrderByDescending(q => q.y).First();
+		public Piece Find(Piece q) => pieces.SingleOrDefault(o => o.col == q.col && o.row == q.row);
+
+		// a finger takes the piece (out of the tray: leftwards first), drags it to (x, y) and lets go
+		public Piece Drag(Piece q, int x, int y)
+		{
+			Do($"down {q.x} {q.y}\nmove {q.x - 40} {q.y}\nmove {q.x - 80} {q.y}\nmove {x} {y}\nup\nwait 0.5\n");
+			return Find(q);
+		}
+
+		public Piece Place(Piece q) => Drag(q, q.Target.x, q.Target.y);
+
+		public void Dispose()
+		{
+			p.StandardInput.Write("quit\n");
+			p.StandardInput.Close();
+			p.StandardOutput.ReadToEnd();
+			if (!p.WaitForExit(60000)) p.Kill(true);
+		}
+	}
+
+	// the top left cell of the board, or the one beside it for the piece that belongs there
+	static (int x, int y) WrongPlace(Piece q) => new Piece(0, 0, 0, q.col == 0 && q.row == Cfg.hCnt - 1 ? 1 : 0, Cfg.hCnt - 1).Target;
+
+	static int Coins(string printed) => int.Parse(Regex.Matches(PlayerRun.LastScreen(printed), "lblCoinCnt \\w+ \"(\\d+)\"").Last().Groups[1].Value);
+
+	static int Holders(string printed) => Regex.Matches(PlayerRun.LastScreen(printed), "PieceHolder UIPieceHolder").Count;
+
+	// every piece from the top of the tray to its place (the last one makes them all fade), then the exit button
+	static void PlayToTheEnd(Session s)
+	{
+		for (int n = 0; n < 35 && s.pieces.Any(q => q.InTray); n++)
+			Assert.True(s.Place(s.Top)?.AtTarget ?? n == 34);
+		string end = PlayerRun.LastScreen(s.Do("wait 8\nscreen\n"));
+		Assert.Contains("btnSettle GButton", end);
+		Assert.Contains("frmPieceList UIPlayOpBar ctrlState=2", end);
+	}
+
+	[Fact]
+	public void PiecesGoFromTheTrayToTheirPlace_TapRotates_NeighboursJoin_AWrongPlaceStaysLoose()
+	{
+		using var s = new Session(PlayerRun.NewDataFolder(), ToPicture + "tap btnRotate\ntap btnJoinPuzzle\nwait 5\n");
+		Assert.Equal(35, Holders(s.Do("screen\n")));
+
+		// each piece to its place, turned up by taps (a quarter turn clockwise each), until two neighbours lie there
+		var placed = new List<Piece>();
+		while (!placed.Any(a => placed.Any(a.Neighbours)))
+		{
+			Piece q = s.Place(s.Top);
+			for (int i = 0; i < 3 && q.rot != 0; i++)
+			{
+				s.Do($"down {q.x} {q.y}\nup\nwait 0.5\n");
+				Piece turned = s.Find(q);
+				Assert.Equal((q.rot + 270) % 360, turned.rot);
+				q = turned;
+			}
+			Assert.True(q.AtTarget && q.rot == 0, q.ToString());
+			placed.Add(q);
+		}
+		Assert.DoesNotContain("FullGuideWindow", PlayerRun.LastScreen(s.Do("screen\n")));
+
+		// the neighbours make one block: dragging one moves the other
+		Piece a = placed.First(p => placed.Any(p.Neighbours)), b = placed.First(a.Neighbours);
+		Piece a2 = s.Drag(a, a.col < Cfg.vCnt / 2 ? a.x + 300 : a.x - 300, a.y), b2 = s.Find(b);
+		Assert.False(a2.AtTarget);
+		Assert.Equal((a2.x - a.x, a2.y - a.y), (b2.x - b.x, b2.y - b.y));
+
+		// a piece dropped where it does not belong stays there, loose, and can be taken again
+		Piece c = s.Top;
+		Piece c2 = s.Drag(c, WrongPlace(c).x, WrongPlace(c).y);
+		Assert.False(c2.InTray || c2.AtTarget);
+		s.Do("wait 2\n");
+		Assert.Equal(c2, s.Find(c));
+		Assert.NotEqual(c2, s.Drag(c2, c2.x, c2.y - 400));
+	}
+
+	// the rule of the trays: a player without ads (here by the game's developer switch) gets a second tray with a fifth of the pieces
+	[Fact]
+	public void APlayerWithoutAdsGetsASecondTrayWithAFifthOfThePieces()
+	{
+		EngineHost.Init(PlayerRun.NewDataFolder());
+		UI.UITool.UI_DIR = "UI/";
+		WinTool.RegisterWindows();
+		MyCareerModel.inst.Init();
+		GameModel.inst.InitCfgInfo();
+		RecordModel.inst.InitRecord();
+		try
+		{
+			IAPCenter.inst.DevSetNoAd(true);
+			TexPool.inst.texIllumate = new Texture2D(200, 144, TextureFormat.RGBA32, false);
+			JigsawUtil.JoinGame(new PictureInfo { id = 987002, file = "tray.jpg" }, false, PIECE_CNT.CNT_35);
+			EngineHost.Frames(3);
+			var bar = (UI.GamePlay.UIPlayOpBar)UIHost.Find("frmPieceList");
+			Assert.Equal(1, bar.ctrlState.selectedIndex);
+			Assert.True(bar.comDeputyList.visible);
+			Assert.Equal(7, bar.comDeputyList.lstHolder.numChildren);
+			Assert.Equal(28, bar.comMainList.lstHolder.numChildren);
+			JigsawUtil.ExistGame();
+			EngineHost.Frames(2);
+		}
+		finally
+		{
+			IAPCenter.inst.DevSetNoAd(false);
+		}
+	}
+
+	[Fact]
+	public void TheMenuFiltersBorders_SweepsBack_Previews_AndGoesBackToTheLobby()
+	{
+		using var s = new Session(PlayerRun.NewDataFolder(), ToPicture + "tap btnJoinPuzzle\nwait 5\n");
+		Piece placed = s.Place(s.Top), top = s.Top, loose = s.Drag(top, WrongPlace(top).x, WrongPlace(top).y);
+		Assert.True(placed.AtTarget);
+		Assert.False(loose.InTray || loose.AtTarget);
+
+		string menu = s.Do("tap btnMenu\nscreen\n");
+		Assert.Contains("frmMenus UIInGameMenuFrame", PlayerRun.LastScreen(menu));
+		Assert.Equal(33, Holders(menu));
+
+		// border pieces only, then all again
+		int borderOnBoard = new[] { placed, loose }.Count(q => q.IsBorder);
+		string border = s.Do("tap btnBorder\nwait 1\nscreen\n");
+		Assert.Equal(20 - borderOnBoard, Holders(border));
+		Assert.All(s.pieces.Where(q => q.InTray), q => Assert.True(q.IsBorder));
+		Assert.Equal(33, Holders(s.Do("tap btnMenu\ntap btnBorder\nwait 1\nscreen\n")));
+
+		// loose pieces on the board fly back to the tray
+		Assert.Equal(35, Holders(s.Do("tap btnMenu\ntap btnSweep\nwait 3\nscreen\n")));
+		Assert.All(s.pieces, q => Assert.True(q.x >= 1720));
+
+		string preview = PlayerRun.LastScreen(s.Do("tap btnMenu\ntap btnPreview\nscreen\n"));
+		Assert.Contains("imgPreview GLoader", preview);
+
+		// back to the lobby's picture list; the guide is gone, the picture is marked to continue
+		string lobby = PlayerRun.LastScreen(s.Do("tap btnMenu\ntap btnBack\nwait 3\nscreen\n"));
+		Assert.StartsWith("MainFrameHolder", lobby);
+		Assert.Contains("PictureSltOpWindow", lobby);
+		Assert.DoesNotContain("FullGuideWindow", lobby);
+		Assert.Matches("comContinue UIContinueMark\n +lblPieceCnt GTextField \"35\"", lobby);
+		Assert.Empty(s.pieces);
+
+		// the back-to-lobby interstitial, loaded meanwhile, shows as the next game starts
+		Assert.DoesNotContain("HandleInterstitialOpened", s.all.ToString());
+		string again = s.Do("item lstPictures 3\nwait 3\ntap btnJoinPuzzle\nwait 5\n");
+		Assert.Contains("[log] HandleInterstitialOpened event received", again);
+		Assert.Contains("[log] HandleInterstitialClosed event received", again);
+	}
+
+	[Fact]
+	public void TheGameSavesEvery30sAndOnLeaving_AndResumingRestoresThePlacedPieces()
+	{
+		string data = PlayerRun.NewDataFolder();
+		var placed = new List<Piece>();
+		// a piece before the first auto-save, one after it; the player is then stopped without leaving the game
+		using (var s = new Session(data, ToPicture + "tap btnJoinPuzzle\nwait 5\n"))
+		{
+			placed.Add(s.Place(s.Top));
+			s.Do("wait 30\n");
+			placed.Add(s.Place(s.Top));
+			s.Do("wait 30\n");
+		}
+		// resumed: both where they were; a third piece, then back to the lobby
+		using (var s = new Session(data, ToPicture + "tap btnJoinPuzzle\nwait 5\n"))
+		{
+			Assert.All(placed, q => Assert.Equal(q, s.Find(q)));
+			Assert.Equal(33, Holders(s.Do("screen\n")));
+			placed.Add(s.Place(s.Top));
+			s.Do("tap btnMenu\ntap btnBack\nwait 3\n");
+		}
+		using (var s = new Session(data, ToPicture + "tap btnJoinPuzzle\nwait 5\n"))
+		{
+			Assert.All(placed, q => Assert.Equal(q, s.Find(q)));
+			Assert.Equal(32, Holders(s.Do("screen\n")));
+		}
+	}
+
+	[Fact]
+	public void CompletionSettlesWithCoinsAndVideo_KeepsTheRecord_AndMarksThePictureFinished()
+	{
+		string data = PlayerRun.NewDataFolder();
+		using (var s = new Session(data, ToPicture + "tap btnJoinPuzzle\nwait 5\n"))
+		{
+			PlayToTheEnd(s);
+			string settle = PlayerRun.LastScreen(s.Do("tap btnSettle\nwait 1\nscreen\n"));
+			Assert.Contains("SettleCurtainWindow", settle);
+			Assert.Contains("lblCoin GTextField \"5\"", settle);
+			Assert.Contains("SettleFrame UISettleFrame ctrlState=1", PlayerRun.LastScreen(s.Do("wait 4\nscreen\n")));
+
+			// the settle video adds 25; the curtain covers the way back to the picture list, which marks the new record
+			string curtain = s.Do("tap btnMore\nwait 2\nscreen\n");
+			Assert.Contains("HandleRewardBasedVideoRewarded", curtain);
+			Assert.Matches("^MainFrameHolder(.|\n)*\nSettleCurtainWindow SettleCurtainWindow\n  SettleCurtainFrame", PlayerRun.LastScreen(curtain));
+			string back = s.Do("wait 2\nscreen\n"), list = PlayerRun.LastScreen(back);
+			Assert.Matches("comNewRecord UINewRecordIcon ctrlRotate=1\n +lblPieceCnt GTextField \"[^\"]*35[^\"]*\"", list);
+			Assert.Equal(125 + 5 + 25, Coins(back));
+			Assert.DoesNotContain("SettleWindow", list);
+			Assert.DoesNotContain("SettleCurtainWindow", list);
+		}
+		// after a restart (past the subscription offer a player with a finished jigsaw gets): the coins, the "Finished" tile in the lobby, the record mark
+		string again = PlayerRun.Run(data, "wait 5\ntap btnJoinGame\nwait 8\ntap SubscriptionWindow/btnClose\nwait 1\nscreen\nitem lstPack 1\nwait 3\nscreen\nquit\n");
+		Assert.Contains("lblPackName GTextField \"Finished\"", again);
+		Assert.Equal(155, Coins(again));
+		Assert.Matches("comNewRecord UINewRecordIcon ctrlRotate=1\n +lblPieceCnt GTextField \"[^\"]*35", PlayerRun.LastScreen(again));
+	}
+
+	[Fact]
+	public void AfterCompletionTheRouletteSpinGrantsAWeightedReward()
+	{
+		using var s = new Session(PlayerRun.NewDataFolder(), ToPicture + "tap btnJoinPuzzle\nwait 5\n");
+		PlayToTheEnd(s);
+		Assert.Contains("btnSpinCom UIRouletteEnterCom", PlayerRun.LastScreen(s.Do("screen\n")));
+		Assert.Contains("RouletteWindow", PlayerRun.LastScreen(s.Do("tap btnSpinCom\nwait 1\nscreen\n")));
+		string spun = s.Do("tap btnStartRoulette\nwait 5\nscreen\n");
+		Assert.Contains("HandleRewardBasedVideoRewarded", spun);
+		Assert.DoesNotContain("RouletteWindow", PlayerRun.LastScreen(spun));
+		int coins = Coins(s.Do("tap btnSettle\nwait 5\ntap btnNoThinks\nwait 3\nscreen\n"));
+		Assert.Contains(coins - 125 - 5, new[] { 10, 15, 25, 30, 50, 100 });
+	}
+}
