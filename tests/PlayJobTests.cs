@@ -294,4 +294,16 @@ public class PlayJobTests
 		int coins = Coins(s.Do("tap btnSettle\nwait 5\ntap btnNoThinks\nwait 3\nscreen\n"));
 		Assert.Contains(coins - 125 - 5, new[] { 10, 15, 25, 30, 50, 100 });
 	}
+
+	// Issue 13, point 5: once the story picture is finished, choosing it again shows its story as the server tells it
+	[Fact]
+	public void AFinishedStoryPictureShowsItsStoryFromTheServer()
+	{
+		using var s = new Session(PlayerRun.NewDataFolder(), "wait 5\ntap btnJoinGame\nwait 8\ntap ThemeDetailItem/PackItem\nwait 2\nitem lstPictures 3\nwait 2\n"
+			+ "tap UnlockPictureWindow/btnBuy\nwait 4\ntap btnJoinPuzzle\nwait 5\n");
+		PlayToTheEnd(s);
+		string story = PlayerRun.LastScreen(s.Do("tap btnSettle\nwait 5\ntap btnNoThinks\nwait 6\nitem lstPictures 3\nwait 2\nitem lstPictures 3\nwait 3\nscreen\n"));
+		Assert.Contains("StoryFrame UIStoryFrame ctrlState=0", story);
+		Assert.Contains("lblStory GLabel \"Once upon a time a clever fox lived at the edge of the wood.\"", story);
+	}
 }
