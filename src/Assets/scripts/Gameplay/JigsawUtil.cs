@@ -63,7 +63,6 @@ public static class JigsawUtil
         GameSltInfo.BackFromGame = true;
         GameBackDefSltInfo.FromSettle = finished;
         GameBackDefSltInfo.SetSltCacheWhenBack();
-        GuideUtil.CloseAllGuide();
         if (finished) {
             //结算幕布盖住切回大厅, 大厅建好后收起(GAME_CLOSE_SETTLE_CURTAIN)
             Message.Send(MsgType.GAME_SHOW_SETTLE_CURTAIN);
