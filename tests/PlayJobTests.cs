@@ -44,12 +44,7 @@ public class PlayJobTests
 
 		public Session(string data, string script)
 		{
-			PlayerRun.EnsureServer();
-			var psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-			psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
-			psi.ArgumentList.Add("--data");
-			psi.ArgumentList.Add(data);
-			p = Process.Start(psi);
+			p = Process.Start(PlayerRun.PlayerStart(data));
 			Do(script);
 		}
 

@@ -20,12 +20,8 @@ public static class PlayerRun
 	// what the player printed (standard output, then standard error) for the commands, one a line; args: more player options (--screen WxH)
 	public static string Run(string dataFolder, string script, params string[] args)
 	{
-		EnsureServer();
-		var psi = new ProcessStartInfo(dotnet) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
-		psi.ArgumentList.Add("--data");
-		psi.ArgumentList.Add(dataFolder);
-		foreach (string a in args) psi.ArgumentList.Add(a);
+		ProcessStartInfo psi = PlayerStart(dataFolder, args);
+		psi.RedirectStandardError = true;
 		using Process p = Process.Start(psi);
 		var output = p.StandardOutput.ReadToEndAsync();
 		var error = p.StandardError.ReadToEndAsync();
@@ -33,6 +29,18 @@ public static class PlayerRun
 		p.StandardInput.Close();
 		if (!p.WaitForExit(300000)) p.Kill(true);
 		return output.Result + error.Result;
+	}
+
+	// the player on a data folder, its standard input and output taken by the caller; the server stand-in answers first
+	public static ProcessStartInfo PlayerStart(string dataFolder, params string[] args)
+	{
+		EnsureServer();
+		var psi = new ProcessStartInfo(dotnet) { RedirectStandardInput = true, RedirectStandardOutput = true };
+		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+		psi.ArgumentList.Add("--data");
+		psi.ArgumentList.Add(dataFolder);
+		foreach (string a in args) psi.ArgumentList.Add(a);
+		return psi;
 	}
 
 	// the last printed screen
@@ -55,7 +63,7 @@ public static class PlayerRun
 		catch (Exception) { return false; }
 	}
 
-	public static void EnsureServer()
+	static void EnsureServer()
 	{
 		if (server != null || Answers()) return;
 		var psi = new ProcessStartInfo(dotnet);
