@@ -244,6 +244,9 @@ public class PlayJobTests
 		{
 			Assert.All(placed, q => Assert.Equal(q, s.Find(q)));
 			Assert.Equal(32, Holders(s.Do("screen\n")));
+			// a restored piece is on the board, and a finger takes it from there
+			Piece restored = placed[0];
+			Assert.NotEqual(restored, s.Drag(restored, restored.x, restored.y > 540 ? restored.y - 300 : restored.y + 300));
 		}
 	}
 

@@ -15,8 +15,8 @@ public enum PIECE_CNT
 
 public enum PIECE_STATE
 {
+    STAGE,  // 在舞台上 (缓存恢复的块不经过列表, 默认在舞台上)
     UI,     // 在列表里
-    STAGE,  // 在舞台上
 }
 
 /// <summary>
