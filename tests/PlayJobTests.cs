@@ -212,8 +212,8 @@ public class PlayJobTests
 		Assert.Matches("comContinue UIContinueMark\n +lblPieceCnt GTextField \"35\"", lobby);
 		Assert.Empty(s.pieces);
 
-		// the back-to-lobby interstitial, loaded meanwhile, shows as the next game starts
-		Assert.DoesNotContain("HandleInterstitialOpened", s.all.ToString());
+		// the game-start interstitial, loaded when the ads start, showed as this game started; loaded again as it closed, it shows as the next game starts
+		Assert.Single(Regex.Matches(s.all.ToString(), "HandleInterstitialOpened"));
 		string again = s.Do("item lstPictures 3\nwait 3\ntap btnJoinPuzzle\nwait 5\n");
 		Assert.Contains("[log] HandleInterstitialOpened event received", again);
 		Assert.Contains("[log] HandleInterstitialClosed event received", again);
@@ -271,6 +271,8 @@ public class PlayJobTests
 			Assert.Equal(125 + 5 + 25, Coins(back));
 			Assert.DoesNotContain("SettleWindow", list);
 			Assert.DoesNotContain("SettleCurtainWindow", list);
+			// the first return to the lobby after a finished jigsaw: the sign-in pops
+			Assert.Contains("SignWindow SignWindow", PlayerRun.LastScreen(s.Do("tap btnBack\nwait 3\nscreen\n")));
 		}
 		// after a restart (past the subscription offer a player with a finished jigsaw gets): the coins, the "Finished" tile in the lobby, the record mark
 		string again = PlayerRun.Run(data, "wait 5\ntap btnJoinGame\nwait 8\ntap SubscriptionWindow/btnClose\nwait 1\nscreen\nitem lstPack 1\nwait 3\nscreen\nquit\n");

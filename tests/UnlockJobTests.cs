@@ -56,6 +56,22 @@ public class UnlockJobTests
 		Assert.Contains("JoinSelectWindow", again);
 		Assert.DoesNotContain("UnlockPictureWindow", again);
 		Assert.Equal(125 - lion, Coins(again));
+
+		// The Fox Story bought too: for Tiger even two videos are too few, so the first one offers the second for its coins, not "unlock now"
+		int fox = Price("The Fox Story");
+		Assert.True(125 - lion - fox + 25 + 30 < tiger);
+		string video = PlayerRun.LastScreen(PlayerRun.Run(data, Lobby + "item lstPack 0\nwait 2\n" + Pick(3) + "tap btnBuy\nwait 4\ntap JoinSelectWindow/btnClose\nwait 1\n"
+			+ "tap btnBack\nwait 2\ntap DailyFreeWindow/btnClose\nwait 1\n" + CatsAndDogs + Tiger + "tap btnVideo\nwait 2\nscreen\nquit\n"));
+		Assert.Contains("lblUnlockTips GTextField \"Watch again for 30 coins\"", video);
+		Assert.Equal(125 - lion - fox, Coins(video));
+	}
+
+	[Fact]
+	public void AFreshPlayerStarts140PiecesByVideoAtOnce()
+	{
+		string screen = PlayerRun.LastScreen(PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby + CatsAndDogs
+			+ "item lstPictures 3\nwait 4\nitem lstPieceCnt 2\ntap btnVideoStart\nwait 3\nscreen\nquit\n"));
+		Assert.Equal(140, Pieces(screen));
 	}
 
 	[Fact]

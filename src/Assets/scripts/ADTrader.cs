@@ -37,6 +37,11 @@ public class ADTrader
             }
             _dictScene[scene.name] = lst;
         }
+        //各场景的单元先加载一次; banner 加载即展示, 由游戏内自己加载
+        foreach (var unit in _lstUnit)
+        {
+            if (!(unit is IBanner)) unit.LoadAd();
+        }
     }
 
     public void Load(AdSceneName scene)

@@ -108,6 +108,8 @@ namespace Ad
             if (_curState != AD_UNIT_STATE.CLOSED)
             {
                 _curState = AD_UNIT_STATE.NONE;
+                //关闭后加载下一个(banner 关闭时仍在展示)
+                if (!(this is IBanner)) LoadAd();
             }
             var callee = _calleeClose;
             _calleeClose = null;

@@ -21,7 +21,7 @@ public static class AdLabor
     private static bool _skipNextItst = false;
 
     /// <summary>
-    /// 解锁时看完第一次视频: 金币够了就得金币后回到解锁, 不够则提示再看一次立即解锁
+    /// 解锁时看完第一次视频: 金币够了就得金币后回到解锁, 再看一次能够时提示再看一次立即解锁, 否则再看一次得金币
     /// </summary>
     public static void OnCoinAchieve1st4Unlock(COIN_IN ch)
     {
@@ -32,7 +32,8 @@ public static class AdLabor
         }
         else
         {
-            WindowManager.Open(WindowId.VIDEO_ONE_MORE_TIME, GameOutputDef.VIDEO_OUT, true, ch);
+            bool unlockNext = GameModel.inst.coin + GameOutputDef.VIDEO_OUT + GameOutputDef.VIDEO_ONE_MORE_TIME >= info.coin;
+            WindowManager.Open(WindowId.VIDEO_ONE_MORE_TIME, GameOutputDef.VIDEO_OUT, unlockNext, ch);
         }
     }
 
