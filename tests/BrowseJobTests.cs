@@ -78,6 +78,16 @@ public class BrowseJobTests
 		Assert.Equal(2, Regex.Matches(s[6], "PictureItemAnm UIPictureItemAnm").Count);
 	}
 
+	// Issue 22: the pack wall fills the height under the title bar; with two lines of "My Jigsaws" tiles a swipe up
+	// scrolls it, and the last theme's first pack (Water) lies well inside the screen for a finger
+	[Fact]
+	public void ASwipeUpScrollsThePackWallToTheLastThemesPacks()
+	{
+		string screen = PlayerRun.LastScreen(PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby + PickFree
+			+ "swipe 600 200 600 600\nwait 2\ndown 300 150\nup\nwait 2\nscreen\nquit\n"));
+		Shows(screen, "PictureSltOpWindow PictureSltOpWindow", Title("Water"));
+	}
+
 	[Fact]
 	public void ACollectedPictureStaysInTheCollection()
 	{

@@ -41,10 +41,12 @@ public class PlayJobTests
 		readonly Process p;
 		public readonly StringBuilder all = new StringBuilder();
 		public List<Piece> pieces;
+		// the piece grid the stage print is read with (columns, rows)
+		public (int v, int h) grid = (Cfg.vCnt, Cfg.hCnt);
 
-		public Session(string data, string script)
+		public Session(string data, string script, params string[] args)
 		{
-			p = Process.Start(PlayerRun.PlayerStart(data));
+			p = Process.Start(PlayerRun.PlayerStart(data, args));
 			Do(script);
 		}
 
@@ -64,7 +66,7 @@ public class PlayJobTests
 				{
 					string[] a = line.Split(' ');
 					float u = float.Parse(a[4], System.Globalization.CultureInfo.InvariantCulture), v = float.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
-					pieces.Add(new Piece(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), (int)Math.Round(u * Cfg.vCnt), (int)Math.Round(v * Cfg.hCnt)));
+					pieces.Add(new Piece(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), (int)Math.Round(u * grid.v), (int)Math.Round(v * grid.h)));
 				}
 			}
 			all.Append(sb);
@@ -176,6 +178,23 @@ public class PlayJobTests
 		{
 			IAPCenter.inst.DevSetNoAd(false);
 		}
+	}
+
+	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game shows its tray pieces, and one goes to its place
+	[Fact]
+	public void OnATabletTheTrayIsOnTheScreen_AndAPieceGoesToItsPlace()
+	{
+		using var s = new Session(PlayerRun.NewDataFolder(), "", "--screen", "1440x1080");
+		s.grid = (18, 16);
+		s.Do(ToPicture + "item lstPieceCnt 3\nwait 1\ntap btnJoinPuzzle\nwait 5\n");
+		Assert.NotEmpty(s.pieces);
+		Assert.All(s.pieces, o => Assert.InRange(o.x, 1240, 1440));
+
+		// its place: the 2000x1440 picture at 1080/1440 from the left of the board (732x640 at 1080/640, centred left of the tray)
+		Piece q = s.pieces.OrderBy(o => o.col).First();
+		(int x, int y) target = ((int)Math.Round(2.375 + (q.col + 0.5) * 2000 / 18 * 0.75), (int)Math.Round((q.row + 0.5) * 1440 / 16 * 0.75));
+		Piece placed = s.Drag(q, target.x, target.y);
+		Assert.Equal(target, (placed.x, placed.y));
 	}
 
 	[Fact]

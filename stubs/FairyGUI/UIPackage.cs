@@ -249,6 +249,11 @@ namespace FairyGUI
 					(c._gears ??= new List<Action>()).Add(gear);
 					gear();
 				}
+				// relations to the parent (target=""), the side pairs the views use
+				foreach (XElement re in ce.Elements("relation"))
+					foreach (string pair in ((string)re.Attribute("sidePair")).Split(','))
+						child.AddRelation(com, pair == "right-right" ? RelationType.Right_Right
+							: pair == "height-height" ? RelationType.Height : throw new Exception("FairyGUI: relation not supported: " + pair));
 				com.AddChild(child);
 			}
 
