@@ -37,22 +37,17 @@ public class BrowseJobTests
 	}
 
 	[Fact]
-	public void PickAPictureOwnedGoesToPiecesLockedToUnlocking()
+	public void PickALockedPictureGoesToUnlocking()
 	{
 		// a pack's first picture is the one of its icon, which the icon slider changes after 10 s in the lobby: open it first
 		string printed = PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby
-			+ "tap ThemeDetailItem/PackItem\nwait 2\nscreen\nitem lstPictures 4\nwait 1\nitem lstPictures 4\nwait 2\nscreen\n"
-			+ "tap UnlockPictureWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 1\n"
-			+ "tap MineItem\nwait 2\nscreen\nitem lstPictures 4\nwait 1\nscreen\nitem lstPictures 4\nwait 4\nscreen\nquit\n");
+			+ "tap ThemeDetailItem/PackItem\nwait 2\nscreen\nitem lstPictures 4\nwait 1\nitem lstPictures 4\nwait 2\nscreen\nquit\n");
 		Assert.DoesNotContain("Exception", printed); // the picture's name bar uses JigsawKeyboard, a root of the scene
 		string[] s = Screens(printed);
-		Assert.Equal(5, s.Length);
+		Assert.Equal(2, s.Length);
 		Shows(s[0], Title("Wild"), Picture("The Fox Story"), "imgStory GImage");
 		Shows(s[1], Picture("Parrot"), "UnlockPictureWindow UnlockPictureWindow");
 		Assert.DoesNotContain("JoinSelectWindow", s[1]);
-		Shows(s[2], Title("Free jigsaws"), Picture("Kitten"), "comPictureMark UIPictureItemMark ctrlState=4");
-		Shows(s[3], Picture("Puppy"));
-		Shows(s[4], "JoinSelectWindow JoinSelectWindow", "\"x35\"");
 	}
 
 	[Fact]

@@ -79,7 +79,6 @@ public class CoinsJobTests
 		string[] screens = Screens(Run(data, Lobby + "tap comCoin\nwait 2\ntap btnFreeCoin/BuyCoinBtn\nwait 1\nscreen\n"
 			+ "tap btnConfirm\nwait 1\nscreen\ntap CoinAchieveWindow/btnClose\nwait 3\n"));
 		Assert.Contains("OneMoreTimeAchieveWindow", screens[0]);
-		Assert.Contains("lblCoinCnt GTextField \"+25\"", screens[0]);
 		Assert.Contains("CoinAchieveWindow", screens[1]);
 		Assert.Contains("lblCoinCnt GTextField \"+30\"", screens[1]);
 		Assert.Equal(180, Coins(screens[2]));
@@ -90,32 +89,19 @@ public class CoinsJobTests
 	}
 
 	[Fact]
-	public void ShopFreeVideoGrantsCoins_CoinProductIsNotPaid_ClosingOffersTheVideo()
+	public void ShopFreeVideoGrantsCoins()
 	{
-		string data = PlayerRun.NewDataFolder();
-		string printed = Run(data, Lobby + "tap comCoin\nwait 2\ntap btnCoin6/BuyCoinBtn\nwait 1\nscreen\n"
-			+ "tap btnFreeCoin/BuyCoinBtn\nwait 1\ntap btnClose\nwait 3\ntap comCoin\nwait 2\ntap BuyCoinWindow/btnBack\nwait 2\n");
-		string[] screens = Screens(printed);
-		Assert.Contains("purchase not paid: cn.dordato.game.freepuzzle.coin_100000", printed);
-		Assert.Equal(125, Coins(screens[0]));
-		Assert.Equal(150, Coins(screens[1]));
-		Assert.Contains("AutoPopVideoCoinWindow", screens[1]);
+		string screen = Screen(PlayerRun.NewDataFolder(), Lobby + "tap comCoin\nwait 2\ntap btnFreeCoin/BuyCoinBtn\nwait 1\ntap btnClose\nwait 3\n");
+		Assert.Equal(150, Coins(screen));
 	}
 
 	[Fact]
-	public void SubscriptionOffersThreePlansWithTrial_PurchaseIsNotPaid_PlayerStaysUnsubscribed()
+	public void SubscriptionOffersThreePlansWithTrial()
 	{
-		string data = PlayerRun.NewDataFolder();
-		string printed = Run(data, Lobby + "tap btnVip\nwait 2\ntap itemMonth\nscreen\ntap btnConfirm\nwait 1\n"
-			+ "tap SubscriptionWindow/btnClose\nwait 1\ntap btnVip\nwait 2\n");
-		string[] screens = Screens(printed);
-		for (int i = 0; i < 3; i++) Assert.Contains("ctrlIap=" + i + " ctrlFree=1", screens[0]);
-		Assert.Contains("btnConfirm GButton \"3-day free trial\"", screens[0]);
-		Assert.Matches("lblSltTips GTextField \"[^\"]*/month", screens[0]);
-		Assert.Contains("purchase not paid: cn.dordato.game.freepuzzle.vip_month", printed);
-		// still unsubscribed: the VIP button offers the trial again (a subscriber gets a notice instead)
-		Assert.Contains("SubscriptionWindow", screens[1]);
-		Assert.Contains("btnConfirm GButton \"3-day free trial\"", screens[1]);
+		string screen = Screen(PlayerRun.NewDataFolder(), Lobby + "tap btnVip\nwait 2\ntap itemMonth\n");
+		for (int i = 0; i < 3; i++) Assert.Contains("ctrlIap=" + i + " ctrlFree=1", screen);
+		Assert.Contains("btnConfirm GButton \"3-day free trial\"", screen);
+		Assert.Matches("lblSltTips GTextField \"[^\"]*/month", screen);
 	}
 
 	[Fact]

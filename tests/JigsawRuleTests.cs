@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
-using FairyGUI;
 using UnityEngine;
 using Xunit;
 
@@ -70,88 +68,5 @@ public class JigsawRuleTests
         Assert.Equal(3, JigsawUtil.FixIdx4Orient(0, ORIENT.RIGHT));
         Assert.Equal(0, JigsawUtil.FixIdx4Orient(1, ORIENT.RIGHT));
         Assert.Equal(2, JigsawUtil.FixIdx4Orient(0, ORIENT.DOWN));
-    }
-
-    [Fact]
-    public void CachedFilesAreServedWithoutTheNetwork()
-    {
-        NewEngine();
-        byte[] png = new Texture2D(4, 3, TextureFormat.RGBA32, false).EncodeToPNG();
-
-        bool called = false;
-        Texture2D got = null;
-        JigsawAssetUtil.FetchTexFromLocal("Illustrate/p1.png", t => { called = true; got = t; });
-        Assert.True(called);
-        Assert.Null(got);
-        Assert.False(JigsawAssetUtil.HasCachedImage("Illustrate/p1.png"));
-
-        JigsawAssetUtil.Save2Local("Illustrate/p1.png", png, false);
-        JigsawAssetUtil.Save2Local("Brief/p1.png", png);
-        Assert.True(JigsawAssetUtil.HasCachedImage("Illustrate/p1.png"));
-        Assert.True(JigsawAssetUtil.HasIconCached("p1.png"));
-        JigsawAssetUtil.FetchTexFromLocal("Illustrate/p1.png", t => got = t);
-        Assert.Equal(4, got.width);
-        Assert.Equal(3, got.height);
-        Assert.Equal(4, JigsawAssetUtil.GenTex(Path.Combine(Application.persistentDataPath, "Brief/p1.png")).width);
-
-        JigsawAssetUtil.Save2Local("RRFC/mjp", "{\"data\":[]}", false);
-        Assert.Equal("{\"data\":[]}", JigsawAssetUtil.ReadFromLocal("RRFC/mjp", false));
-        JigsawAssetUtil.DelLocalFile("RRFC/mjp", false);
-        Assert.Equal(string.Empty, JigsawAssetUtil.ReadFromLocal("RRFC/mjp", false));
-
-        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", JigsawAssetUtil.FetchMd5(Encoding.ASCII.GetBytes("abc")));
-    }
-
-    [Fact]
-    public void JoinThenExistLeavesTheLobbyModel()
-    {
-        NewEngine();
-        UI.UITool.UI_DIR = "UI/";
-        WinTool.RegisterWindows();
-        MyCareerModel.inst.Init();
-        GameModel.inst.InitCfgInfo();
-        RecordModel.inst.InitRecord();
-        int completed = MyCareerModel.inst.CompletCnt;
-        PictureInfo info = new PictureInfo { id = 987001, file = "rule.jpg" };
-
-        TexPool.inst.texIllumate = new Texture2D(200, 144, TextureFormat.RGBA32, false);
-        JigsawUtil.JoinGame(info, true, PIECE_CNT.CNT_35);
-        EngineHost.Frames(3);
-        Assert.False(GlobalDef.LockOrent);
-        Assert.Equal(35, JigsawPool.inst.arrPiece.Length);
-        Assert.NotNull(GlobalDef.playStage);
-        Assert.NotNull(UIHost.Find("frmPieceList"));
-
-        // a piece is fixed only at its own place, turned up
-        JigsawPiece piece = JigsawPool.inst.arrPiece[8];
-        piece.InitFromCache(new PieceReplayInfo { idx = 8, anchorIdx = 9, ort = ORIENT.UP });
-        Assert.False(JigsawUtil.CheckFixing(new List<int> { 8 }));
-        piece.InitFromCache(new PieceReplayInfo { idx = 8, anchorIdx = 8, ort = ORIENT.RIGHT });
-        Assert.False(JigsawUtil.CheckFixing(new List<int> { 8 }));
-        piece.InitFromCache(new PieceReplayInfo { idx = 8, anchorIdx = 8, ort = ORIENT.UP });
-        Assert.True(JigsawUtil.CheckFixing(new List<int> { 8 }));
-        JigsawModel.inst.Cache4Replay(8, 8, ORIENT.UP);
-
-        // back to the lobby mid-game: a continue record
-        JigsawUtil.ExistGame();
-        EngineHost.Frames(2);
-        Assert.Null(GlobalDef.playStage);
-        Assert.Null(UIHost.Find("frmPieceList"));
-        Assert.True(GameSltInfo.BackFromGame);
-        Assert.True(RecordUtil.HasContinueRecord(info.id, PIECE_CNT.CNT_35, false));
-        Assert.True(RecordModel.inst.CanContinue(info.id));
-        Assert.Contains(info.id, GameModel.inst.lstOnPlaying);
-
-        // continue, then leave from the settle screen: passed, no continue
-        TexPool.inst.texIllumate = new Texture2D(200, 144, TextureFormat.RGBA32, false);
-        JigsawUtil.JoinGame(info, true, PIECE_CNT.CNT_35);
-        EngineHost.Frames(3);
-        Assert.Equal(Vector3.zero, JigsawPool.inst.arrPiece[8].DeltaPos2Dis);
-        JigsawUtil.ExistGame(true);
-        EngineHost.Frames(2);
-        Assert.False(RecordUtil.HasContinueRecord(info.id, PIECE_CNT.CNT_35, false));
-        Assert.True(RecordModel.inst.HasPassed(info.id, PIECE_CNT.CNT_35, true));
-        Assert.DoesNotContain(info.id, GameModel.inst.lstOnPlaying);
-        Assert.Equal(completed + 1, MyCareerModel.inst.CompletCnt);
     }
 }

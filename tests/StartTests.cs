@@ -23,12 +23,11 @@ public class StartTests
 		var themes = catalog["label"].AsArray().Where(t => (int)t["type"] == 0).Select(t => (string)t["name"]).ToList();
 		string data = PlayerRun.NewDataFolder();
 
-		// the first run earns the shop's free video coins (+25 on the first-install 125)
-		string first = PlayerRun.LastScreen(PlayerRun.Run(data, Script.Replace("screen\n",
-			"tap comCoin\nwait 2\ntap btnFreeCoin/BuyCoinBtn\nwait 1\ntap btnClose\nwait 3\nscreen\n")));
+		// the first install's 125 coins, not given again on the second run
+		string first = PlayerRun.LastScreen(PlayerRun.Run(data, Script));
 		foreach (string theme in themes) Assert.Contains("\"" + theme + "\"", first);
 		string coins = Coins(first);
-		Assert.Equal("150", coins);
+		Assert.Equal("125", coins);
 
 		string second = PlayerRun.LastScreen(PlayerRun.Run(data, Script));
 		Assert.Equal(coins, Coins(second));

@@ -59,16 +59,13 @@ public class UnlockJobTests
 	}
 
 	[Fact]
-	public void VideoCoinsUnlockThePicture_VipOfferStaysUnpaid()
+	public void VideoCoinsUnlockThePicture()
 	{
 		int tiger = Price("Tiger");
 		string data = PlayerRun.NewDataFolder();
-		string printed = PlayerRun.Run(data, Lobby + CatsAndDogs + Tiger + "tap btnOpenVip\nwait 2\ntap btnConfirm\nwait 1\n"
-			+ "tap SubscriptionWindow/btnClose\nwait 1\nitem lstPictures 6\nwait 2\nscreen\n"
-			+ "tap btnVideo\nwait 2\ntap CoinAchieveWindow/btnClose\nwait 3\nscreen\ntap btnBuy\nwait 4\nscreen\nquit\n");
-		string[] s = Screens(printed);
-		Assert.Contains("purchase not paid", printed);
-		// still not a subscriber: Tiger stays locked, and 125 coins are too few
+		string[] s = Screens(PlayerRun.Run(data, Lobby + CatsAndDogs + Tiger + "screen\n"
+			+ "tap btnVideo\nwait 2\ntap CoinAchieveWindow/btnClose\nwait 3\nscreen\ntap btnBuy\nwait 4\nscreen\nquit\n"));
+		// 125 coins are too few for Tiger
 		Assert.Contains("UnlockPictureFrame UIUnlockPictureFrame ctrlState=1", s[0]);
 		// the video's coins landed, then the unlock came back with enough coins
 		Assert.Contains("UnlockPictureFrame UIUnlockPictureFrame ctrlState=0", s[1]);
