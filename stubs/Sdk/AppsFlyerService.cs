@@ -1,25 +1,14 @@
-// Stand-in for AppsFlyer (attribution analytics): tracked events are kept for tests.
+// Stand-in for AppsFlyer (attribution analytics): events go nowhere.
 using System.Collections.Generic;
 
 namespace AppsFlyer
 {
 	public static class AppsFlyerTracker
 	{
-		public static string devKey, appId;
-		public static bool started;
-		public static readonly List<KeyValuePair<string, Dictionary<string, string>>> events = new List<KeyValuePair<string, Dictionary<string, string>>>();
+		public static void Init(string key, string id) { }
 
-		public static void Init(string key, string id)
-		{
-			devKey = key;
-			appId = id;
-		}
+		public static void StartTracking() { }
 
-		public static void StartTracking() { started = true; }
-
-		public static void TrackEvent(string name, Dictionary<string, string> values)
-		{
-			events.Add(new KeyValuePair<string, Dictionary<string, string>>(name, values));
-		}
+		public static void TrackEvent(string name, Dictionary<string, string> values) { }
 	}
 }

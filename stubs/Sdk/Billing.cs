@@ -24,8 +24,6 @@ namespace Billing
 		public static bool PayNext;
 		public static readonly Dictionary<string, ProductType> products = new Dictionary<string, ProductType>();
 		public static readonly List<Receipt> receipts = new List<Receipt>();
-		// Every product a purchase was asked for, paid or not.
-		public static readonly List<string> requests = new List<string>();
 
 		public static bool initialized { get; private set; }
 
@@ -34,7 +32,6 @@ namespace Billing
 		{
 			PayNext = false;
 			receipts.Clear();
-			requests.Clear();
 		}
 
 		public static void Initialize(IDictionary<string, ProductType> catalog, Action<bool> onInitialized)
@@ -57,7 +54,6 @@ namespace Billing
 		// onResult(productId, paid) is answered at once: paid only if a test set PayNext.
 		public static void Purchase(string productId, Action<string, bool> onResult)
 		{
-			requests.Add(productId);
 			bool paid = initialized && products.ContainsKey(productId) && PayNext;
 			PayNext = false;
 			if (paid && products[productId] != ProductType.Consumable)

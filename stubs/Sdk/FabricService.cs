@@ -1,13 +1,8 @@
-// Stand-in for Fabric Crashlytics (crash reports): recorded exceptions are kept for tests.
-using System.Collections.Generic;
-
+// Stand-in for Fabric Crashlytics (crash reports): records go nowhere.
 namespace Fabric
 {
 	public static class Crashlytics
 	{
-		// "name: reason" of each record.
-		public static readonly List<string> reports = new List<string>();
-
-		public static void RecordCustomException(string name, string reason, string stackTrace) { reports.Add(name + ": " + reason); }
+		public static void RecordCustomException(string name, string reason, string stackTrace) { }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Firebase (auth, remote config, analytics, realtime database): an anonymous user, the config defaults it was given, events kept for tests.
+// Stand-in for Firebase (auth, remote config, analytics, realtime database): an anonymous user and the config defaults it was given; events and saved data go nowhere.
 using System;
 using System.Collections.Generic;
 
@@ -60,39 +60,16 @@ namespace Firebase
 
 	public static class FirebaseAnalytics
 	{
-		public static readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
-		public static readonly Dictionary<string, string> userProperties = new Dictionary<string, string>();
-		public static string currentScreen;
+		public static void LogEvent(string name, IDictionary<string, object> parameters) { }
 
-		public static void LogEvent(string name, IDictionary<string, object> parameters)
-		{
-			events.Add(new KeyValuePair<string, Dictionary<string, object>>(name,
-				parameters == null ? null : new Dictionary<string, object>(parameters)));
-		}
+		public static void SetUserProperty(string name, string value) { }
 
-		public static void SetUserProperty(string name, string value) { userProperties[name] = value; }
-
-		public static void SetCurrentScreen(string screenName, string screenClass) { currentScreen = screenName; }
+		public static void SetCurrentScreen(string screenName, string screenClass) { }
 	}
 
-	// The realtime database: one record per path.
+	// The realtime database: nothing reads the user's data back, so nothing is kept.
 	public static class FirebaseDatabase
 	{
-		static readonly Dictionary<string, Dictionary<string, object>> _records = new Dictionary<string, Dictionary<string, object>>();
-
-		public static void Save(string path, IDictionary<string, object> data, bool deleteBeforeSave)
-		{
-			Dictionary<string, object> record;
-			if (deleteBeforeSave || !_records.TryGetValue(path, out record))
-				_records[path] = record = new Dictionary<string, object>();
-			foreach (var item in data)
-				record[item.Key] = item.Value;
-		}
-
-		public static Dictionary<string, object> Load(string path)
-		{
-			Dictionary<string, object> record;
-			return _records.TryGetValue(path, out record) ? new Dictionary<string, object>(record) : null;
-		}
+		public static void Save(string path, IDictionary<string, object> data, bool deleteBeforeSave) { }
 	}
 }

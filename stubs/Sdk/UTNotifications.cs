@@ -1,4 +1,4 @@
-// Stand-in for the UTNotifications plugin: scheduled local notifications are kept in Manager.scheduled, the badge in Manager.badge.
+// Stand-in for the UTNotifications plugin: scheduled local notifications are kept in Manager.scheduled.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,7 +18,6 @@ namespace UTNotifications
 	public class Manager : MonoBehaviour
 	{
 		public static readonly List<ReceivedNotification> scheduled = new List<ReceivedNotification>();
-		public static int badge;
 
 		static Manager _inst;
 		public static Manager Instance
@@ -69,6 +68,6 @@ namespace UTNotifications
 
 		public void CancelAllNotifications() { scheduled.Clear(); }
 
-		public void SetBadge(int badgeNumber) { badge = badgeNumber; }
+		public void SetBadge(int badgeNumber) { }
 	}
 }

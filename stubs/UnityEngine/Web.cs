@@ -61,11 +61,9 @@ namespace UnityEngine
 	{
 		readonly int frame = Time.frameCount;
 		readonly Http.Reply reply;
-		public string url { get; private set; }
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			string ct = null;
 			if (headers != null) headers.TryGetValue("Content-Type", out ct);
 			reply = Http.Fetch(url, postData != null ? "POST" : "GET", postData, ct, headers);
@@ -82,33 +80,22 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
-		public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-
-		Http.Reply reply;
 		int sentFrame = -1;
 		public string url;
 		public string method = "GET";
 		public DownloadHandler downloadHandler;
 
-		public UnityWebRequest() { }
-		public UnityWebRequest(string url) { this.url = url; }
-		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			reply = Http.Fetch(url, method, null, null, null);
+			Http.Reply reply = Http.Fetch(url, method, null, null, null);
 			sentFrame = Time.frameCount;
 			if (reply.error == null || reply.code >= 400) downloadHandler?.Receive(reply.body);
 			return new UnityWebRequestAsyncOperation { webRequest = this };
 		}
-		public void Dispose() { }
 
 		public bool isDone => sentFrame >= 0 && Time.frameCount > sentFrame;
-		public long responseCode => reply?.code ?? 0;
-		public string error => isDone ? reply.error : null;
-		public Result result => !isDone ? Result.InProgress : reply.error == null ? Result.Success : reply.code >= 400 ? Result.ProtocolError : Result.ConnectionError;
 	}
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -117,19 +104,14 @@ namespace UnityEngine.Networking
 		public override bool isDone => webRequest.isDone;
 	}
 
-	public class DownloadHandler : IDisposable
+	public class DownloadHandler
 	{
 		internal byte[] m_data;
 		internal virtual void Receive(byte[] body) { m_data = body; }
-		public byte[] data => m_data;
-		public string text => m_data == null ? null : Encoding.UTF8.GetString(m_data);
-		public void Dispose() { }
 	}
-	public sealed class DownloadHandlerBuffer : DownloadHandler { }
 	public sealed class DownloadHandlerAssetBundle : DownloadHandler
 	{
 		AssetBundle m_bundle;
-		public DownloadHandlerAssetBundle(string url, uint crc) { }
 		public AssetBundle assetBundle => m_bundle ?? (m_data != null && m_data.Length > 0 ? m_bundle = AssetBundle.LoadFromMemory(m_data) : null);
 		public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
 	}

@@ -8,10 +8,6 @@ using UI.Lobby;
 public static class AdLabor
 {
     /// <summary>
-    /// 插屏场景(AdCfg 中的名字)
-    /// </summary>
-
-    /// <summary>
     /// 列表里每隔多少个图插入一个原生广告
     /// </summary>
     private const int NATIVE_AD_STEP = 8;

@@ -24,7 +24,7 @@ public static class TimeManager
 	public static void Add(float interval, Action callee, bool repeat = false, object caller = null)
 	{
 		// Core 每帧驱动 Update
-		var ticker = Core.inst;
+		_ = Core.inst;
 		_lstItem.Add(new TimeItem
 		{
 			interval = interval,

@@ -25,8 +25,6 @@ namespace ThirdInnerSdk
 			}
 		}
 
-		public IDictionary<string, object> userData { get; private set; }
-
 		public void Init()
 		{
 			if (_isAvaliable)
@@ -65,9 +63,6 @@ namespace ThirdInnerSdk
 
 		public void GetUserData()
 		{
-			if (!HasLoggedin())
-				return;
-			userData = FirebaseDatabase.Load(UserDataPath());
 		}
 
 		public bool HasLoggedin()
