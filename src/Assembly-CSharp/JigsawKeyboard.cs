@@ -19,7 +19,7 @@ public class JigsawKeyboard : MonoBehaviour {
     }
 
     private void InitKeyboard() {
-        _keyboard = new FairyGUI.TouchScreenKeyboard();
+        _keyboard = new TouchScreenKeyboard();
     }
 
     public void OpenKeyboard(string text, DelegateDef.calleeStr2Void calleeDone) {
