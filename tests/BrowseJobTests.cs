@@ -6,8 +6,8 @@ using Xunit;
 public class BrowseJobTests
 {
 	const string Lobby = "wait 5\ntap btnJoinGame\nwait 5\n";
-	// a new player's first pick: the free pictures become theirs and the piece choice opens; then back to the lobby
-	const string PickFree = "tap MineItem\nwait 2\nitem lstPictures 3\nwait 4\ntap JoinSelectWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 1\n";
+	// a new player's first pick: the free pictures become theirs and the piece choice opens; then back to the lobby, past the daily free picture that pops there
+	const string PickFree = "tap MineItem\nwait 2\nitem lstPictures 3\nwait 4\ntap JoinSelectWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 1\ntap DailyFreeWindow/btnClose\nwait 1\n";
 
 	static string[] Screens(string printed)
 	{
