@@ -16,7 +16,6 @@ EngineHost.Log = line => Console.WriteLine("[log] " + line.Replace("\n", "\n[log
 EngineHost.Init(data, width, height);
 EngineHost.RegisterScene("Preload", () => { new GameObject("PreloadInit").AddComponent<PreloadInit>(); new GameObject("JigsawKeyboard").AddComponent<JigsawKeyboard>(); });
 SceneManager.LoadScene("Preload");
-EngineHost.Seconds(1f);
 
 string cmd;
 int urls = 0;
@@ -65,11 +64,12 @@ static string Run(string[] a)
 		case "wait": EngineHost.Seconds(F(a[1])); return null;
 		case "screen": Console.Write("--- screen ---\n" + UIHost.Dump() + "--- end ---\n"); return null;
 		case "stage": Console.Write("--- stage ---\n" + EngineHost.CameraView() + "--- end ---\n"); return null;
-		case "photo": PhotoDevice.cameraPhoto = PhotoDevice.galleryPhoto = System.IO.Path.GetFullPath(a[1]); return null;
+		case "photo": PhotoDevice.cameraPhoto = PhotoDevice.galleryPhoto = a.Length > 1 ? System.IO.Path.GetFullPath(a[1]) : null; return null;
 		case "share": PhotoDevice.sharedPhoto = System.IO.Path.GetFullPath(a[1]); return null;
 		case "notifications":
 			foreach (var n in UTNotifications.Manager.scheduled) Console.WriteLine("[notification] " + n.id + " " + n.triggerDateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) + " " + n.text);
 			return null;
+		case "notify": return UTNotifications.Manager.Click(int.Parse(a[1])) ? null : "no notification " + a[1];
 		case "type": TouchScreenKeyboard.typed = string.Join(" ", a, 1, a.Length - 1); return null;
 		default: return "unknown command: " + a[0];
 	}

@@ -100,11 +100,16 @@ public class SettingsJobTests
 	}
 
 	[Fact]
-	public void ANewPlayerGetsTheThreeInstallNotifications()
+	public void ANewPlayerGetsTheThreeInstallNotifications_TappingOneOpensThePicturesTheyMayLike()
 	{
-		string printed = PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby + "notifications\nquit\n");
+		string data = PlayerRun.NewDataFolder();
+		string printed = PlayerRun.Run(data, Lobby + FreePicture + "notifications\nquit\n");
 		foreach (var (id, days) in new[] { (2, 1), (3, 3), (4, 5) })
 			Assert.Contains("[notification] " + id + " " + DateTime.Today.AddDays(days).ToString("yyyy-MM-dd") + " 13:30 ", printed);
+
+		// the next day the player, who owns pictures now, opens the game from the first notification
+		string tapped = PlayerRun.LastScreen(PlayerRun.Run(data, "notify 2\n" + Lobby + "screen\nquit\n"));
+		Assert.Contains("lblSltTitle GTextField \"You may like\"", tapped);
 	}
 
 	[Fact]

@@ -1,6 +1,8 @@
-// Stand-in for the UTNotifications plugin: scheduled local notifications are kept in Manager.scheduled.
+// Stand-in for the UTNotifications plugin: scheduled local notifications are kept in Manager.scheduled and, as the device keeps them between runs, in the data folder; the host taps one with Manager.Click.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 namespace UTNotifications
@@ -17,7 +19,12 @@ namespace UTNotifications
 
 	public class Manager : MonoBehaviour
 	{
-		public static readonly List<ReceivedNotification> scheduled = new List<ReceivedNotification>();
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+		public static readonly List<ReceivedNotification> scheduled = Load();
+		static string FilePath => Path.Combine(Application.persistentDataPath, "notifications.json");
+		// the tapped notification, handed to the game once the plugin is initialized
+		static ReceivedNotification _clicked;
+		static bool _initialized;
 
 		static Manager _inst;
 		public static Manager Instance
@@ -38,7 +45,12 @@ namespace UTNotifications
 		public event Action<IList<ReceivedNotification>> OnNotificationsReceived;
 		public event Action<string, string> OnSendRegistrationId;
 
-		public bool Initialize(bool willHandleReceivedNotifications) { return true; }
+		public bool Initialize(bool willHandleReceivedNotifications)
+		{
+			_initialized = true;
+			RaiseClicked();
+			return true;
+		}
 
 		public bool NotificationsAllowed() { return true; }
 
@@ -62,11 +74,38 @@ namespace UTNotifications
 		{
 			scheduled.RemoveAll(n => n.id == id);
 			scheduled.Add(new ReceivedNotification { id = id, triggerDateTime = time, intervalSeconds = interval, title = title, text = text, userData = userData, notificationProfile = profile, badgeNumber = badgeNumber });
+			Save();
 		}
 
-		public void CancelNotification(int id) { scheduled.RemoveAll(n => n.id == id); }
+		static List<ReceivedNotification> Load()
+		{
+			return File.Exists(FilePath) ? JsonSerializer.Deserialize<List<ReceivedNotification>>(File.ReadAllText(FilePath), json) : new List<ReceivedNotification>();
+		}
 
-		public void CancelAllNotifications() { scheduled.Clear(); }
+		static void Save()
+		{
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(scheduled, json));
+		}
+
+		// The host: the user taps the scheduled notification with this id (before the game starts: the game opens from it); false when there is none.
+		public static bool Click(int id)
+		{
+			_clicked = scheduled.Find(x => x.id == id);
+			if (_clicked == null) return false;
+			if (_initialized) RaiseClicked();
+			return true;
+		}
+
+		static void RaiseClicked()
+		{
+			ReceivedNotification n = _clicked;
+			_clicked = null;
+			if (n != null) Instance.OnNotificationClicked?.Invoke(n);
+		}
+
+		public void CancelNotification(int id) { scheduled.RemoveAll(n => n.id == id); Save(); }
+
+		public void CancelAllNotifications() { scheduled.Clear(); Save(); }
 
 		public void SetBadge(int badgeNumber) { }
 	}

@@ -137,7 +137,7 @@ class Catalog
 				var used = new HashSet<int>();
 				for (int i = 0; i < 3; i++)
 				{
-					var hits = i < tags.Length ? Pictures.Where(p => ((string)p["category"] ?? "").Split(',').Contains(tags[i])).ToList() : new List<JsonObject>();
+					var hits = i < tags.Length ? Pictures.Where(p => !used.Contains((int)p["id"]) && ((string)p["category"] ?? "").Split(',').Contains(tags[i])).ToList() : new List<JsonObject>();
 					hits.ForEach(p => used.Add((int)p["id"]));
 					res["like" + (i + 1)] = Arr(hits.Select(p => Out(p, lang)));
 				}

@@ -1,3 +1,4 @@
+using LitJson;
 using ThirdSdk;
 using UnityEngine;
 
@@ -22,6 +23,10 @@ public class ThirdInit
         ThirdSDK.inst.InitEvent(rootObj.AddComponent<ThirdEventMainThread>());
         RmtCfgDef.InitDefault();
         ThirdSDK.inst.SetRemoteConfig(RmtCfgDef.defaultCfg);
+        //友盟, AppsFlyer 的 key(Resources/cfg/SdkCfg), 设置后 Init 才会启动它们
+        JsonData sdkCfg = JsonMapper.ToObject((Resources.Load("cfg/SdkCfg") as TextAsset).text);
+        ThirdSDK.inst.SetUMengConfig(sdkCfg["umengAppKey"].ToString(), sdkCfg["umengChannel"].ToString());
+        ThirdSDK.inst.SetAppsFlyerConfig(sdkCfg["appsFlyerDevKey"].ToString(), sdkCfg["appsFlyerAppId"].ToString());
         ThirdSDK.inst.Init(rootObj);
         ThirdSDK.inst.FetchRemoteConfig();
         AnalysticsUtil.Init();
