@@ -88,7 +88,7 @@ public class BrowseJobTests
 	{
 		string data = PlayerRun.NewDataFolder();
 		string[] s = Screens(PlayerRun.Run(data, Lobby + "tap MineItem\nwait 2\ntap btnClt\nwait 1\nscreen\n"
-			+ "tap PictureSltOpWindow/btnBack\nwait 1\ntap MainWindow/btnCollect\nwait 2\nscreen\nquit\n"));
+			+ "tap PictureSltOpWindow/btnBack\nwait 1\ntap DailyFreeWindow/btnClose\nwait 1\ntap MainWindow/btnCollect\nwait 2\nscreen\nquit\n"));
 		Shows(s[0], Picture("Kitten"), "btnClt GButton selected");
 		Shows(s[1], "PictureWallWindow PictureWallWindow", Title("My Collection"));
 		Assert.Single(Regex.Matches(s[1], "PictureItemAnm UIPictureItemAnm"));

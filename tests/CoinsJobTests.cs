@@ -49,14 +49,14 @@ public class CoinsJobTests
 		EditPrefs(data, p => p["game_record"] = "s:{\"lstPass\":[\"1001_CNT_35_False\"],\"hightRecord\":[" + rec + "],\"lastPlay\":[" + rec + "],\"arrContinue\":null}");
 
 		// the VIP offer pops first; back in the lobby the sign-in pops at day 1 (10 coins), the video doubles it
-		string signPops = "tap SubscriptionWindow/btnClose\nwait 1\n" + BackToLobby + "screen\n";
+		string signPops = "tap SubscriptionWindow/btnClose\nwait 1\nscreen\n";
 		string[] screens = Screens(Run(data, Lobby + signPops + "tap SignWindow/btnViewAd\nwait 3\n"));
 		Assert.Contains("day1 UISignItem ctrlState=1", screens[0]);
 		Assert.Equal(125, Coins(screens[0]));
 		Assert.Equal(145, Coins(screens[1]));
 
 		// the same day: not again
-		Assert.DoesNotContain("SignWindow", Screen(data, Lobby + BackToLobby + BackToLobby));
+		Assert.DoesNotContain("SignWindow", Screen(data, Lobby + BackToLobby + "tap DailyFreeWindow/btnClose\nwait 1\n" + BackToLobby));
 
 		// a day later (the save's last login a day back): day 2, closing still grants its 15 coins once
 		EditPrefs(data, p =>
@@ -112,7 +112,7 @@ public class CoinsJobTests
 		var names = catalog["pictures"].AsArray().Where(p => freeIds.Contains((int)p["id"])).Select(p => (string)p["name"]);
 		string data = PlayerRun.NewDataFolder();
 
-		string[] screens = Screens(Run(data, Lobby + BackToLobby + BackToLobby + "screen\ntap btnVideoGet\nwait 2\n"));
+		string[] screens = Screens(Run(data, Lobby + BackToLobby + "screen\ntap btnVideoGet\nwait 2\n"));
 		Assert.Contains("DailyFreeWindow", screens[0]);
 		Assert.Contains("PictureSltOpWindow", screens[1]);
 		Match m = Regex.Match(screens[1], "comPictureName \\w+.*\\n\\s+lblPictureName \\w+ \"([^\"]+)\"");

@@ -293,8 +293,8 @@ public class PlayJobTests
 			// the first return to the lobby after a finished jigsaw: the sign-in pops
 			Assert.Contains("SignWindow SignWindow", PlayerRun.LastScreen(s.Do("tap btnBack\nwait 3\nscreen\n")));
 		}
-		// after a restart (past the subscription offer a player with a finished jigsaw gets): the coins, the "Finished" tile in the lobby, the record mark
-		string again = PlayerRun.Run(data, "wait 5\ntap btnJoinGame\nwait 8\ntap SubscriptionWindow/btnClose\nwait 1\nscreen\nitem lstPack 1\nwait 3\nscreen\nquit\n");
+		// after a restart (past the subscription offer a player with a finished jigsaw gets, and the sign-in, which the back key closes without its coins): the coins, the "Finished" tile in the lobby, the record mark
+		string again = PlayerRun.Run(data, "wait 5\ntap btnJoinGame\nwait 8\ntap SubscriptionWindow/btnClose\nwait 1\nback\nwait 1\nscreen\nitem lstPack 1\nwait 3\nscreen\nquit\n");
 		Assert.Contains("lblPackName GTextField \"Finished\"", again);
 		Assert.Equal(155, Coins(again));
 		Assert.Matches("comNewRecord UINewRecordIcon ctrlRotate=1\n +lblPieceCnt GTextField \"[^\"]*35", PlayerRun.LastScreen(again));

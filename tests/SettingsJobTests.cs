@@ -113,7 +113,7 @@ public class SettingsJobTests
 		string data = PlayerRun.NewDataFolder();
 		string photo = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Illustrate", "p1001.png");
 		string first = PlayerRun.Run(data, Lobby + FreePicture
-			+ "tap JoinSelectWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 2\nitem lstEnters 0\nwait 3\nscreen\n"
+			+ "tap JoinSelectWindow/btnClose\nwait 1\ntap PictureSltOpWindow/btnBack\nwait 2\ntap DailyFreeWindow/btnClose\nwait 1\nitem lstEnters 0\nwait 3\nscreen\n"
 			+ "photo " + photo + "\nitem lstPictures 3\nwait 3\nitem lstFilters 2\ntap btnRotate\nscreen\ntap btnGenMyPicture\nwait 2\n"
 			+ "type Our Cat\ntap comPictureName/btnEditor\nscreen\nitem lstPictures 5\nwait 2\nscreen\nquit\n");
 		string[] screens = first.Split("--- screen ---").Skip(1).ToArray();

@@ -57,10 +57,10 @@ public class UnlockJobTests
 		Assert.DoesNotContain("UnlockPictureWindow", again);
 		Assert.Equal(125 - lion, Coins(again));
 
-		// The Fox Story bought too: for Tiger even two videos are too few, so the first one offers the second for its coins, not "unlock now"
+		// The Fox Story (in the middle of its list at once: one tap picks it) bought too: for Tiger even two videos are too few, so the first one offers the second for its coins, not "unlock now"
 		int fox = Price("The Fox Story");
 		Assert.True(125 - lion - fox + 25 + 30 < tiger);
-		string video = PlayerRun.LastScreen(PlayerRun.Run(data, Lobby + "item lstPack 0\nwait 2\n" + Pick(3) + "tap btnBuy\nwait 4\ntap JoinSelectWindow/btnClose\nwait 1\n"
+		string video = PlayerRun.LastScreen(PlayerRun.Run(data, Lobby + "item lstPack 0\nwait 2\nitem lstPictures 3\nwait 2\ntap btnBuy\nwait 4\ntap JoinSelectWindow/btnClose\nwait 1\n"
 			+ "tap btnBack\nwait 2\ntap DailyFreeWindow/btnClose\nwait 1\n" + CatsAndDogs + Tiger + "tap btnVideo\nwait 2\nscreen\nquit\n"));
 		Assert.Contains("lblUnlockTips GTextField \"Watch again for 30 coins\"", video);
 		Assert.Equal(125 - lion - fox, Coins(video));

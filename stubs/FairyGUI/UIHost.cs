@@ -43,11 +43,16 @@ namespace FairyGUI
 			return null;
 		}
 
+		// as a finger: the stage's hit test stops at the full-screen modal layer under the topmost modal window, so what lies below it is covered
 		static bool Touchable(GObject obj)
 		{
 			for (GObject o = obj; o != null; o = o.parent)
 				if (!o.visible || !o.touchable || o.isDisposed) return false;
-			return obj.onStage;
+			if (!obj.onStage) return false;
+			GRoot root = GRoot.current;
+			GObject top = obj;
+			while (top.parent != root) top = top.parent;
+			return root.GetChildIndex(top) > root.GetChildIndex(root.modalLayer);
 		}
 
 		static Vector2 Center(GObject obj) { return obj.LocalToGlobal(new Vector2(obj.width / 2, obj.height / 2)); }
