@@ -180,13 +180,13 @@ public class PlayJobTests
 		}
 	}
 
-	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game shows its tray pieces, and one goes to its place
+	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place
 	[Fact]
-	public void OnATabletTheTrayIsOnTheScreen_AndAPieceGoesToItsPlace()
+	public void OnATablet288PiecesNeedNoVideo_TheTrayIsOnTheScreen_AndAPieceGoesToItsPlace()
 	{
 		using var s = new Session(PlayerRun.NewDataFolder(), "", "--screen", "1440x1080");
 		s.grid = (18, 16);
-		s.Do(ToPicture + "item lstPieceCnt 3\nwait 1\ntap btnJoinPuzzle\nwait 5\n");
+		Assert.Equal(288, Holders(s.Do(ToPicture + "item lstPieceCnt 3\nwait 1\ntap btnJoinPuzzle\nwait 5\nscreen\n")));
 		Assert.NotEmpty(s.pieces);
 		Assert.All(s.pieces, o => Assert.InRange(o.x, 1240, 1440));
 

@@ -107,7 +107,7 @@ public class UnlockJobTests
 	}
 
 	[Fact]
-	public void StartAsksAVideoFor140_DownloadsThePicture_OpensThatManyPieces_TabletsHave288()
+	public void StartAsksAVideoFor140_DownloadsThePicture_OpensThatManyPieces()
 	{
 		string data = PlayerRun.NewDataFolder();
 		Assert.False(File.Exists(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Illustrate", "p1007.png")));
@@ -121,11 +121,6 @@ public class UnlockJobTests
 		Assert.Contains("PlayFrame UIPlayFrame", s[1]);
 		Assert.Equal(140, Pieces(s[1]));
 		Assert.True(File.Exists(Path.Combine(data, "Illustrate", "p1007.png")));
-
-		// a tablet (4:3) offers 56 to 550 pieces and needs no video
-		string tablet = PlayerRun.LastScreen(PlayerRun.Run(PlayerRun.NewDataFolder(), Lobby + CatsAndDogs
-			+ "item lstPictures 3\nwait 4\nitem lstPieceCnt 3\ntap btnJoinPuzzle\nwait 2\nscreen\nquit\n", "--screen", "1440x1080"));
-		Assert.Equal(288, Pieces(tablet));
 	}
 
 	[Fact]
