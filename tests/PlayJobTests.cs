@@ -86,6 +86,20 @@ public class PlayJobTests
 
 		public Piece Place(Piece q) => Drag(q, q.Target.x, q.Target.y);
 
+		// a piece of the tray that shows whole: the tray is swiped up until one does, and down from its end
+		public Piece Shown(Func<Piece, bool> which)
+		{
+			int x = pieces.Max(o => o.x), up = 1;
+			Func<Piece, bool> shown = o => o.x == x && o.y > 40 && o.y < 1040 && which(o);
+			for (int i = 0; i < 80 && !pieces.Any(shown); i++)
+			{
+				string before = string.Join(",", pieces);
+				Do(up > 0 ? $"swipe {x} 200 {x} 900\nwait 1\n" : $"swipe {x} 900 {x} 200\nwait 1\n");
+				if (before == string.Join(",", pieces)) up = -up;
+			}
+			return pieces.First(shown);
+		}
+
 		public void Dispose()
 		{
 			p.StandardInput.Write("quit\n");
@@ -180,7 +194,7 @@ public class PlayJobTests
 		}
 	}
 
-	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place
+	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place (issue 27: a piece of the last column, on the board left of the tray)
 	[Fact]
 	public void OnATablet288PiecesNeedNoVideo_TheTrayIsOnTheScreen_AndAPieceGoesToItsPlace()
 	{
@@ -190,11 +204,12 @@ public class PlayJobTests
 		Assert.NotEmpty(s.pieces);
 		Assert.All(s.pieces, o => Assert.InRange(o.x, 1240, 1440));
 
-		// its place: the 2000x1440 picture at 1080/1440 from the left of the board (732x640 at 1080/640, centred left of the tray)
-		Piece q = s.pieces.OrderBy(o => o.col).First();
-		(int x, int y) target = ((int)Math.Round(2.375 + (q.col + 0.5) * 2000 / 18 * 0.75), (int)Math.Round((q.row + 0.5) * 1440 / 16 * 0.75));
+		// a piece of the last column (from the tray, swiped until one shows) to its place: the tablet's 1647x1440 picture at 1080/1440 from the left of the board (732x640 at 1080/640, centred left of the tray)
+		Piece q = s.Shown(o => o.col == 17);
+		(int x, int y) target = ((int)Math.Round(2.375 + (q.col + 0.5) * (1647 / 18) * 0.75), (int)Math.Round((q.row + 0.5) * 1440 / 16 * 0.75));
 		Piece placed = s.Drag(q, target.x, target.y);
 		Assert.Equal(target, (placed.x, placed.y));
+		Assert.InRange(placed.x, 0, 1240);
 	}
 
 	[Fact]
@@ -219,6 +234,12 @@ public class PlayJobTests
 		// loose pieces on the board fly back to the tray
 		Assert.Equal(35, Holders(s.Do("tap btnMenu\ntap btnSweep\nwait 3\nscreen\n")));
 		Assert.All(s.pieces, q => Assert.True(q.x >= 1720));
+
+		// the piece swept back from its own cell goes there again and joins a neighbour put beside it: a finger on the neighbour takes both
+		Piece putBack = s.Place(s.Shown(q => q.col == placed.col && q.row == placed.row)), beside = s.Place(s.Shown(putBack.Neighbours));
+		Assert.True(putBack.AtTarget && beside.AtTarget);
+		s.Drag(beside, beside.col < Cfg.vCnt / 2 ? beside.x + 300 : beside.x - 300, beside.y);
+		Assert.False(s.Find(putBack).AtTarget);
 
 		string preview = PlayerRun.LastScreen(s.Do("tap btnMenu\ntap btnPreview\nscreen\n"));
 		Assert.Contains("imgPreview GLoader", preview);

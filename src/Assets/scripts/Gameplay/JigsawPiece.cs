@@ -456,6 +456,7 @@ public class JigsawPiece : MonoBehaviour
             transform.localScale = GlobalDef.scale4UI;
             if(_curAnchorIdx >= 0){
                 _modelJigsaw.RmFromAnchor(Idx, _curAnchorIdx);
+                _curAnchorIdx = -1;
             }
         }
         else {
