@@ -58,7 +58,7 @@ public class BrowseJobTests
 			+ "item lstEnters 0\nwait 2\nscreen\n" + back
 			+ "item lstEnters 1\nwait 2\nscreen\n" + wallBack
 			+ "item lstEnters 2\nwait 2\nscreen\n" + back
-			+ "item lstEnters 3\nwait 2\nscreen\nitem PackDetailItem/lstPack 1\nwait 2\nscreen\n" + back + "tap PacksDetailWindow/btnBack\nwait 1\n"
+			+ "item lstEnters 3\nwait 2\nscreen\ndown 160 522\nup\nwait 2\nscreen\n" + back + "tap PacksDetailWindow/btnBack\nwait 1\n"
 			+ "item lstEnters 4\nwait 3\nscreen\nquit\n"));
 		Assert.Equal(7, s.Length);
 		Shows(s[0], Pack("My Photos"), Pack("In progress"), Pack("You may like"), Pack("New jigsaws"), Pack("Editor's Picks"));
@@ -68,7 +68,8 @@ public class BrowseJobTests
 		Assert.Equal(2, Regex.Matches(s[2], "PictureItemAnm UIPictureItemAnm").Count);
 		Shows(s[3], "PictureSltOpWindow PictureSltOpWindow", Title("You may like"));
 		Shows(s[4], "PacksDetailWindow PacksDetailWindow", Title("New jigsaws"), Pack("Wild"), Pack("Cats & Dogs"));
-		Shows(s[5], Title("Wild"), Picture("Parrot"));
+		// a finger on Wild's second row (Owl, below the pack's first two pictures) opens it: the pack's item grows with its two rows
+		Shows(s[5], Title("Wild"), Picture("Owl"));
 		Shows(s[6], "PictureWallWindow PictureWallWindow", Title("Editor's Picks"));
 		Assert.Equal(2, Regex.Matches(s[6], "PictureItemAnm UIPictureItemAnm").Count);
 	}

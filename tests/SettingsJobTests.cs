@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Issue 17: settings, rate us, the guide, notifications, own photo to jigsaw, through the player.
@@ -27,6 +28,13 @@ public class SettingsJobTests
 		Assert.Contains("btnAntiOff UISSBtnPurpleLite selected", screen);
 		Assert.Contains("btnChinese UISSBtnPurpleLite \"简体中文\" selected", screen);
 		Assert.DoesNotContain("btnSoundOn UISSBtnPurpleLite selected", screen);
+
+		// HD off: on the 1280x720 screen the tray, scrolled to its end, shows its last piece inside the screen, and a finger drags it out
+		string tray = PlayerRun.Run(data, Lobby + FreePicture + "tap btnJoinPuzzle\nwait 5\n" + string.Concat(Enumerable.Repeat("swipe 1180 150 1180 600\nwait 1\n", 5))
+			+ "stage\ndown 1180 150\nmove 1140 150\nmove 1100 150\nmove 600 400\nup\nwait 0.5\nstage\nquit\n");
+		Match last = Regex.Match(tray, "\ntailor 1180 150 0 (\\S+ \\S+)\n");
+		Assert.True(last.Success, tray);
+		Assert.InRange(int.Parse(Regex.Match(tray.Substring(last.Index + last.Length), "\ntailor (\\d+) \\d+ 0 " + last.Groups[1].Value + "\n").Groups[1].Value), 0, 1080);
 	}
 
 	// Rate us pops after a finished picture once 3 are finished. Prepared: a player who started the free Kitten

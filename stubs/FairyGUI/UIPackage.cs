@@ -250,12 +250,11 @@ namespace FairyGUI
 					gear();
 				}
 				// relations to the parent (target=""), the side pairs the views use
-				foreach (XElement re in ce.Elements("relation"))
-					foreach (string pair in ((string)re.Attribute("sidePair")).Split(','))
-						child.AddRelation(com, pair == "right-right" ? RelationType.Right_Right
-							: pair == "height-height" ? RelationType.Height : throw new Exception("FairyGUI: relation not supported: " + pair));
+				AddRelations(child, ce, com);
 				com.AddChild(child);
 			}
+			// the component's own relations, to a child
+			AddRelations(com, e, null);
 
 			foreach (XElement te in e.Elements("transition"))
 			{
@@ -265,6 +264,17 @@ namespace FairyGUI
 					foreach (string prop in new[] { "x", "y" })
 						if (se.Attribute(prop) != null) tr.ends.Add(((string)se.Attribute("target"), prop, Num(se, prop, 0)));
 				com._transitions.Add(tr);
+			}
+		}
+
+		static void AddRelations(GObject owner, XElement e, GComponent parent)
+		{
+			foreach (XElement re in e.Elements("relation"))
+			{
+				string target = (string)re.Attribute("target");
+				foreach (string pair in ((string)re.Attribute("sidePair")).Split(','))
+					owner.AddRelation(target == "" ? parent : ((GComponent)owner).GetChild(target), pair == "right-right" ? RelationType.Right_Right
+						: pair == "height-height" ? RelationType.Height : throw new Exception("FairyGUI: relation not supported: " + pair));
 			}
 		}
 
