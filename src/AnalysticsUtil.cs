@@ -761,6 +761,7 @@ public class AnalysticsUtil
         {
             CLog.Log( "SendPost ok " + postData.text );
         }
+        postData.Dispose();
     }
 
 

@@ -15,9 +15,10 @@ public class AssetBundleDemo : MonoBehaviour
     IEnumerator InstantiateObject ( )
     {
         string uri = "https://assets.example/jigsaw/ab/bundle";
-        UnityWebRequest request = new UnityWebRequest();
+        UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle( uri );
         yield return request.SendWebRequest();
         AssetBundle bundle = DownloadHandlerAssetBundle.GetContent(request);
+        request.Dispose();
         texInAB = bundle.LoadAsset<Texture2D>( "angeer01" );
         Debug.Log( "ab ok" );
     }

@@ -42,7 +42,7 @@ public class AutoFPS : MonoBehaviour
     {
         if ( _beCmpt ) return;
 
-        if ( Application.targetFrameRate < MaxFPS - 1 )
+        if ( 1f / Time.unscaledDeltaTime < MaxFPS - 1 )
         {
             _failCnt++;
         }
@@ -53,11 +53,12 @@ public class AutoFPS : MonoBehaviour
             if ( _failCnt >= CHECK_CNT )
             {
                 Turn2Cmpt();
-                if ( _autoCmptCnt < 10 )
+                if ( _autoCmptCnt++ < 10 )
                 {
                     TimeManager.Add( 60 , OnAutoHigh );
                 }
             }
+            _failCnt = 0;
         }
     }
 

@@ -80,7 +80,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		int sentFrame = -1;
 		public string url;
@@ -96,6 +96,12 @@ namespace UnityEngine.Networking
 		}
 
 		public bool isDone => sentFrame >= 0 && Time.frameCount > sentFrame;
+		public void Dispose() { }
+	}
+
+	public static class UnityWebRequestAssetBundle
+	{
+		public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest { url = uri, downloadHandler = new DownloadHandlerAssetBundle() };
 	}
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation

@@ -23,7 +23,7 @@ public static class UnitCvtUtil
 
     public static Vector2Int Size2DP(Vector2 pix)
     {
-        float ratio = Screen.dpi / DP_DPI;
+        float ratio = Screen.dpi > 0 ? Screen.dpi / DP_DPI : 1f;
         return new Vector2Int(Mathf.RoundToInt(pix.x / ratio), Mathf.RoundToInt(pix.y / ratio));
     }
 }

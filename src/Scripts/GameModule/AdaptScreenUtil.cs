@@ -14,7 +14,7 @@ public class AdaptScreenUtil
         Vector2 visibleScreen = new Vector2(Camera.main.aspect * height, height);
 
         Vector2 srcSize = render.sprite.bounds.size;
-        Vector2 scale = render.transform.localScale;
+        Vector3 scale = render.transform.localScale;
         float wRt = visibleScreen.x / srcSize.x;
         float hRt = visibleScreen.y / srcSize.y;
         if (wRt >= hRt)

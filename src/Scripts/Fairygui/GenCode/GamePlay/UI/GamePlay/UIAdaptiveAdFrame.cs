@@ -92,6 +92,8 @@ namespace UI.GamePlay
 			if(null == goAd)
 			{
 				Debug.Log("create ad panel fail");
+				_nativeWrapper.Dispose();
+				_nativeWrapper = null;
 				return;
 			}
 
