@@ -43,6 +43,7 @@ namespace UI.Lobby {
         }
 
         public override void Dispose() {
+            Timers.inst.Remove(OnTry2ChangePackIcon);
             ReleaseControl();
 
             base.Dispose();

@@ -50,7 +50,11 @@ namespace UI.Lobby
 
         public override void Dispose()
         {
+			FairyGUI.Timers.inst.Remove (OnDelayInitWall);
 			FairyGUI.Timers.inst.Remove (OnDelayReqNewPackInfo);
+			FairyGUI.Timers.inst.Remove (OnDelayReqLike);
+			FairyGUI.Timers.inst.Remove (OnDelayLoadAd);
+			TimeManager.Remove (OnCheckPictureImpression);
 			comTitleBar.adaptTitle.btnHome.onClick.Remove(OnHomeClick);
 			Message.RemoveListener(MsgType.LOBBY_THIRD_INIT_COMPLETE, OnThirdComplete);
 			Message.RemoveListener(MsgType.LOBBY_THEME_SLT_CHANGE, OnThemeSelectionChanged);

@@ -72,7 +72,7 @@ namespace UI.Lobby
 
 		public void showUnlock(GLoader imgPicture)
 		{
-			if(_imgPicture != null && _imgPicture != imgPicture)
+			if(_imgPicture != null)
 				this.RemoveMat();
 			
 			this._imgPicture = imgPicture;

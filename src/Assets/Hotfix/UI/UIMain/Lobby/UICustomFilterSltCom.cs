@@ -60,6 +60,7 @@ namespace UI.Lobby
             {
                 return;
             }
+            _sltIdx = idx;
             _calleeSltChange(idx);
         }
 

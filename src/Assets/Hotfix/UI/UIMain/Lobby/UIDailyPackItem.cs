@@ -38,6 +38,7 @@ namespace UI.Lobby
         public void UpdateInfo(PackageInfo info)
         {
             _curInfo = info;
+            _curState = DailyPackState.LOCK;
             if (null == info || null == info.arrPictureId)
             {
                 return;

@@ -45,7 +45,7 @@ namespace UI.Lobby
                 }
                 AsyncGameDataUtil.AsyncCacheDailyThemeInfo(GameSltInfo.NearDailyTheme.id, (int themeId, bool detailCached) =>
                 {
-                    if (cached)
+                    if (detailCached)
                     {
                         UpdateAfterFetched();
                     }

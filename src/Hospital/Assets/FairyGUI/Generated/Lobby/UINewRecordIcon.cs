@@ -67,6 +67,7 @@ namespace UI.Lobby
         private void OnPlayNewRecord(object param)
         {
             this.visible = true;
+            CloseEffect();
             GameObject goItem = UnityEngine.Object.Instantiate<GameObject>(prefabUI);
             goItem.transform.localScale = new Vector3(100, 100, 1);
             if(_wrapper == null)

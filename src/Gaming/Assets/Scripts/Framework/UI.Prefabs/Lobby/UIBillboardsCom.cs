@@ -71,6 +71,8 @@ namespace UI.Lobby
 		{
 			_model = null;
 			_arrPictures = null;
+			Timers.inst.Remove(OnAutoNext);
+			_inst = null;
 			ReleaseControl();
 
 			base.Dispose ();
@@ -228,7 +230,7 @@ namespace UI.Lobby
 
 			if (delta == 0)
 			{
-				scrollIdxDst = _totalCnt - 1;
+				scrollIdxDst = (_idxCur + _totalCnt - 1) % _totalCnt;
 			}
 			else if ((deltaIdx * delta) < 0)
 			{

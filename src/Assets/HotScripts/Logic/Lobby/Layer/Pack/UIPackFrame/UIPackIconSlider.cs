@@ -103,7 +103,7 @@ namespace UI.Lobby
 
             lstPackHolder.Sort((a, b) =>
                 {
-                    return GameDataUtil.calleePackClickTimes(a._packId) < GameDataUtil.calleePackClickTimes(b._packId) ? -1 : 1;
+                    return GameDataUtil.calleePackClickTimes(a._packId).CompareTo(GameDataUtil.calleePackClickTimes(b._packId));
                 });
 
             lstPackHolder[0].ChangeIcon();
@@ -224,6 +224,10 @@ namespace UI.Lobby
             {
                 idx = (idx + 1) % cntPic;
                 infoPicture = GameModel.inst.FetchPictureInfo(_curPackInfo.arrPictureId[idx]);
+                if(infoPicture == null)
+                {
+                    return;
+                }
             }
 
             // 先设置已经用了
@@ -261,7 +265,7 @@ namespace UI.Lobby
                 return;
             }
 
-            int animIdx = Random.Range(1, 3); // 随机何种动效
+            int animIdx = Random.Range(1, 4); // 随机何种动效
             ctrlFade.selectedIndex = animIdx;
 
             imgCur.texture = (holder.comPackIcon as UIAsyncInViewIconCom).PopTex();
