@@ -77,7 +77,7 @@ namespace UI.Lobby
 
         private void UpdateIapInfo()
         {
-            string iapId = arrIapId[ctrlState.selectedIndex];
+            string iapId = ctrlState.selectedIndex < arrIapId.Length ? arrIapId[ctrlState.selectedIndex] : string.Empty;
             if (ctrlState.selectedIndex != 0)
             {
                 lblPrice.text = ThirdSdk.ThirdSDK.inst.GetIapPrice(iapId);
@@ -221,7 +221,7 @@ namespace UI.Lobby
             this.InitEffectPrefab();
 
             gpEffectHolder.visible = true;
-            GameObject obj = GameObject.Instantiate(prefabUI);
+            GameObject obj = _wrapper == null ? GameObject.Instantiate(prefabUI) : null;
             if (_wrapper == null)
             {
                 _wrapper = new GoWrapper(obj);

@@ -233,6 +233,7 @@ namespace UI.Lobby
         private void OnPictureCached(object obj)
         {
             if(GameSltInfo.CurSltPictureInfo.file == obj.ToString() && _joinAfterCached) {
+                _joinAfterCached = false;
                 OnJoinClick();
             }
         }

@@ -20,6 +20,7 @@ public class FullGuideWindow : WindowExtend
 
     public override void Dispose()
     {
+        GRoot.inst.root.onTouchBegin.Remove(OnStageTouched);
         base.Dispose();
     }
 

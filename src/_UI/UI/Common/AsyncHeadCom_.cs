@@ -54,12 +54,13 @@ namespace UI.Common
         {
             if (_tex != null)
                 _tex.Dispose();
+            imgIcon.texture = _tex = null;
 
             this.ChangeState(ASYNC_ICON_STATE.LOADING);
 
-            JigsawAssetUtil.DownloadFile(_strHeadUrl, (bytes) =>
+            JigsawAssetUtil.DownloadFile(_strHeadUrl, (string url, byte[] bytes) =>
             {
-                if (disposed)
+                if (disposed || url != _strHeadUrl)
                     return;
 
                 if (bytes == null)
@@ -68,6 +69,8 @@ namespace UI.Common
                 }
                 else
                 {
+                    if (_tex != null)
+                        _tex.Dispose();
                     _tex = new NTexture(JigsawAssetUtil.GenTex(bytes));
 
                     imgIcon.texture = _tex;

@@ -107,6 +107,7 @@ namespace UI.Common
 
             if (_tex != null)
                 _tex.Dispose();
+            _tex = null;
 
             _iconInvalid = true;
 
@@ -168,6 +169,7 @@ namespace UI.Common
             if (bytes == null || bytes.Length == 0)
             {
                 Debug.Log("Fail 2 load");
+                this.ChangeState(ASYNC_ICON_STATE.NONE);
                 return;
             }
 

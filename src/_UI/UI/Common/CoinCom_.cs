@@ -43,6 +43,7 @@ namespace UI.Common
         public void Set2RwdCoin(int value)
         {
             _currentState = CoinComState.COIN;
+            Message.RemoveListener(MsgType.COIN_CHANGE, OnCoinChange);
             _curCoin = value;
             lblCnt.text = "x" + value;
         }

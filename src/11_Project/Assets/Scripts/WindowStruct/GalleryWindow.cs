@@ -105,6 +105,8 @@ public class GalleryWindow : WindowExtend
 
     private void ReleaseControl()
     {
+        Timers.inst.Remove(OnDelaySweepPicture);
+        Timers.inst.Remove(OnDelayLitUp);
         Message.RemoveListener(MsgType.GAME_PICTURE_SCALE_END, OnScaleEnd);
         _frmGallery.comGalleryWall.btnSettle.onClick.Remove(OnSettleClick);
     }

@@ -81,6 +81,7 @@ public class StoryWindow : WindowExtend
     void OnClose()
     {
         _frmStory.btnClose.onClick.Remove(OnCloseClick);
+        _frmStory.btnStartJigsaw.onClick.Remove(OnStartClick);
         UIFadeProxy.FadeOut(_frmStory, () => { });
         Timers.inst.Add(0.5f, 1, OnDelayClose);
     }

@@ -35,6 +35,7 @@ namespace UI.Lobby
         {
             Stop();
             _strPath = strPrefabPath;
+            _objPrefab = null;
             _durSec = durSec;
             _sizeStand = standSize;
             calleeComplete = calleEnd;

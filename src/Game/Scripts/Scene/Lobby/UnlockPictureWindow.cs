@@ -53,7 +53,7 @@ public class UnlockPictureWindow : WindowExtend {
     private void OnShopClick(EventContext context)
     {
         Close();
-        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin > GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.SHOP, true);
+        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin >= GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.SHOP, true);
         WindowManager.Open(WindowId.BUY_COIN, true);
     }
 
@@ -74,7 +74,7 @@ public class UnlockPictureWindow : WindowExtend {
     private void OnOpenVipClick(EventContext context)
     {
         Close();
-        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin > GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.VIP, true);
+        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin >= GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.VIP, true);
         WindowManager.Open(WindowId.SUBSCRIPTION, SUB_OP_TYPE.FREE);
     }
 
@@ -86,7 +86,7 @@ public class UnlockPictureWindow : WindowExtend {
 
     private void OnCloseClick(EventContext context = null)
     {
-        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin > GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.CLOSE, true);
+        AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId, GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), GameModel.inst.coin >= GameSltInfo.CurSltPictureInfo.coin, PICTURE_SLT_DES.CLOSE, true);
         _frmUnlock.tlFadeOut.Play();
         Timers.inst.Add(0.5f, 1, OnDelayClose);
     }
@@ -102,7 +102,7 @@ public class UnlockPictureWindow : WindowExtend {
     }
 
     private void OnVideoClose(bool canBeReward) {
-        ADTrader.inst.Load(AdSceneName.SCN_VIDEO_COIN);
+        ADTrader.inst.Load(AdSceneName.SCN_VIDEO_UNLOCK);
         if(canBeReward) {
             AdLabor.OnCoinAchieve1st4Unlock(COIN_IN.UNLOCK_VIDEO);
             Close();

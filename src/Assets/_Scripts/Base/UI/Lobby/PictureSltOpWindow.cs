@@ -401,7 +401,7 @@ public class PictureSltOpWindow : WindowExtend
             ? GameSltInfo.CurSltPictureInfo.coin
             : 0;
         _model.ConsumeCoin(consumeCoin);
-        AnalysticsUtil.CollectCoinOut(GameSltInfo.CurSltPictureInfo.coin, COIN_OUT.UNLOCK);
+        AnalysticsUtil.CollectCoinOut(consumeCoin, COIN_OUT.UNLOCK);
 
         if (GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE) DailyResetModel.inst.OnUnlockPicture();
 
@@ -471,7 +471,7 @@ public class PictureSltOpWindow : WindowExtend
         _opCachedId = -1;
         _frmPictureOp.comPicturePage.touchable = false;
         Timers.inst.Add(5f, 1, OnDelayAfterSettle);
-        Message.Send(MsgType.LOBBY_UPDATE_PICTURE_STATE, _opCachedId);
+        Message.Send(MsgType.LOBBY_UPDATE_PICTURE_STATE, _lstPictures[idx]);
     }
 
     private void                        OnDelayAfterSettle(object param)

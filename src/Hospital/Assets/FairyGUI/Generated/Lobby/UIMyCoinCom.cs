@@ -102,7 +102,7 @@ namespace UI.Lobby
         {
             StopTween();
             _twChange = GTween.To(GameModel.inst.coin - delta, GameModel.inst.coin, UIAnmCfg.coinChangeDur)
-                .OnUpdate(OnCoinTweenUpdate);
+                .OnUpdate(OnCoinTweenUpdate).OnComplete(() => _twChange = null);
         }
         private void OnCoinTweenUpdate()
         {

@@ -67,7 +67,7 @@ namespace Business.Lobby
             }
             else
             {
-
+                WinTool.ShowConfirm(GameText.TIPS_4);
             }
         }
 

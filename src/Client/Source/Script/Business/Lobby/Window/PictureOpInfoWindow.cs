@@ -104,7 +104,7 @@ namespace Business.Lobby
         {
             var cost = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE ? _info.coin : 0;
             _model.ConsumeCoin(cost);
-            AnalysticsUtil.CollectCoinOut(_info.coin, COIN_OUT.UNLOCK);
+            AnalysticsUtil.CollectCoinOut(cost, COIN_OUT.UNLOCK);
             if (GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE)
             {
                 DailyResetModel.inst.OnUnlockPicture();

@@ -67,6 +67,7 @@ namespace UI.Common
 			{
 				_pictureId = id;
 				_strFileName = name;
+				_strPictureUrl = null;
 				ChangeState(ASYNC_ICON_STATE.LOADING);
 				TimeManager.Remove(DelayLoad, true);
 				if (delay)
