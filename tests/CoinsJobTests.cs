@@ -42,6 +42,9 @@ public class CoinsJobTests
 	public void SignInGivesTheDaysReward_DoubledByVideo_OnceADay_NextDayAfterADayChange()
 	{
 		string data = PlayerRun.NewDataFolder();
+		// a first start left at the preload screen already records the day of login (issue 34)
+		PlayerRun.Run(data, "wait 5\nquit\n");
+		Assert.Contains("\"daily_reset\"", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
 		PlayerRun.Run(data, Lobby + "quit\n");
 		// one finished jigsaw, as RecordModel.SaveLastPlayRecord stores it (playing to the end is issue 15)
 		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -29,6 +29,10 @@ public class StartTests
 		string coins = Coins(first);
 		Assert.Equal("125", coins);
 
+		// the first run killed while it saved the server's answers: a cut api_cache (issue 34)
+		string cache = Path.Combine(data, "api_cache");
+		byte[] saved = File.ReadAllBytes(cache);
+		File.WriteAllBytes(cache, saved[..(saved.Length / 2)]);
 		string second = PlayerRun.LastScreen(PlayerRun.Run(data, Script));
 		Assert.Equal(coins, Coins(second));
 		foreach (string theme in themes) Assert.Contains("\"" + theme + "\"", second);

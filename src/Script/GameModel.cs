@@ -583,7 +583,7 @@ public partial class GameModel {
 	}
 
 	public int InstallDay { get {
-			return (int)(System.Math.Floor(Math.Abs((long)(TimeUtils.UtcSecond - _installUtc))/86400.0f))+1;
+			return (int)(System.Math.Floor(Math.Abs((long)TimeUtils.UtcSecond - _installUtc)/86400.0f))+1;
 	}}
 	
 	public DateTime InstallDate {get {
@@ -600,7 +600,7 @@ public partial class GameModel {
 	public int SortUtc(int pack1, int pack2) {
 		uint utc1 = GetOpUtc(pack1);
 		uint utc2 = GetOpUtc(pack2);
-		return (utc1 > utc2) ? -1 : 1;
+		return utc2.CompareTo(utc1);
 	}
 	#endregion
 

@@ -101,7 +101,7 @@ internal class MyCltData
 	public List<int> FetchIdList()
 	{
 		List<int> lstRet = new List<int>();
-		for ( int i = lstPictureClt.Count - 1; i >= 0; i-- ) {
+		for ( int i = FetchCltCnt() - 1; i >= 0; i-- ) {
 			lstRet.Add( lstPictureClt[i].id );
 		}
 		return lstRet;

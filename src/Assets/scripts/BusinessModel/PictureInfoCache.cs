@@ -49,6 +49,6 @@ public class PictureInfoCache
 
 	public static PictureInfoCache FetchCache( bool forceInst )
 	{
-		return CacheUtil.FetchInPrefsCache<PictureInfoCache>( "picture_local_cache", true );
+		return CacheUtil.FetchInPrefsCache<PictureInfoCache>( "picture_local_cache", forceInst );
 	}
 }

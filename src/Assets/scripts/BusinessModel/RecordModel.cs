@@ -289,7 +289,7 @@ public class RecordModel
 
     private int CompareLastSaveUtc( int key1, int key2 )
     {
-        return _dictHeighRecord[key1].lastSaveUtc > _dictHeighRecord[key2].lastSaveUtc ? -1 : 1; 
+        return _dictHeighRecord[key2].lastSaveUtc.CompareTo(_dictHeighRecord[key1].lastSaveUtc);
     }
 }
 

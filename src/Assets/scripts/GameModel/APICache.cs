@@ -21,14 +21,21 @@ public class APICache
 		if (!File.Exists(_path))
 			return;
 
-		using (var reader = new BinaryReader(File.OpenRead(_path)))
+		try
 		{
-			int count = reader.ReadInt32();
-			for (int i = 0; i < count; i++)
+			using (var reader = new BinaryReader(File.OpenRead(_path)))
 			{
-				string key = reader.ReadString();
-				_dictCache[key] = reader.ReadString();
+				int count = reader.ReadInt32();
+				for (int i = 0; i < count; i++)
+				{
+					string key = reader.ReadString();
+					_dictCache[key] = reader.ReadString();
+				}
 			}
+		}
+		catch (System.Exception e) when (e is IOException || e is System.FormatException)
+		{
+			_dictCache.Clear(); // cut or spoilt (the app killed while saving): start again with an empty cache
 		}
 	}
 

@@ -64,7 +64,7 @@ public class GameDataUtil
             var packA = inst.FetchPackageInfo(a);
             var packB = inst.FetchPackageInfo(b);
             if( null == packA || null == packB || packA.sort == packB.sort ) {
-                return a > b ? 1 : -1;
+                return a.CompareTo(b);
             } else {
                 return packB.sort.CompareTo(packA.sort);
             }
@@ -84,7 +84,7 @@ public class GameDataUtil
             var pictureA = inst.FetchPictureInfo(a);
             var pictureB = inst.FetchPictureInfo(b);
             if( null == pictureA || null == pictureB || pictureA.sort == pictureB.sort ) {
-                return a > b ? -1 : 1;
+                return b.CompareTo(a);
             } else {
                 return pictureB.sort.CompareTo(pictureA.sort);
             }
@@ -97,7 +97,7 @@ public class GameDataUtil
             ThemeInfo val1 = inst.FetchThemeInfo(key1);
             ThemeInfo val2 = inst.FetchThemeInfo(key2);
             if( null == val1 || null == val2 || val1.sort == val2.sort ) {
-                return key1 > key2 ? 1 : -1;
+                return key1.CompareTo(key2);
             } else {
                 return val2.sort.CompareTo(val1.sort);
             }
@@ -509,7 +509,7 @@ public class GameDataUtil
 
         var lstTag = dictTag.Keys.ToList();
         lstTag.Sort((key1, key2) => {
-            return dictTag[key1] > dictTag[key2] ? -1 : 1;
+            return dictTag[key2].CompareTo(dictTag[key1]);
         });
 
         var strTags = string.Empty;
@@ -549,7 +549,7 @@ public class GameDataUtil
             lstSample.Add(lstHighScore[1]);
         }
 
-        foreach( var id in info.arrBriefPackId ) {
+        foreach( var id in info.arrBriefPackId ?? info.arrPackId ) {
             if( -1 == lstSample.IndexOf(id) ) {
                 lstSample.Add(id);
             }
@@ -582,7 +582,7 @@ public class GameDataUtil
         packId.Sort(delegate (int a, int b) {
             var info1 = model.FetchPackageInfo(a);
             var info2 = model.FetchPackageInfo(b);
-            if( null == info1 && null == info2 ) return -1;
+            if( null == info1 && null == info2 ) return 0;
             if( null == info1 && null != info2 ) return 1;
             if( null != info1 && null == info2 ) return -1;
             if( info1.upload == info2.upload ) {

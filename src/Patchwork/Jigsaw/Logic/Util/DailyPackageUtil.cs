@@ -22,7 +22,7 @@ public class DailyPackageUtil {
     /// <returns></returns>
     public static bool IsThemeLockByDate(ThemeInfo theme) {
         if( null == theme ) return true;
-        return !IsLaterThenToday(theme.sort.ToString() + "01");
+        return IsLaterThenToday(theme.sort.ToString() + "01");
     }
 
     public static bool IsThemeExpired(ThemeInfo theme) {
@@ -33,7 +33,7 @@ public class DailyPackageUtil {
     }
 
     private static bool IsLaterThenToday(string strDate) {
-        DateTime dt = DateTime.ParseExact(strDate, "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture);
+        DateTime dt = DateTime.ParseExact(strDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
         return DateTime.Compare(dt, DateTime.Today) > 0;
     }
 
@@ -45,9 +45,9 @@ public class DailyPackageUtil {
         foreach( var i in info.data ) {
             DateTime dt;
             if( i.sort == 0 ) {
-                dt = DateTime.ParseExact("19700101", "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture);
+                dt = DateTime.ParseExact("19700101", "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
             } else {
-                dt = DateTime.ParseExact(i.sort.ToString() + "01", "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture);
+                dt = DateTime.ParseExact(i.sort.ToString() + "01", "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
             }
             int compareValue = dt.Subtract(DateTime.Today).Days;
             if( compareValue > 0 ) {

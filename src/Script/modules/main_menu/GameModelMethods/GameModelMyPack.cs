@@ -154,7 +154,7 @@ public partial class GameModel {
 				return 1;
 			}
 			if (_rcd.CanContinue(key1) && _rcd.CanContinue(key2)) {
-				return _dictMyPictures[key1].opUtc > _dictMyPictures[key2].opUtc ? -1 : 1;
+				return _dictMyPictures[key2].opUtc.CompareTo(_dictMyPictures[key1].opUtc);
 			}
 			
 			if (lstPass.Contains(key1) && !lstPass.Contains(key2)) {
@@ -163,7 +163,7 @@ public partial class GameModel {
 			if (!lstPass.Contains(key1) && lstPass.Contains(key2)) {
 				return -1;
 			}
-			return _dictMyPictures[key1].opUtc > _dictMyPictures[key2].opUtc ? -1 : 1;
+			return _dictMyPictures[key2].opUtc.CompareTo(_dictMyPictures[key1].opUtc);
 		});
 		return ret;
 	}
@@ -174,7 +174,7 @@ public partial class GameModel {
 		//filter custom pictures
 		ret = ret.Where(id => _dictMyPictures[id].from == ACHIEVE_TYPE.CUSTOM).ToList();
 		ret.Sort((key1, key2)=>{
-			return _dictMyPictures[key1].opUtc > _dictMyPictures[key2].opUtc ? -1 : 1;
+			return _dictMyPictures[key2].opUtc.CompareTo(_dictMyPictures[key1].opUtc);
 		});
 		return ret;
 	}
@@ -218,7 +218,7 @@ public partial class GameModel {
 			if (!_rcd.CanContinue(key1) && _rcd.CanContinue(key2)) {
 				return 1;
 			}
-			return _dictMyPictures[key1].opUtc > _dictMyPictures[key2].opUtc ? -1 : 1;
+			return _dictMyPictures[key2].opUtc.CompareTo(_dictMyPictures[key1].opUtc);
 		});
 		return ret;
 	}

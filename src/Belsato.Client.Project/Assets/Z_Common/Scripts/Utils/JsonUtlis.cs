@@ -26,7 +26,7 @@ public static class JsonUtlis
 		var dicStr = JsonMapper.ToObject<Dictionary<string, TValue>>(json);
 		foreach (var pair in dicStr)
 		{
-			dic.Add((TKey)Convert.ChangeType(pair.Key, typeof(TKey)), pair.Value);
+			dic.Add((TKey)(typeof(TKey).IsEnum ? Enum.Parse(typeof(TKey), pair.Key) : Convert.ChangeType(pair.Key, typeof(TKey))), pair.Value);
 		}
 		return dic;
 	}
