@@ -185,6 +185,19 @@ public class PlayJobTests
 			Assert.True(bar.comDeputyList.visible);
 			Assert.Equal(7, bar.comDeputyList.lstHolder.numChildren);
 			Assert.Equal(28, bar.comMainList.lstHolder.numChildren);
+
+			// issue 32, find 1: a piece of the second tray taken by a finger over the main tray to the board: each tray keeps its other pieces
+			Func<UI.GamePlay.UIPieceListCom, int[]> idxs = l => l.lstHolder.GetChildren().Select(h => ((UI.GamePlay.UIPieceHolder)h).PieceIdx).ToArray();
+			int[] deputy = idxs(bar.comDeputyList), main = idxs(bar.comMainList);
+			EngineHost.Seconds(2);
+			Vector3 at = Camera.main.WorldToScreenPoint(JigsawPool.inst.arrPiece[deputy[0]].transform.position);
+			EngineHost.TouchDown(at);
+			EngineHost.Frame();
+			for (int i = 1; i <= 16; i++, EngineHost.Frame()) EngineHost.TouchMove(new Vector2(at.x - 20 * i, at.y));
+			EngineHost.TouchUp();
+			EngineHost.Seconds(1);
+			Assert.Equal(deputy.Skip(1), idxs(bar.comDeputyList));
+			Assert.Equal(main.OrderBy(i => i), idxs(bar.comMainList).OrderBy(i => i));
 			JigsawUtil.ExistGame();
 			EngineHost.Frames(2);
 		}
@@ -192,6 +205,22 @@ public class PlayJobTests
 		{
 			IAPCenter.inst.DevSetNoAd(false);
 		}
+	}
+
+	// Issue 32, find 28: with no video ready (nothing loads ads here) a tap on the roulette's spin button leaves it to be tapped again
+	[Fact]
+	public void WithNoVideoTheRouletteSpinCanBeTappedAgain()
+	{
+		EngineHost.Init(PlayerRun.NewDataFolder());
+		UI.UITool.UI_DIR = "UI/";
+		WinTool.RegisterWindows();
+		WindowManager.Open(WindowId.ROULETTE);
+		EngineHost.Frames(3);
+		Assert.True(UIHost.Tap("btnStartRoulette"));
+		EngineHost.Frames(3);
+		Assert.True(UIHost.Tap("btnStartRoulette"));
+		Assert.True(UIHost.Tap("RouletteWindow/btnBack"));
+		EngineHost.Frames(2);
 	}
 
 	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place (issue 27: a piece of the last column, on the board left of the tray)

@@ -63,6 +63,8 @@ public class JigsawAssetBroker {
                     (byte[] bytes) => {
                         if (bytes != null) {
                             calleeBack(JigsawAssetUtil.GenTex(bytes));
+                        } else {
+                            calleeBack(null);
                         }
                     },
                     System.IO.Path.Combine("Brief/", name)//need not iconSaveOriPath, direct store to pool

@@ -33,9 +33,9 @@ public class JigsawBlock : MonoBehaviour {
         }
         GameObject.Destroy(block.gameObject);
 
-        JigsawAssetUtil.PlayMatchSound(false);
-
         bool hasAllMatched = CheckAllMatched();
+
+        JigsawAssetUtil.PlayMatchSound(hasAllMatched);
 
         if (Director.Inst != null) {
             Director.Inst.CheckAction(_lstPieceIdx);

@@ -104,6 +104,7 @@ namespace UI.GamePlay
         //外部
         public void InitList(List<int> lstIdx, bool isMain)
         {
+            _isMain = isMain;
             var pieces = JigsawPool.inst.arrPiece;
 
             var to = 0;

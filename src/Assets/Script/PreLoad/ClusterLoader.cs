@@ -63,10 +63,10 @@ class ClusterLoader {
 
     private IEnumerator LoadProcess() {
         yield return _loader;
-        if (_loader.isDone) {
+        if (_loader.isDone && string.IsNullOrEmpty(_loader.error)) {
             _loadFail = !string.IsNullOrEmpty(_loader.error);
             LoaderCluster.inst.OnLoad(this);
-        } else if (string.IsNullOrEmpty(_loader.error)) {
+        } else if (!string.IsNullOrEmpty(_loader.error)) {
             if (_errorCnt < 3) {
                 StartLoading(true);
             } else {

@@ -105,6 +105,7 @@ public class PhotoUtil {
         result.ReadPixels(rectSub, 0, 0, false);
         result.Apply();
         RenderTexture.active = oldActive;
+        UnityEngine.Object.Destroy(rendT);
         return result;
     }
 }

@@ -28,7 +28,9 @@ public class Photographer : MonoBehaviour {
         }
         texFilm = null;
         _camera = null;
-        Inst = null;
+        if (Inst == this) {
+            Inst = null;
+        }
     }
 
     public void Init() {

@@ -18,6 +18,7 @@ public class PieceTailor : MonoBehaviour {
     }
 
     private void OnDestroy() {
+        Destroy(_mesh);
         _mesh = null;
     }
 

@@ -54,6 +54,7 @@ public class PlayStageManager : MonoBehaviour {
         if (_hasComplete) {
             return;
         }
+        _hasComplete = true;
         Message.Send(MsgType.GAME_COMPLETE, null);
     }
 

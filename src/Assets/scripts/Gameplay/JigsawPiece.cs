@@ -153,7 +153,7 @@ public class JigsawPiece : MonoBehaviour
         if (HasCombine) {
             transform.GetComponentInParent<JigsawBlock>().UpdatePiecesOrient(value);
             if (calleeAni == null) {
-                transform.parent.RotateAround(transform.position, Vector3.forward, GlobalDef.DELTA_ANGLE);
+                transform.parent.RotateAround(transform.position, Vector3.forward, -JigsawUtil.Orient2Angle(value) - transform.parent.localEulerAngles.z);
             }
             else {
                 AniBlockRotate(transform.position, calleeAni);

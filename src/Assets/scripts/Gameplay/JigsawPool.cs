@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 
@@ -98,7 +99,7 @@ public class JigsawPool
             if(arrPiece[i].isOnUI || arrPiece[i].HasCombine){continue;}
             lstIdxInUI.Add(i);
         }
-        lstIdxInUI.Sort((key1, key2) => UnityEngine.Random.Range(-1, 2));
+        lstIdxInUI = lstIdxInUI.OrderBy(key => UnityEngine.Random.Range(0f, 1f)).ToList();
 
         GlobalDef.BatchSweepSound = lstIdxInUI.Count > 10;
         GlobalDef.BatchSweepSoundPlayed = false;

@@ -16,6 +16,7 @@ public class JigsawShadow : MonoBehaviour
 
     private void OnDestroy()
     {
+        Destroy(_mesh);
         _mesh = null;
         _render = null;
     }

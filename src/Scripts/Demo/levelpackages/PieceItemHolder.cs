@@ -7,6 +7,7 @@ public class PieceItemHolder : MonoBehaviour
     public const float STAND_H = 200;
     private Vector2 _size = new Vector2(STAND_W, STAND_H);
     private RectTransform _rt;
+    private Tween _twFade;
 
     private void Awake()
     {
@@ -16,6 +17,8 @@ public class PieceItemHolder : MonoBehaviour
 
     private void OnDestroy()
     {
+        if (_twFade != null)
+            _twFade.Kill();
         _rt = null;
     }
 
@@ -23,7 +26,7 @@ public class PieceItemHolder : MonoBehaviour
     {
         _size.x = 0;
         _rt.sizeDelta = _size;
-        DOTween.To(() => { return _size.x; }, (float value) =>
+        _twFade = DOTween.To(() => { return _size.x; }, (float value) =>
         {
             _size.x = value;
             _rt.sizeDelta = _size;
@@ -34,7 +37,7 @@ public class PieceItemHolder : MonoBehaviour
     {
         _size.x = STAND_W;
         _rt.sizeDelta = _size;
-        DOTween.To(() => { return _size.x; }, (float value) =>
+        _twFade = DOTween.To(() => { return _size.x; }, (float value) =>
         {
             _size.x = value;
             _rt.sizeDelta = _size;

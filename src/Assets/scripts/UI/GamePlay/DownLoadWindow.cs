@@ -17,6 +17,7 @@ public class DownLoadWindow : WindowExtend
 
     public override void Dispose()
     {
+        ReleaseControl();
         _frmDownload = null;
         _curInfo = null;
         base.Dispose();

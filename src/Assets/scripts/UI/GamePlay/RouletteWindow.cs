@@ -124,6 +124,11 @@ public class RouletteWindow : WindowExtend
                 //Start Play
                 Play();
             }
+            else
+            {
+                _frmRoulette.btnStartRoulette.enabled = true;
+                _frmRoulette.btnSpin.enabled = true;
+            }
 
             ADTrader.inst.Load(AdSceneName.SCN_VIDEO_ROULETTE);
             Message.Send(MsgType.GAME_RESTORE_BANNER);

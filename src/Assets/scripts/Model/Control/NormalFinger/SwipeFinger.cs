@@ -44,6 +44,8 @@ public class SwipeFinger
             _gesture.Dispose();
             _gesture = null;
         }
+        if (_tEnd != null)
+            _tEnd.Kill();
         _lstHost = null;
     }
 
