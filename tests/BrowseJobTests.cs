@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 13: browsing the lobby, packs and pictures, run through the player by a new player.
+// Browsing the lobby, packs and pictures, run through the player by a new player.
 public class BrowseJobTests
 {
 	const string Lobby = "wait 5\ntap btnJoinGame\nwait 5\n";
@@ -74,7 +74,7 @@ public class BrowseJobTests
 		Assert.Equal(2, Regex.Matches(s[6], "PictureItemAnm UIPictureItemAnm").Count);
 	}
 
-	// Issue 22: the pack wall fills the height under the title bar; with two lines of "My Jigsaws" tiles a swipe up
+	// The pack wall fills the height under the title bar; with two lines of "My Jigsaws" tiles a swipe up
 	// scrolls it, and the last theme's first pack (Water) lies well inside the screen for a finger
 	[Fact]
 	public void ASwipeUpScrollsThePackWallToTheLastThemesPacks()

@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 16: sign-in, coins by video, the shop, the subscription, the daily free picture, the daily packs.
+// Sign-in, coins by video, the shop, the subscription, the daily free picture, the daily packs.
 public class CoinsJobTests
 {
 	const string Lobby = "wait 5\ntap btnJoinGame\nwait 8\n";
@@ -42,11 +42,11 @@ public class CoinsJobTests
 	public void SignInGivesTheDaysReward_DoubledByVideo_OnceADay_NextDayAfterADayChange()
 	{
 		string data = PlayerRun.NewDataFolder();
-		// a first start left at the preload screen already records the day of login (issue 34)
+		// a first start left at the preload screen already records the day of login
 		PlayerRun.Run(data, "wait 5\nquit\n");
 		Assert.Contains("\"daily_reset\"", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
 		PlayerRun.Run(data, Lobby + "quit\n");
-		// one finished jigsaw, as RecordModel.SaveLastPlayRecord stores it (playing to the end is issue 15)
+		// one finished jigsaw, as RecordModel.SaveLastPlayRecord stores it
 		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		string rec = "{\"id\":1001,\"cnt\":0,\"rotate\":false,\"progress\":1.0,\"lastSaveUtc\":" + now + "}";
 		EditPrefs(data, p => p["game_record"] = "s:{\"lstPass\":[\"1001_CNT_35_False\"],\"hightRecord\":[" + rec + "],\"lastPlay\":[" + rec + "],\"arrContinue\":null}");

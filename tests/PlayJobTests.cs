@@ -10,7 +10,7 @@ using FairyGUI;
 using UnityEngine;
 using Xunit;
 
-// Issue 15: play a jigsaw through the player with touches, the in-game menu, saving and resuming, completion, roulette.
+// Play a jigsaw through the player with touches, the in-game menu, saving and resuming, completion, roulette.
 public class PlayJobTests
 {
 	// the lobby, the pack "Cats & Dogs", its first picture (Kitten, free)
@@ -186,7 +186,7 @@ public class PlayJobTests
 			Assert.Equal(7, bar.comDeputyList.lstHolder.numChildren);
 			Assert.Equal(28, bar.comMainList.lstHolder.numChildren);
 
-			// issue 32, find 1: a piece of the second tray taken by a finger over the main tray to the board: each tray keeps its other pieces
+			// a piece of the second tray taken by a finger over the main tray to the board: each tray keeps its other pieces
 			Func<UI.GamePlay.UIPieceListCom, int[]> idxs = l => l.lstHolder.GetChildren().Select(h => ((UI.GamePlay.UIPieceHolder)h).PieceIdx).ToArray();
 			int[] deputy = idxs(bar.comDeputyList), main = idxs(bar.comMainList);
 			EngineHost.Seconds(2);
@@ -207,7 +207,7 @@ public class PlayJobTests
 		}
 	}
 
-	// Issue 32, find 28: with no video ready (nothing loads ads here) a tap on the roulette's spin button leaves it to be tapped again
+	// With no video ready (nothing loads ads here) a tap on the roulette's spin button leaves it to be tapped again
 	[Fact]
 	public void WithNoVideoTheRouletteSpinCanBeTappedAgain()
 	{
@@ -223,7 +223,7 @@ public class PlayJobTests
 		EngineHost.Frames(2);
 	}
 
-	// Issue 22: on a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place (issue 27: a piece of the last column, on the board left of the tray)
+	// On a tablet (4:3) the tray keeps to the right edge of the screen: a 288 piece game (a tablet's count, needing no video) shows its tray pieces, and one goes to its place; a piece of the last column goes on the board left of the tray
 	[Fact]
 	public void OnATablet288PiecesNeedNoVideo_TheTrayIsOnTheScreen_AndAPieceGoesToItsPlace()
 	{
@@ -364,7 +364,7 @@ public class PlayJobTests
 		Assert.Contains(coins - 125 - 5, new[] { 10, 15, 25, 30, 50, 100 });
 	}
 
-	// Issue 13, point 5: once the story picture is finished, choosing it again shows its story as the server tells it
+	// Once the story picture is finished, choosing it again shows its story as the server tells it
 	[Fact]
 	public void AFinishedStoryPictureShowsItsStoryFromTheServer()
 	{

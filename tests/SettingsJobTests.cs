@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 17: settings, rate us, the guide, notifications, own photo to jigsaw, through the player.
+// Settings, rate us, the guide, notifications, own photo to jigsaw, through the player.
 public class SettingsJobTests
 {
 	const string Lobby = "wait 5\ntap btnJoinGame\nwait 8\n";

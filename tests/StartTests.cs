@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 12: the player boots the game through the preload screen to the lobby.
+// The player boots the game through the preload screen to the lobby.
 public class StartTests
 {
 	const string Script = "wait 5\ntap btnJoinGame\nwait 10\nscreen\nquit\n";
@@ -29,7 +29,7 @@ public class StartTests
 		string coins = Coins(first);
 		Assert.Equal("125", coins);
 
-		// the first run killed while it saved the server's answers: a cut api_cache (issue 34)
+		// the first run killed while it saved the server's answers: a cut api_cache
 		string cache = Path.Combine(data, "api_cache");
 		byte[] saved = File.ReadAllBytes(cache);
 		File.WriteAllBytes(cache, saved[..(saved.Length / 2)]);

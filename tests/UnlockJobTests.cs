@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 14: unlock a picture (coins, video, free) and start a jigsaw (pieces, rotation, video, download, continue), run through the player.
+// Unlock a picture (coins, video, free) and start a jigsaw (pieces, rotation, video, download, continue), run through the player.
 public class UnlockJobTests
 {
 	const string Lobby = "wait 5\ntap btnJoinGame\nwait 5\n";
