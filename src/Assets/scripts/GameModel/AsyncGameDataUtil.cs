@@ -514,8 +514,8 @@ public class RmtJsonNameUtil
 	{
 		switch( id)
 		{
-		case -102: return GenVirtualEditorUrl();
-		case -101: return GenVirtualNewUrl();
+		case VirtualPackId.EDITOR_PACK: return GenVirtualEditorUrl();
+		case VirtualPackId.NEW_PACK: return GenVirtualNewUrl();
 
 		default: return GenVirtualEditorUrl();
 		}

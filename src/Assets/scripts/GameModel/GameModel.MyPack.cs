@@ -76,11 +76,11 @@ public partial class GameModel {
 			if (_dictMyPictures.ContainsKey(pid)) continue;
 			pic = FetchPictureInfo(pid);
 			if (pic == null) continue;
-			AddPicture2Mine(pic, ACHIEVE_TYPE.INIT, -105, true, 0, -1, false);
+			AddPicture2Mine(pic, ACHIEVE_TYPE.INIT, VirtualPackId.FREE_INIT_PACK, true, 0, -1, false);
 		}
 
 		SaveMyPictureInfo2Cache();
-		Message.Send(MsgType.LOBBY_FULL_PACK_APPEND, -105);
+		Message.Send(MsgType.LOBBY_FULL_PACK_APPEND, VirtualPackId.FREE_INIT_PACK);
 	}
 
 	public int MyPictureFrom(int id) {

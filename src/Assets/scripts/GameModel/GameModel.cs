@@ -563,7 +563,7 @@ public partial class GameModel {
 	private void InitCoin(){
 		_coinCnt = PlayerPrefs.GetInt("coin_cnt", 0);
 		if (_firstInstall) {
-			_coinCnt += 125;
+			_coinCnt += ABConfig.INIT_COIN_CNT;
 		}
 		PlayerPrefs.SetInt("coin_cnt", _coinCnt);
 		Message.Send(MsgType.COIN_CHANGE , 0);
