@@ -72,7 +72,6 @@ public class GameDataUtil
     }
 
     public static void SortPictureId(int[] arrRaw) {
-        var c = GameModel.inst;
         Array.Sort(arrRaw, (a, b) => {
             return b.CompareTo(a);
         });
