@@ -204,9 +204,9 @@ public class DailyResetModel
 
     private void CheckDayChange()
     {
-        DateTime lastData = TimeUtils.FromEpochSeconds(_dataCache.LastLoginUtc);
-        DateTime lastDayData = new DateTime(lastData.Year, lastData.Month, lastData.Day);
-        TimeSpan span = DateTime.Today - lastDayData;
+        DateTime lastDate = TimeUtils.FromEpochSeconds(_dataCache.LastLoginUtc);
+        DateTime lastDayDate = new DateTime(lastDate.Year, lastDate.Month, lastDate.Day);
+        TimeSpan span = DateTime.Today - lastDayDate;
         int days = span.Days;
         if (days > 0)
         {
