@@ -33,7 +33,7 @@ public class RecordModel
 
 			RecordCaches cache = JsonUtility.FromJson<RecordCaches>( caches );
 
-			FilterErrorDeta( cache ); //已经运行的用户需要清除错误数据
+			FilterErrorData( cache ); //已经运行的用户需要清除错误数据
 
 			_dictLastPlay.Clear();
 			foreach ( var info in cache.lastPlay ) {
@@ -277,7 +277,7 @@ public class RecordModel
 		}
 	}
 
-	private void FilterErrorDeta( RecordCaches cache )
+	private void FilterErrorData( RecordCaches cache )
 	{
 		foreach ( var info in cache.hightRecord ) {
 			info.cnt = PieceCntUtil.OldDateCvt( info.cnt );

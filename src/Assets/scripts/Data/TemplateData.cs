@@ -21,7 +21,7 @@ public static class TemplateData
         PictureTransTemplateData.Init
     };
 
-    public static void LoadTempaltes(Action onLoadComplete)
+    public static void LoadTemplates(Action onLoadComplete)
     {
         if (hasInit)
         {

@@ -81,7 +81,7 @@ public partial class GameModel {
 		get{ return _lstFreeInitPicture; }
 	}
 
-	public bool Is1stInitall {
+	public bool Is1stInstall {
 		get { return _firstInstall; }
 	}
 	#endregion

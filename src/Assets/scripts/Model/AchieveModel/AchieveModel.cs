@@ -63,7 +63,7 @@ public sealed class AchieveModel : ModelBase
         return true;
     }
 
-    public void SetLottryRound(int round)
+    public void SetLotteryRound(int round)
     {
         if (lotteryRound == round)
         {

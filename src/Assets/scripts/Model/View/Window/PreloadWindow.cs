@@ -96,7 +96,7 @@ public class PreloadWindow : WindowExtend
             Timers.inst.Add(SLIDE_IVT, 0, OnSlideNext);
         }
 
-        TemplateData.LoadTempaltes(OnTemplatesLoaded);
+        TemplateData.LoadTemplates(OnTemplatesLoaded);
     }
 
     private void OnTemplatesLoaded()
