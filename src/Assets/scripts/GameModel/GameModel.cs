@@ -81,7 +81,7 @@ public partial class GameModel {
 		get{ return _lstFreeInitPicture; }
 	}
 
-	public bool Is1stInitall {
+	public bool Is1stInstall {
 		get { return _firstInstall; }
 	}
 	#endregion
@@ -563,7 +563,7 @@ public partial class GameModel {
 	private void InitCoin(){
 		_coinCnt = PlayerPrefs.GetInt("coin_cnt", 0);
 		if (_firstInstall) {
-			_coinCnt += 125;
+			_coinCnt += ABConfig.INIT_COIN_CNT;
 		}
 		PlayerPrefs.SetInt("coin_cnt", _coinCnt);
 		Message.Send(MsgType.COIN_CHANGE , 0);
