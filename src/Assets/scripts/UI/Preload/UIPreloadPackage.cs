@@ -146,27 +146,27 @@ namespace UI.Preload
 			}
 			this.imgSlide.scaleX = (this.imgSlide.scaleY = 1f);
 			this.CenterImg();
-			float num = base.height - this.imgSlide.height;
-			float num2 = base.width - this.imgSlide.width;
-			float num3 = 10f;
+			float endY = base.height - this.imgSlide.height;
+			float endX = base.width - this.imgSlide.width;
+			float speed = 10f;
 			float duration = 2f;
-			if (Math.Abs(num2) > Math.Abs(num))
+			if (Math.Abs(endX) > Math.Abs(endY))
 			{
 				this.imgSlide.x = 0f;
-				duration = Math.Max(Math.Abs(num2) / num3, 2f);
+				duration = Math.Max(Math.Abs(endX) / speed, 2f);
 				this._twAnm = DOTween.To(() => this.imgSlide.x, delegate(float value)
 				{
 					this.imgSlide.x = value;
-				}, num2, duration).SetEase(Ease.Linear);
+				}, endX, duration).SetEase(Ease.Linear);
 			}
 			else
 			{
 				this.imgSlide.y = 0f;
-				duration = Math.Max(Math.Abs(num) / num3, 2f);
+				duration = Math.Max(Math.Abs(endY) / speed, 2f);
 				this._twAnm = DOTween.To(() => this.imgSlide.y, delegate(float value)
 				{
 					this.imgSlide.y = value;
-				}, num, duration).SetEase(Ease.Linear);
+				}, endY, duration).SetEase(Ease.Linear);
 			}
 		}
 
