@@ -10,7 +10,7 @@ namespace UI.Preload
 	{
 		public static void BindAll()
 		{
-			UIObjectFactory.SetPackageItemExtension("ui://q1gudxmwf75q1", typeof(UIPreloadFrame));
+			UIObjectFactory.SetPackageItemExtension(UIPreloadFrame.URL, typeof(UIPreloadFrame));
 			UIObjectFactory.SetPackageItemExtension(UIImageSlideCom.URL, typeof(UIImageSlideCom));
 			UIObjectFactory.SetPackageItemExtension(UIBtnJoinGame.URL, typeof(UIBtnJoinGame));
 			UIObjectFactory.SetPackageItemExtension(UIBtnstart.URL, typeof(UIBtnstart));
