@@ -165,10 +165,10 @@ public class JigsawPiece : MonoBehaviour
                 transform.localEulerAngles = new Vector3(0, 0, -JigsawUtil.Orient2Angle(value));
             }
             else if (value == ORIENT.UP) {
-                transform.DOLocalRotate(Vector3.zero, 0.15f).OnComplete(calleeAni);
+                transform.DOLocalRotate(Vector3.zero, GlobalDef.ROTATE_DURATION).OnComplete(calleeAni);
             }
             else {
-                transform.DOLocalRotate(new Vector3(0, 0, -JigsawUtil.Orient2Angle(value)), 0.15f).OnComplete(calleeAni);
+                transform.DOLocalRotate(new Vector3(0, 0, -JigsawUtil.Orient2Angle(value)), GlobalDef.ROTATE_DURATION).OnComplete(calleeAni);
             }
         }
 
@@ -213,7 +213,7 @@ public class JigsawPiece : MonoBehaviour
             _objHelp.transform.position = Vector3.zero;
         }
         posCache = Vector2.zero;
-        _objHelp.transform.DOMoveX(GlobalDef.DELTA_ANGLE, 0.15f).OnComplete(() => {
+        _objHelp.transform.DOMoveX(GlobalDef.DELTA_ANGLE, GlobalDef.ROTATE_DURATION).OnComplete(() => {
             AdjustBlockRotateOnTween();
             onEnd();
         }).OnUpdate(AdjustBlockRotateOnTween);
@@ -258,7 +258,7 @@ public class JigsawPiece : MonoBehaviour
                 transform.parent.localPosition = localPos;
             }
             else {
-                transform.parent.DOLocalMove(localPos, 0.25f).OnComplete(calleeAni);
+                transform.parent.DOLocalMove(localPos, GlobalDef.MOVE_DURATION).OnComplete(calleeAni);
             }
         }
         else {
@@ -267,7 +267,7 @@ public class JigsawPiece : MonoBehaviour
                 transform.localPosition = localPos;
             }
             else {
-                transform.DOLocalMove(localPos, 0.25f).OnComplete(calleeAni);
+                transform.DOLocalMove(localPos, GlobalDef.MOVE_DURATION).OnComplete(calleeAni);
             }
         }
     }
