@@ -80,8 +80,6 @@ public class JigsawAssetBroker {
                                            Mathf.FloorToInt(0.5f * (texRaw.height - tgtTexSize.y)));
 
         RectInt readRect = new RectInt(offset, tgtTexSize);
-        Texture2D texTgt = PhotoUtil.CloneTex(texRaw, readRect);
-
-        return texTgt;
+        return PhotoUtil.CloneTex(texRaw, readRect);
     }
 }

@@ -189,9 +189,7 @@ public class JigsawBlock : MonoBehaviour {
             firstPiece.Idx != firstPiece._curAnchorIdx) {
             return false;
         }
-        bool isMatched = JigsawUtil.CheckFixing(_lstPieceIdx);
-
-        return isMatched;
+        return JigsawUtil.CheckFixing(_lstPieceIdx);
     }
     #endregion
 

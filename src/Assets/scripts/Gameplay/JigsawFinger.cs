@@ -17,8 +17,7 @@ public class JigsawFinger : MonoBehaviour {
 
     private static Vector3 CurrentTouchPosition {
         get {
-            Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            return pos;
+            return Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
     }
 

@@ -274,8 +274,7 @@ public class JigsawPiece : MonoBehaviour
 
     private void FitAnchorPos()
     {
-        var idx = CurFitAnchorIdx;
-        FitAnchorIdx(idx);
+        FitAnchorIdx(CurFitAnchorIdx);
     }
 
     private void FitAnchorIdx(int idx)

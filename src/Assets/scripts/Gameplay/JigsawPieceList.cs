@@ -111,8 +111,7 @@ public class JigsawPieceList : MonoBehaviour
     private int PiecePos2Idx(Vector3 worldPos)
     {
         Vector2 localPos = _scroller.content.transform.InverseTransformPoint(worldPos);
-        var val = System.Math.Round(localPos.x / 210f);
-        return (int)val;
+        return (int)System.Math.Round(localPos.x / PieceItemHolder.STAND_W);
     }
 
     private void InitPos()

@@ -156,8 +156,7 @@ public class SwipeFinger
     {
         int sign = (int)(v / Math.Abs(v));//sign 主要的用意是取得速度方向，确保跟原始方向一致。
         //gValue 值越大滑动距离越小
-        float delta = sign * v * v * scaleValue / gValue;
-        return delta;
+        return sign * v * v * scaleValue / gValue;
     }
 
     /// <summary>
