@@ -124,15 +124,15 @@ public class SwipeFinger
 			return;
         }
 
-        float deltaPosX = CalDeltaX(velocity.y);
-        float duration = CalDurSec(velocity.y, deltaPosX);
+        float deltaPosY = CalDeltaY(velocity.y);
+        float duration = CalDurSec(velocity.y, deltaPosY);
 
         if (_tEnd != null)
             _tEnd.Kill();
 
         OnInertiaBegin();
         _tEnd = DOTween.To(() => { return _lstHost.scrollPane.posY; },
-        value => { _lstHost.scrollPane.posY = value; }, _lstHost.scrollPane.posY + deltaPosX, duration).SetEase(Ease.OutCubic);
+        value => { _lstHost.scrollPane.posY = value; }, _lstHost.scrollPane.posY + deltaPosY, duration).SetEase(Ease.OutCubic);
         _tEnd.OnComplete(OnInertiaEnd);
     }
 
@@ -152,7 +152,7 @@ public class SwipeFinger
     /// 计算滚动范围
     /// </summary>
     /// <param name="v"></param>
-    private float CalDeltaX(float v)
+    private float CalDeltaY(float v)
     {
         int sign = (int)(v / Math.Abs(v));//sign 主要的用意是取得速度方向，确保跟原始方向一致。
         //gValue 值越大滑动距离越小
