@@ -1,5 +1,6 @@
 using FairyGUI;
 using System;
+using UnityEngine;
 
 internal static class FairyEaseManager
 {
@@ -12,11 +13,11 @@ internal static class FairyEaseManager
             case EaseType.Linear:
                 return time / duration;
             case EaseType.SineIn:
-                return -(float)Math.Cos((double)(time / duration * 1.5707964f)) + 1f;
+                return -(float)Math.Cos(time / duration * _PiOver2) + 1f;
             case EaseType.SineOut:
-                return (float)Math.Sin((double)(time / duration * 1.5707964f));
+                return (float)Math.Sin(time / duration * _PiOver2);
             case EaseType.SineInOut:
-                return -0.5f * ((float)Math.Cos((double)(3.1415927f * time / duration)) - 1f);
+                return -0.5f * ((float)Math.Cos(Mathf.PI * time / duration) - 1f);
             case EaseType.QuadIn:
                 return (time /= duration) * time;
             case EaseType.QuadOut:
@@ -60,7 +61,7 @@ internal static class FairyEaseManager
             case EaseType.ExpoIn:
                 if (time != 0f)
                 {
-                    return (float)Math.Pow(2.0, (double)(10f * (time / duration - 1f)));
+                    return (float)Math.Pow(2.0, 10f * (time / duration - 1f));
                 }
                 return 0f;
             case EaseType.ExpoOut:
@@ -68,7 +69,7 @@ internal static class FairyEaseManager
                 {
                     return 1f;
                 }
-                return -(float)Math.Pow(2.0, (double)(-10f * time / duration)) + 1f;
+                return -(float)Math.Pow(2.0, -10f * time / duration) + 1f;
             case EaseType.ExpoInOut:
                 if (time == 0f)
                 {
@@ -80,19 +81,19 @@ internal static class FairyEaseManager
                 }
                 if ((time /= duration * 0.5f) < 1f)
                 {
-                    return 0.5f * (float)Math.Pow(2.0, (double)(10f * (time - 1f)));
+                    return 0.5f * (float)Math.Pow(2.0, 10f * (time - 1f));
                 }
-                return 0.5f * (-(float)Math.Pow(2.0, (double)(-10f * (time -= 1f))) + 2f);
+                return 0.5f * (-(float)Math.Pow(2.0, -10f * (time -= 1f)) + 2f);
             case EaseType.CircIn:
-                return -((float)Math.Sqrt((double)(1f - (time /= duration) * time)) - 1f);
+                return -((float)Math.Sqrt(1f - (time /= duration) * time) - 1f);
             case EaseType.CircOut:
-                return (float)Math.Sqrt((double)(1f - (time = time / duration - 1f) * time));
+                return (float)Math.Sqrt(1f - (time = time / duration - 1f) * time);
             case EaseType.CircInOut:
                 if ((time /= duration * 0.5f) < 1f)
                 {
-                    return -0.5f * ((float)Math.Sqrt((double)(1f - time * time)) - 1f);
+                    return -0.5f * ((float)Math.Sqrt(1f - time * time) - 1f);
                 }
-                return 0.5f * ((float)Math.Sqrt((double)(1f - (time -= 2f) * time)) + 1f);
+                return 0.5f * ((float)Math.Sqrt(1f - (time -= 2f) * time) + 1f);
             default:
                 return -(time /= duration) * (time - 2f);
         }
