@@ -721,7 +721,7 @@ public class AnalysticsUtil
             else
             {
                 _dictParams.Add( "type" , 2 );
-                _dictParams.Add( "from" , fromId == -50301 ? 1 : 2 );
+                _dictParams.Add( "from" , fromId == VirtualPictureId.PICTURE_CAMERA ? 1 : 2 );
                 _dictParams.Add( "filter" , nameFilter );
                 _dictParams.Add( "orient" , (int)orient + 1 );
             }
