@@ -110,14 +110,14 @@ public class AnalysticsUtil
         }
     }
 
-    public static void CollectGameComplete( int pieceId , int piece , bool rotated , float totalSec , int coin , bool isDaily )
+    public static void CollectGameComplete( int pictureId , int piece , bool rotated , float totalSec , int coin , bool isDaily )
     {
         if ( _sdk == null ) return;
 
         try
         {
             _dictParams.Clear();
-            _dictParams.Add( "complete_jigsawid" , pieceId );
+            _dictParams.Add( "complete_jigsawid" , pictureId );
             _dictParams.Add( "complete_piece" , piece );
             _dictParams.Add( "complete_rotate" , rotated ? 1 : 0 );
             _dictParams.Add( "complete_time" , totalSec );
@@ -222,14 +222,14 @@ public class AnalysticsUtil
     }
 
 
-    public static void CollectStartJigsaw( int pieceId , int piece , bool rotated , bool isContinue , bool isDaily , int packId , int themeId = 0 )
+    public static void CollectStartJigsaw( int pictureId , int piece , bool rotated , bool isContinue , bool isDaily , int packId , int themeId = 0 )
     {
         if ( _sdk == null ) return;
         try
         {
             _dictParams.Clear();
             _dictParams.Add( "start_jigsawtype" , isDaily ? 2 : 1 );
-            _dictParams.Add( "start_jigsawid" , pieceId );
+            _dictParams.Add( "start_jigsawid" , pictureId );
             _dictParams.Add( "start_packid" , packId );
             _dictParams.Add( "start_themeid" , themeId );
             _dictParams.Add( "start_piece" , piece );
@@ -244,7 +244,7 @@ public class AnalysticsUtil
                 _dictParams.Add( "picture_freeornot" , (int)GameDataUtil.FetchStaticSaleType( GameSltInfo.CurSltPictureInfo ) );
             }
             _sdk.SendAnalyticsEvent( "START_JIGSAW" , _dictParams );
-            CLog.Log( string.Format( "START_JIGSAW {0} {1} {2}" , themeId , packId , pieceId ) );
+            CLog.Log( string.Format( "START_JIGSAW {0} {1} {2}" , themeId , packId , pictureId ) );
         }
         catch ( Exception e )
         {
@@ -257,13 +257,13 @@ public class AnalysticsUtil
     /// </summary>
     /// <param name="bytes">文件总字节数</param>
     /// <param name="time">文件耗费时间</param>
-    public static void CollectDownloadInfo( int pieceId , string md5 , int bytes , float time , bool isOK )
+    public static void CollectDownloadInfo( int pictureId , string md5 , int bytes , float time , bool isOK )
     {
         if ( _sdk == null ) return;
         try
         {
             _dictParams.Clear();
-            _dictParams.Add( "download_jigsawid" , pieceId );
+            _dictParams.Add( "download_jigsawid" , pictureId );
             _dictParams.Add( "download_jigsawmd5" , md5 );
             _dictParams.Add( "download_bytes" , bytes );
             _dictParams.Add( "download_time" , time );
