@@ -275,7 +275,7 @@ public sealed class JigsawModel
     private static readonly JigsawModel _inst;
     public JigsawCfg curCfg;
     public string strCurImgName;
-    public int strCurId;
+    public int curPictureId;
     public bool isAnm;
 
     private List<int>[] lstAnchorHeap;
@@ -378,7 +378,7 @@ public sealed class JigsawModel
 
     public void InitPictureInfo(PictureInfo info, bool anm)
     {
-        strCurId = info.id;
+        curPictureId = info.id;
         strCurImgName = info.file;
         isAnm = anm;
         _beginSec = Time.realtimeSinceStartup;
@@ -393,7 +393,7 @@ public sealed class JigsawModel
             _dictReplay.Clear();
         }
 
-        string keyName = string.Format("Replay_{0}_{1}_{2}", strCurId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
+        string keyName = string.Format("Replay_{0}_{1}_{2}", curPictureId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
         string cache = PlayerPrefs.GetString(keyName);
         PieceReplayCache rc = null;
         _lastDurSec = 0;
@@ -423,13 +423,13 @@ public sealed class JigsawModel
         _dictReplay.Values.CopyTo(cache.infos, 0);
         string jsonCache = JsonUtility.ToJson(cache);
         CLog.Log("the save value is : " + jsonCache);
-        string keyName = string.Format("Replay_{0}_{1}_{2}", strCurId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
+        string keyName = string.Format("Replay_{0}_{1}_{2}", curPictureId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
         PlayerPrefs.SetString(keyName, jsonCache);
     }
 
     public void ClearReplayCache()
     {
-        string keyName = string.Format("Replay_{0}_{1}_{2}", strCurId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
+        string keyName = string.Format("Replay_{0}_{1}_{2}", curPictureId, GlobalDef.CurPieceCnt, GlobalDef.LockOrent);
         PlayerPrefs.DeleteKey(keyName);
     }
 
