@@ -7,21 +7,21 @@ namespace UI.Common
     {
         public static void BindAll()
         {
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkchpm27", typeof(UIPictureLoadingCom));
+            UIObjectFactory.SetPackageItemExtension(UIPictureLoadingCom.URL, typeof(UIPictureLoadingCom));
             UIObjectFactory.SetPackageItemExtension(UIAskFrame.URL, typeof(UIAskFrame));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkcs1yb", typeof(UIConfirmFrame));
+            UIObjectFactory.SetPackageItemExtension(UIConfirmFrame.URL, typeof(UIConfirmFrame));
             UIObjectFactory.SetPackageItemExtension(UIBtnPage.URL, typeof(UIBtnPage));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkhmvs21", typeof(UIPriceLabel));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkj67q1s", typeof(UILoadingCom));
+            UIObjectFactory.SetPackageItemExtension(UIPriceLabel.URL, typeof(UIPriceLabel));
+            UIObjectFactory.SetPackageItemExtension(UILoadingCom.URL, typeof(UILoadingCom));
             UIObjectFactory.SetPackageItemExtension(UIBtnStart.URL, typeof(UIBtnStart));
             UIObjectFactory.SetPackageItemExtension(UIBtnVideo25Coin.URL, typeof(UIBtnVideo25Coin));
             UIObjectFactory.SetPackageItemExtension(UIBtnVipSub.URL, typeof(UIBtnVipSub));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkme2zwcl", typeof(UIFlashTipFrame));
+            UIObjectFactory.SetPackageItemExtension(UIFlashTipFrame.URL, typeof(UIFlashTipFrame));
             UIObjectFactory.SetPackageItemExtension(UIBtnMoreCoin.URL, typeof(UIBtnMoreCoin));
             UIObjectFactory.SetPackageItemExtension(UIAsyncIconCom.URL, typeof(UIAsyncIconCom));
             UIObjectFactory.SetPackageItemExtension(UICommonFullBgImg.URL, typeof(UICommonFullBgImg));
             UIObjectFactory.SetPackageItemExtension(UIBtnOneMoreTimeCoin.URL, typeof(UIBtnOneMoreTimeCoin));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkrlvwwc1", typeof(UIViewRectCom));
+            UIObjectFactory.SetPackageItemExtension(UIViewRectCom.URL, typeof(UIViewRectCom));
             UIObjectFactory.SetPackageItemExtension(UIAnmTmp.URL, typeof(UIAnmTmp));
             UIObjectFactory.SetPackageItemExtension(UIBtnVipStart.URL, typeof(UIBtnVipStart));
             UIObjectFactory.SetPackageItemExtension(UICommonWinBg.URL, typeof(UICommonWinBg));
@@ -32,7 +32,7 @@ namespace UI.Common
             UIObjectFactory.SetPackageItemExtension(UIAsyncHeadCom.URL, typeof(UIAsyncHeadCom));
             UIObjectFactory.SetPackageItemExtension(UIBtnVideoContinue.URL, typeof(UIBtnVideoContinue));
             UIObjectFactory.SetPackageItemExtension(UIAsyncInViewIconCom.URL, typeof(UIAsyncInViewIconCom));
-            UIObjectFactory.SetPackageItemExtension("ui://qkml7bqkx3n5wc0", typeof(UIInScreenProbe));
+            UIObjectFactory.SetPackageItemExtension(UIInScreenProbe.URL, typeof(UIInScreenProbe));
         }
     }
 }
