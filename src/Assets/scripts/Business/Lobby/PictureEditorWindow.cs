@@ -163,9 +163,9 @@ namespace Business.Lobby
 
             var info = GameDataUtil.GenCustomPicture(file, brief, string.Empty);
             GameModel.inst.CachePictureInfo(info);
-            GameModel.inst.AddPicture2Mine(info, ACHIEVE_TYPE.CUSTOM, -109);
+            GameModel.inst.AddPicture2Mine(info, ACHIEVE_TYPE.CUSTOM, VirtualPackId.CUSTOM_PACK);
 
-            _sharedGenClose = (_fromId == -50302);
+            _sharedGenClose = (_fromId == VirtualPictureId.PICTURE_URI);
             this.Close();
         }
 

@@ -271,12 +271,12 @@ public class PictureSltOpWindow : WindowExtend
         if(VirtualPictureId.IsVirtual(pictureId))
         {
             //相册与相机的操作
-            if(pictureId == -50301)
+            if(pictureId == VirtualPictureId.PICTURE_CAMERA)
             {
                 AnalysticsUtil.OnUIClick(UI_CLICK_NAME.CAMERA);
                 GameUtil.TakePicture4EditorFromCamera();
             }
-            else if(pictureId == -30320)
+            else if(pictureId == VirtualPictureId.PICTURE_GALLERY)
             {
                 AnalysticsUtil.OnUIClick(UI_CLICK_NAME.GALLERY);
                 GameUtil.SltPicture4EditorFromGallery();

@@ -79,14 +79,14 @@ public class PictureWallWindow : WindowExtend
 
     private void                        ShowNewPictures()
     { 
-        if(GameModel.inst.HasPackageInfo(-101))
+        if(GameModel.inst.HasPackageInfo(VirtualPackId.NEW_PACK))
         {
             OnVirtualNewCached(true);
         }
         else
         {
             WindowManager.Open(WindowId.FULL_LOADING, 10f);
-            AsyncGameDataUtil.AsyncCacheVitrualPackDetail(-101
+            AsyncGameDataUtil.AsyncCacheVitrualPackDetail(VirtualPackId.NEW_PACK
                 , OnVirtualNewCached);
         }
     }
@@ -100,7 +100,7 @@ public class PictureWallWindow : WindowExtend
         if(_myWallType == MINE_THEME_ITEM.NEW && cached)
         {
             //获取静态数据
-            var packInfo = GameModel.inst.FetchPackageInfo(-101);
+            var packInfo = GameModel.inst.FetchPackageInfo(VirtualPackId.NEW_PACK);
             //修改数据
             var lstNew = GameDataUtil.FetchTodayNewPicture(packInfo, true);
 
@@ -115,14 +115,14 @@ public class PictureWallWindow : WindowExtend
 
     private void                        ShowEditorPictures()
     { 
-        if(GameModel.inst.HasPackageInfo(-102))
+        if(GameModel.inst.HasPackageInfo(VirtualPackId.EDITOR_PACK))
         {
             OnVirtualEditorCached(true);
         }
         else
         {
             WindowManager.Open(WindowId.FULL_LOADING, 10f);
-            AsyncGameDataUtil.AsyncCacheVitrualPackDetail(-102
+            AsyncGameDataUtil.AsyncCacheVitrualPackDetail(VirtualPackId.EDITOR_PACK
                 , OnVirtualEditorCached);
         }
     }
@@ -136,7 +136,7 @@ public class PictureWallWindow : WindowExtend
         if(_myWallType == MINE_THEME_ITEM.EDITOR && cached)
         {
             //获取静态数据
-            var packInfo = GameModel.inst.FetchPackageInfo(-102);
+            var packInfo = GameModel.inst.FetchPackageInfo(VirtualPackId.EDITOR_PACK);
             //修改数据
             var res = packInfo.arrPictureId;
 
