@@ -24,7 +24,7 @@ public class AutoPopVideoCoinWindow : WindowExtend, IWinPriority
 
     void InitView()
     {
-        _frmVideo.lblCoinCnt.text = "+" + 25;
+        _frmVideo.lblCoinCnt.text = "+" + GameOutputDef.VIDEO_OUT;
     }
 
     void InitControl()
@@ -51,7 +51,7 @@ public class AutoPopVideoCoinWindow : WindowExtend, IWinPriority
         ADTrader.inst.Load(AdSceneName.SCN_VIDEO_COIN);
         if (canBeReward)
         {
-            AnalysticsUtil.CollectCoinAd(25);
+            AnalysticsUtil.CollectCoinAd(GameOutputDef.VIDEO_OUT);
             if (_fromUnlock)
             {
                 AdLabor.OnCoinAchieve1st4Unlock(COIN_IN.SHOP_CLOSE);

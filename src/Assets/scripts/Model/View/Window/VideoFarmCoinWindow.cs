@@ -27,7 +27,7 @@ public class VideoFarmCoinWindow : WindowExtend, IWinPriority
 
     private void InitView()
     {
-        _frmVideo.lblCoinCnt.text = "+" + 25;
+        _frmVideo.lblCoinCnt.text = "+" + GameOutputDef.VIDEO_OUT;
         if (ADTrader.inst.IsAvaiable(AdSceneName.SCN_VIDEO_COIN))
         {
             _frmVideo.ctrlState.selectedIndex = 0;
@@ -62,8 +62,8 @@ public class VideoFarmCoinWindow : WindowExtend, IWinPriority
         Close();
         ADTrader.inst.Load(AdSceneName.SCN_VIDEO_COIN);
         if(canBeReward) {
-            AnalysticsUtil.CollectCoinAd(25);
-            WindowManager.Open(WindowId.COIN_ACHIEVE, 25, COIN_IN.COIN);
+            AnalysticsUtil.CollectCoinAd(GameOutputDef.VIDEO_OUT);
+            WindowManager.Open(WindowId.COIN_ACHIEVE, GameOutputDef.VIDEO_OUT, COIN_IN.COIN);
         }
     }
 
