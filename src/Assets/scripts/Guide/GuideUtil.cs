@@ -145,7 +145,7 @@ public class GuideUtil
 			if (!_finishDragGuide)
 			{
 				int num = PlayerPrefs.GetInt("guide_drag", 0);
-				if (num < 1)
+				if (num < MAX_OP_GUIDE_CNT)
 				{
 					num++;
 					PlayerPrefs.SetInt("guide_drag", num);
@@ -167,8 +167,8 @@ public class GuideUtil
 			{
 				return false;
 			}
-			int @int = PlayerPrefs.GetInt("guide_drag", 0);
-			if (@int < 1)
+			int num = PlayerPrefs.GetInt("guide_drag", 0);
+			if (num < MAX_OP_GUIDE_CNT)
 			{
 				return true;
 			}
@@ -185,7 +185,7 @@ public class GuideUtil
 			if (!_finishRotateGuide)
 			{
 				int num = PlayerPrefs.GetInt("guide_rotate", 0);
-				if (num < 1)
+				if (num < MAX_OP_GUIDE_CNT)
 				{
 					num++;
 					PlayerPrefs.SetInt("guide_rotate", num);
@@ -207,8 +207,8 @@ public class GuideUtil
 			{
 				return false;
 			}
-			int @int = PlayerPrefs.GetInt("guide_rotate", 0);
-			if (@int < 1)
+			int num = PlayerPrefs.GetInt("guide_rotate", 0);
+			if (num < MAX_OP_GUIDE_CNT)
 			{
 				return true;
 			}
