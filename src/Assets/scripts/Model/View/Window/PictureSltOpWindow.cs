@@ -24,12 +24,10 @@ public class PictureSltOpWindow : WindowExtend
         Init(lstPictures, defPicture, title);
     }
 
-    #region Test Hook
     public static void Cache4PlayNewrecordEffect(int pictureId)
     {
         _opCachedId = pictureId;
     }
-    #endregion
 
     public override void                Dispose()
     {
