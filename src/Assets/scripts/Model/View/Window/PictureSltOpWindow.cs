@@ -433,7 +433,7 @@ public class PictureSltOpWindow : WindowExtend
     {
         _frmPictureOp.comPicturePage.PlayUnlock(pictureId);
         _frmPictureOp.comPicturePage.touchable = false;
-        Timers.inst.Add(2.4f, 1, OnDelayAutoJoin);
+        Timers.inst.Add(UIUnlockEffectCom.DURATION, 1, OnDelayAutoJoin);
     }
 
     private void                        PlayFullPackUnlockAndAutoJoin(int pictureId)
@@ -441,7 +441,7 @@ public class PictureSltOpWindow : WindowExtend
         _frmPictureOp.comPicturePage.touchable = false;
         _frmPictureOp.comPicturePage.PlayFullUnlock(pictureId);
         Timers.inst.Add(UIAnmCfg.fullPackUnlockClumpDur + UIAnmCfg.pictureUnlockDelay, 1, OnDelayUnlockOthers);  
-        Timers.inst.Add(2.4f, 1, OnDelayAutoJoin);
+        Timers.inst.Add(UIUnlockEffectCom.DURATION, 1, OnDelayAutoJoin);
     }
 
     private void                        OnDelayUnlockOthers(object param)
