@@ -47,8 +47,7 @@ public class CoinFlyInWindow : WindowExtend
     {
         _frmFlyIn.InitAdaptPos();
         _frmFlyIn.t0.Play();
-        float delayAdd;
-        delayAdd = 1.75f;
+        float delayAdd = 1.75f;
         UIAnmCfg.coinChangeDur = 0.5f;
         Timers.inst.Add(delayAdd, 1, OnDelayAddCoin);
         Timers.inst.Add(delayAdd + UIAnmCfg.coinChangeDur, 1, OnFlyEnd);
