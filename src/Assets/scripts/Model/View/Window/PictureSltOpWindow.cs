@@ -24,12 +24,10 @@ public class PictureSltOpWindow : WindowExtend
         Init(lstPictures, defPicture, title);
     }
 
-    #region Test Hook
     public static void Cache4PlayNewrecordEffect(int pictureId)
     {
         _opCachedId = pictureId;
     }
-    #endregion
 
     public override void                Dispose()
     {
@@ -271,12 +269,12 @@ public class PictureSltOpWindow : WindowExtend
         if(VirtualPictureId.IsVirtual(pictureId))
         {
             //相册与相机的操作
-            if(pictureId == -50301)
+            if(pictureId == VirtualPictureId.PICTURE_CAMERA)
             {
                 AnalysticsUtil.OnUIClick(UI_CLICK_NAME.CAMERA);
                 GameUtil.TakePicture4EditorFromCamera();
             }
-            else if(pictureId == -30320)
+            else if(pictureId == VirtualPictureId.PICTURE_GALLERY)
             {
                 AnalysticsUtil.OnUIClick(UI_CLICK_NAME.GALLERY);
                 GameUtil.SltPicture4EditorFromGallery();
@@ -435,7 +433,7 @@ public class PictureSltOpWindow : WindowExtend
     {
         _frmPictureOp.comPicturePage.PlayUnlock(pictureId);
         _frmPictureOp.comPicturePage.touchable = false;
-        Timers.inst.Add(2.4f, 1, OnDelayAutoJoin);
+        Timers.inst.Add(UIUnlockEffectCom.DURATION, 1, OnDelayAutoJoin);
     }
 
     private void                        PlayFullPackUnlockAndAutoJoin(int pictureId)
@@ -443,7 +441,7 @@ public class PictureSltOpWindow : WindowExtend
         _frmPictureOp.comPicturePage.touchable = false;
         _frmPictureOp.comPicturePage.PlayFullUnlock(pictureId);
         Timers.inst.Add(UIAnmCfg.fullPackUnlockClumpDur + UIAnmCfg.pictureUnlockDelay, 1, OnDelayUnlockOthers);  
-        Timers.inst.Add(2.4f, 1, OnDelayAutoJoin);
+        Timers.inst.Add(UIUnlockEffectCom.DURATION, 1, OnDelayAutoJoin);
     }
 
     private void                        OnDelayUnlockOthers(object param)
