@@ -276,11 +276,11 @@ namespace UI.Lobby
             UICurvedPictureItemHolder holder = item as UICurvedPictureItemHolder;
             holder.idx = index;
             int pictureId = _lstPictureId[index];
-            if (pictureId == -50301)
+            if (pictureId == VirtualPictureId.PICTURE_CAMERA)
             {
                 holder.ShowCamera();
             }
-            else if (pictureId == -30320)
+            else if (pictureId == VirtualPictureId.PICTURE_GALLERY)
             {
                 holder.ShowGallery();
             }

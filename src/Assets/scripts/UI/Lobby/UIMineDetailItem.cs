@@ -104,7 +104,7 @@ namespace UI.Lobby {
 
         private void OnMyPictureAppend(object obj) {
             int oper = (int)obj;
-            if (oper == -105 || _lstEnters.IndexOf(MINE_THEME_ITEM.GOING) == -1) {
+            if (oper == VirtualPackId.FREE_INIT_PACK || _lstEnters.IndexOf(MINE_THEME_ITEM.GOING) == -1) {
                 InitEnters();
                 UpdateWrapperSize();
             }

@@ -166,12 +166,12 @@ namespace UI.Lobby
                     break;
                 case MINE_THEME_ITEM.NEW:
                     comPackIcon.icon = FetchNewPackIcon(GameModel.inst.CfgJsw.newIcon);
-                    comMark.InitInfo(-101);
+                    comMark.InitInfo(VirtualPackId.NEW_PACK);
                     lblPackName.text = GameText.TIPS_27;
                     UndateNewPackTips();
                     break;
                 case MINE_THEME_ITEM.EDITOR:
-                    comPackIcon.icon = FetchVirtualIcon(-102, GameModel.inst.CfgJsw.rcmdIcon);
+                    comPackIcon.icon = FetchVirtualIcon(VirtualPackId.EDITOR_PACK, GameModel.inst.CfgJsw.rcmdIcon);
                     iconEditor.visible = true;
                     lblPackName.text = GameText.TIPS_28;
                     break;
@@ -211,23 +211,23 @@ namespace UI.Lobby
 			switch (_type)
 			{
 				case MINE_THEME_ITEM.FREE:
-					GameSltInfo.CurSltPackId = -105;
+					GameSltInfo.CurSltPackId = VirtualPackId.FREE_INIT_PACK;
 					WindowManager.Open(WindowId.PICTURE_OP, GameModel.inst.lstFreeInitPictures, lblPackName.text);
 					break;
 				case MINE_THEME_ITEM.GOING:
-					GameSltInfo.CurSltPackId = -104;
+					GameSltInfo.CurSltPackId = VirtualPackId.GOING_PACK;
 					WindowManager.Open(WindowId.PICTURE_WALL, _type);
 					break;
 				case MINE_THEME_ITEM.FINISHED:
-					GameSltInfo.CurSltPackId = -106;
+					GameSltInfo.CurSltPackId = VirtualPackId.FINISHED_PACK;
 					WindowManager.Open(WindowId.PICTURE_WALL, _type);
 					break;
                 case MINE_THEME_ITEM.NEW:
-                    GameSltInfo.CurSltPackId = -101;
+                    GameSltInfo.CurSltPackId = VirtualPackId.NEW_PACK;
 					WindowManager.Open(WindowId.PACK_DETAIL);
 					break;
 				case MINE_THEME_ITEM.EDITOR:
-					GameSltInfo.CurSltPackId = -102;
+					GameSltInfo.CurSltPackId = VirtualPackId.EDITOR_PACK;
 					WindowManager.Open(WindowId.PICTURE_WALL, _type);
 					break;
                 case MINE_THEME_ITEM.VIP:

@@ -44,7 +44,7 @@ namespace UI.Lobby
         {
             comPg.InitPack(_packId);
 
-            if(_packId == -101)
+            if(_packId == VirtualPackId.NEW_PACK)
             {
                 ctrlState.selectedIndex = 1;
             }
