@@ -90,9 +90,9 @@ namespace UI.Lobby {
         }
 
         private void OnManualSltTheme(object obj) {
-            int packId = (int)obj;
-            int listIdx = _lstNormalThemes.IndexOf(packId);
-            if (listIdx == -1 && packId == -2) {
+            int themeId = (int)obj;
+            int listIdx = _lstNormalThemes.IndexOf(themeId);
+            if (listIdx == -1 && themeId == -2) {
                 listIdx = 0;
             }
 
@@ -104,9 +104,9 @@ namespace UI.Lobby {
         private void OnBlockRender(int index, GObject item) {
             UIItemWrapper wrapper = item as UIItemWrapper;
             wrapper.index = index;
-            int packId = _lstNormalThemes[index];
+            int themeId = _lstNormalThemes[index];
 
-            switch (packId) {
+            switch (themeId) {
                 case -2:
                     wrapper.SetSize(UIBillboardsCom.STAND_SIZE.x, UIBillboardsCom.STAND_SIZE.y);
                     UIBillboardsCom theBoard = wrapper.GetItem<UIBillboardsCom>();
@@ -125,7 +125,7 @@ namespace UI.Lobby {
                     }
                     break;
                 default:
-                    if (MultiLineContent(packId)) {
+                    if (MultiLineContent(themeId)) {
                         wrapper.SetSize(UIThemeDetailItem.TWO_LINE.x, UIThemeDetailItem.TWO_LINE.y);
                     } else {
                         wrapper.SetSize(UIThemeDetailItem.ONE_LINE.x, UIThemeDetailItem.ONE_LINE.y);
@@ -159,8 +159,8 @@ namespace UI.Lobby {
             return item;
         }
 
-        private bool MultiLineContent(int packId) {
-            ThemeInfo info = GameModel.inst.FetchThemeInfo(packId);
+        private bool MultiLineContent(int themeId) {
+            ThemeInfo info = GameModel.inst.FetchThemeInfo(themeId);
             return info != null && info.arrBriefPackId != null && info.arrBriefPackId.Length >= MULTI_LINE_ITEM_CNT;
         }
 
@@ -171,8 +171,8 @@ namespace UI.Lobby {
         }
 
         private void UpdateThemeDetail(int index, UIThemeDetailItem item) {
-            int packId = _lstNormalThemes[index];
-            item.UpdateTheme(packId);
+            int themeId = _lstNormalThemes[index];
+            item.UpdateTheme(themeId);
         }
 
         private void OnTry2ChangePackIcon(object param) {
