@@ -80,7 +80,7 @@ namespace UI.Lobby {
         }
 
         public void ManualScroll2Top() {
-            UpdateSelection(-1);
+            UpdateSelection(UIThemeListFrame.MY_THEME);
             _lastManualTime = Time.realtimeSinceStartup;
             Message.Send(MsgType.LOBBY_MANUAL_SLT_THEME, -2);
         }

@@ -51,7 +51,7 @@ namespace UI.Lobby {
 
         public void Init() {
             _lstNormalThemes = GameModel.inst.lstNormalThemes;
-            _lstNormalThemes.Insert(0, -1);
+            _lstNormalThemes.Insert(0, UIThemeListFrame.MY_THEME);
             if (RmtCfg.inst.UseBillboard) {
                 _lstNormalThemes.Insert(0, -2);
                 UIAnmCfg.mineItemAnmDelay = 0.5f;
@@ -116,7 +116,7 @@ namespace UI.Lobby {
                         theBoard.Active = true;
                     }
                     break;
-                case -1:
+                case UIThemeListFrame.MY_THEME:
                     UIMineDetailItem mineItem = wrapper.GetItem<UIMineDetailItem>();
                     if (mineItem == null) {
                         wrapper.DelayWrap(Idx2Delay(index), FetchMineItem);

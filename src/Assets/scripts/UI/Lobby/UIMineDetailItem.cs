@@ -189,7 +189,7 @@ namespace UI.Lobby {
 
         public int themeId {
             get {
-                return -1;
+                return UIThemeListFrame.MY_THEME;
             }
         }
 

@@ -140,7 +140,7 @@ namespace UI.Lobby
 
 		void OnThemeSelectionChanged(object obj=null)
 		{
-			if (UILobbyScrollProbe.sltThemeId == -1) {
+			if (UILobbyScrollProbe.sltThemeId == UIThemeListFrame.MY_THEME) {
 				comTitleBar.adaptTitle.lblSltTitle.text = GameText.TIPS_3;
 			} else {
 				ThemeInfo info = GameModel.inst.FetchThemeInfo (UILobbyScrollProbe.sltThemeId);

@@ -55,7 +55,7 @@ namespace UI.Lobby
 		public int themeId {
 			get {
 				if (comIcon.ctrlState.selectedIndex == 1) {
-					return -1;
+					return UIThemeListFrame.MY_THEME;
 				}
 				return _info == null ? 0 : _info.id;
 			}

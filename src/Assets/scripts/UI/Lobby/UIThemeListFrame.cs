@@ -50,7 +50,7 @@ namespace UI.Lobby
 		public void InitThemes()
 		{
 			_lstNormalThemes = GameModel.inst.lstNormalThemes;
-            UILobbyScrollProbe.inst.InitSlt(-1);
+            UILobbyScrollProbe.inst.InitSlt(MY_THEME);
 			UIAnmCfg.themeItemAnm = true;
 			_lstNormalThemes.Insert (0, MY_THEME);
 			lstTheme.numItems = _lstNormalThemes.Count;
