@@ -112,11 +112,11 @@ namespace UI.Lobby
 			this.UpdateRcmd();
 		}
 
-		private void UpdateRcmd(bool hanlde = false)
+		private void UpdateRcmd(bool force = false)
 		{
 			this.ctrlPicture.SetSelectedIndex(3);
 
-			this._lstPictures = GameModel.inst.RdmRcmdPictureId(hanlde).ToArray();
+			this._lstPictures = GameModel.inst.RdmRcmdPictureId(force).ToArray();
 			this.lstPackage.itemRenderer = OnRdmRcmdRender;
 			this.lstPackage.numItems = this._lstPictures.Length;
 			this.ctrlPicture.SetSelectedIndex(3);
@@ -219,30 +219,30 @@ namespace UI.Lobby
 
 		private void OnRdmRcmdRender(int index, FairyGUI.GObject item)
 		{
-			var uIPictureItem = item as UIPictureItem;
+			var itemPicture = item as UIPictureItem;
 
 			var pictureId = this._lstPictures[index];
 			if (GameModel.inst.InMyPictures(pictureId))
-                uIPictureItem.Switch2Mine(pictureId, index);
+                itemPicture.Switch2Mine(pictureId, index);
 			else 
-				uIPictureItem.Switch2Lock(
+				itemPicture.Switch2Lock(
 					pictureId, 
 					index,
                     GameModel.inst.rcmdPackId,
                     true);
 
-            uIPictureItem.BlueBorder = true;
+            itemPicture.BlueBorder = true;
 		}
 
 		private void OnNormalPictureRender(int index, FairyGUI.GObject item)
 		{
-			var uIPictureItem = item as UIPictureItem;
+			var itemPicture = item as UIPictureItem;
 
 			var pictureId = this._lstPictures[index];
 			var packId = this._curPackInfo == null ? 0 : this._curPackInfo.id;
 			if (GameModel.inst.InMyPictures(pictureId))
-                uIPictureItem.Switch2Mine(pictureId, index, packId);
-			else uIPictureItem.Switch2Lock(
+                itemPicture.Switch2Mine(pictureId, index, packId);
+			else itemPicture.Switch2Lock(
 				pictureId, 
 				index,
 				packId,
@@ -251,37 +251,37 @@ namespace UI.Lobby
 
 		private void OnHotRender(int index, FairyGUI.GObject item)
 		{
-			var uIPictureItem = item as UIPictureItem;
+			var itemPicture = item as UIPictureItem;
 
 			if (!this._topOfHot)
 				index += _topCntInHot;
 
 			var pictureId = this._lstPictures[index];
 			if (GameModel.inst.InMyPictures(pictureId))
-                uIPictureItem.Switch2Mine(pictureId, index);
-			else uIPictureItem.Switch2Lock(
+                itemPicture.Switch2Mine(pictureId, index);
+			else itemPicture.Switch2Lock(
 				pictureId, 
 				index, 0, false);
 		}
 
 		private void OnPictureRender(int index, FairyGUI.GObject item)
 		{
-			var uIPictureItem = item as UIPictureItem;
+			var itemPicture = item as UIPictureItem;
 
 			if(!this._topOfMine)
 				index += _topCntInMine;
 
 			if(index < this._lstPictures.Length)
-                uIPictureItem.Switch2Mine(this._lstPictures[index], index);
+                itemPicture.Switch2Mine(this._lstPictures[index], index);
 			else if(index == this._lstPictures.Length)
-				uIPictureItem.Switch2Finish();
-			else uIPictureItem.Switch2More();
+				itemPicture.Switch2Finish();
+			else itemPicture.Switch2More();
 		}
 
 		private void OnPassRender(int index, FairyGUI.GObject item)
 		{
-			var uIPictureItem = item as UIPictureItem;
-            uIPictureItem.Switch2Passed(this._lstPictures[index], index);
+			var itemPicture = item as UIPictureItem;
+            itemPicture.Switch2Passed(this._lstPictures[index], index);
 		}
 
 		private void InsertNativeAd()
