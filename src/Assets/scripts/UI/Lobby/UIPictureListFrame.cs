@@ -302,7 +302,7 @@ namespace UI.Lobby
 				return;
 
 			var margin = this.lstPackage.margin;
-			margin.left = 81;
+			margin.left = UIPictureItemAdaptProbe.BORDER_LEFT;
 
 			this.lstPackage.margin = margin;
 			this.lstPackage.container.SetXY(margin.left,margin.top);
