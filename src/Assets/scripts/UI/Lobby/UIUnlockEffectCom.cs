@@ -88,11 +88,11 @@ namespace UI.Lobby
 			this.visible = true;
 			this.InitEffectPrefab();
 			this.gpEffectHolder.visible = true;
-			GameObject uI = UnityEngine.Object.Instantiate<GameObject>(UIUnlockEffectCom.prefabUI);
-			uI.transform.localScale = new Vector3(base.width / (float)UIUnlockEffectCom.STAND_SIZE.x * this.fixRatio, base.height / (float)UIUnlockEffectCom.STAND_SIZE.y * this.fixRatio, 1f);
+			GameObject goItem = UnityEngine.Object.Instantiate<GameObject>(UIUnlockEffectCom.prefabUI);
+			goItem.transform.localScale = new Vector3(base.width / UIUnlockEffectCom.STAND_SIZE.x * this.fixRatio, base.height / UIUnlockEffectCom.STAND_SIZE.y * this.fixRatio, 1f);
 			if (this._wrapper == null)
 			{
-				this._wrapper = new GoWrapper(uI);
+				this._wrapper = new GoWrapper(goItem);
 				this.gpEffectHolder.SetNativeObject(this._wrapper);
 			}
 			TimeManager.Add(UIAnmCfg.pictureUnlockDelay, new Action(this.OnUnlocked), false, null);
@@ -104,10 +104,10 @@ namespace UI.Lobby
 			{
 				return;
 			}
-			UICurvedPictureItemHolder uICurvedPictureItemHolder = base.parent as UICurvedPictureItemHolder;
-			if (uICurvedPictureItemHolder != null)
+			UICurvedPictureItemHolder holder = base.parent as UICurvedPictureItemHolder;
+			if (holder != null)
 			{
-				uICurvedPictureItemHolder.OnUnlocked();
+				holder.OnUnlocked();
 			}
 		}
 
