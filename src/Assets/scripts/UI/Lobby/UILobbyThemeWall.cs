@@ -150,13 +150,11 @@ namespace UI.Lobby {
         }
 
         private IWrapperItem FetchMineItem(UIItemWrapper wrapper) {
-            UIMineDetailItem item = UIMineDetailItem.inst;
-            return item;
+            return UIMineDetailItem.inst;
         }
 
         private IWrapperItem FetchBillboard(UIItemWrapper wrapper) {
-            UIBillboardsCom item = UIBillboardsCom.inst;
-            return item;
+            return UIBillboardsCom.inst;
         }
 
         private bool MultiLineContent(int themeId) {

@@ -82,9 +82,7 @@ namespace UI.Lobby
 
         public void ShowPackage(int packId)
         {
-            int packageId = packId;
-            
-            LobbyUtil.UpdateScreenName(0, packageId, string.Empty);
+            LobbyUtil.UpdateScreenName(0, packId, string.Empty);
             
             _isMine = false;
             _themeInfo = null;
@@ -104,9 +102,7 @@ namespace UI.Lobby
 
         public void ShowMine()
         {
-            UI_CLICK_NAME clickName = UI_CLICK_NAME.MY;
-            string screenName = clickName.ToString();
-            LobbyUtil.UpdateScreenName(0, 0, screenName);
+            LobbyUtil.UpdateScreenName(0, 0, UI_CLICK_NAME.MY.ToString());
             
             _isMine = true;
             _themeInfo = null;
