@@ -127,8 +127,8 @@ namespace UI.Lobby
 				return;
 			}
 
-			int nIndex = _arrPictures[index];
-			PictureInfo info = _model.FetchPictureInfo(nIndex);
+			int pictureId = _arrPictures[index];
+			PictureInfo info = _model.FetchPictureInfo(pictureId);
 
 			if (info != null)
 			{
