@@ -153,7 +153,7 @@ namespace Business.Lobby
 
         void GenPictureFiles()
         {
-            var texEdited = _frmTailor.comTailor.CropPictrue();
+            var texEdited = _frmTailor.comTailor.CropPicture();
             var bytes = texEdited.EncodeToJPG();
             var md5 = JigsawAssetUtil.FetchMd5(bytes);
             var file = md5 + ".jpg";

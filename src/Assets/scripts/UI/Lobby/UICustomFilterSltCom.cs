@@ -24,7 +24,7 @@ namespace UI.Lobby
         public override void ConstructFromResource()
         {
             base.ConstructFromResource();
-            lstFilters.itemRenderer = this.OnFiterRender;
+            lstFilters.itemRenderer = this.OnFilterRender;
             lstFilters.onClickItem.Add(OnFilterClick);
             _finger = new VListFinger();
             _finger.InitGesture(this.lstFilters);
@@ -47,7 +47,7 @@ namespace UI.Lobby
             OnFilterClick();
         }
 
-        private void OnFiterRender(int index, GObject item)
+        private void OnFilterRender(int index, GObject item)
         {
             UICustomFilterItem holder = item as UICustomFilterItem;
             holder.InitLUtFilter((LUT_TYPE)index);

@@ -107,7 +107,7 @@ namespace UI.Lobby
             }
         }
 
-        public Texture2D CropPictrue()
+        public Texture2D CropPicture()
         {
             UpdateTailorRect();
             Texture2D texRaw = _texRaw.nativeTexture as Texture2D;

@@ -101,7 +101,7 @@ namespace UI.Lobby
             btnEnglish.onClick.Add(OnEnglishClick);
             btnChinese.onClick.Add(OnChineseClick);
             btnAntiOff.onClick.Add(OnAntiOffClick);
-            btnAntiOn.onClick.Add(OnAntiOOnClick);
+            btnAntiOn.onClick.Add(OnAntiOnClick);
 
             SoundTool.inst.AddListener(SoundEvent.MUTE_UPDATE, OnMuteUpdate);
         }
@@ -192,7 +192,7 @@ namespace UI.Lobby
             SceneManager.LoadScene("Preload");
         }
 
-        private void OnAntiOOnClick(EventContext context)
+        private void OnAntiOnClick(EventContext context)
         {
             QualityUtil.SetResolution(true);
             Application.targetFrameRate = 60;
