@@ -150,7 +150,7 @@ namespace UI.Lobby
             {
                 if (success)
                 {
-                    AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId,GameSltInfo.CurSltThemeId,GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), true, (PICTURE_SLT_DES)(_autoUnlock ? 8 : 4));
+                    AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId,GameSltInfo.CurSltThemeId,GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), true, _autoUnlock ? PICTURE_SLT_DES.VIP_JOINGAME : PICTURE_SLT_DES.JOINGAME);
                     GameSltInfo.IsJoinFromDaily = false;
                     JigsawUtil.JoinGame(GameSltInfo.CurSltPictureInfo, _needRotate, _pieceCnt);
                     CollectStartData();
