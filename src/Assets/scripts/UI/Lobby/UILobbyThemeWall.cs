@@ -51,7 +51,7 @@ namespace UI.Lobby {
 
         public void Init() {
             _lstNormalThemes = GameModel.inst.lstNormalThemes;
-            _lstNormalThemes.Insert(0, -1);
+            _lstNormalThemes.Insert(0, UIThemeListFrame.MY_THEME);
             if (RmtCfg.inst.UseBillboard) {
                 _lstNormalThemes.Insert(0, -2);
                 UIAnmCfg.mineItemAnmDelay = 0.5f;
@@ -90,9 +90,9 @@ namespace UI.Lobby {
         }
 
         private void OnManualSltTheme(object obj) {
-            int packId = (int)obj;
-            int listIdx = _lstNormalThemes.IndexOf(packId);
-            if (listIdx == -1 && packId == -2) {
+            int themeId = (int)obj;
+            int listIdx = _lstNormalThemes.IndexOf(themeId);
+            if (listIdx == -1 && themeId == -2) {
                 listIdx = 0;
             }
 
@@ -104,9 +104,9 @@ namespace UI.Lobby {
         private void OnBlockRender(int index, GObject item) {
             UIItemWrapper wrapper = item as UIItemWrapper;
             wrapper.index = index;
-            int packId = _lstNormalThemes[index];
+            int themeId = _lstNormalThemes[index];
 
-            switch (packId) {
+            switch (themeId) {
                 case -2:
                     wrapper.SetSize(UIBillboardsCom.STAND_SIZE.x, UIBillboardsCom.STAND_SIZE.y);
                     UIBillboardsCom theBoard = wrapper.GetItem<UIBillboardsCom>();
@@ -116,7 +116,7 @@ namespace UI.Lobby {
                         theBoard.Active = true;
                     }
                     break;
-                case -1:
+                case UIThemeListFrame.MY_THEME:
                     UIMineDetailItem mineItem = wrapper.GetItem<UIMineDetailItem>();
                     if (mineItem == null) {
                         wrapper.DelayWrap(Idx2Delay(index), FetchMineItem);
@@ -125,7 +125,7 @@ namespace UI.Lobby {
                     }
                     break;
                 default:
-                    if (MultiLineContent(packId)) {
+                    if (MultiLineContent(themeId)) {
                         wrapper.SetSize(UIThemeDetailItem.TWO_LINE.x, UIThemeDetailItem.TWO_LINE.y);
                     } else {
                         wrapper.SetSize(UIThemeDetailItem.ONE_LINE.x, UIThemeDetailItem.ONE_LINE.y);
@@ -150,17 +150,15 @@ namespace UI.Lobby {
         }
 
         private IWrapperItem FetchMineItem(UIItemWrapper wrapper) {
-            UIMineDetailItem item = UIMineDetailItem.inst;
-            return item;
+            return UIMineDetailItem.inst;
         }
 
         private IWrapperItem FetchBillboard(UIItemWrapper wrapper) {
-            UIBillboardsCom item = UIBillboardsCom.inst;
-            return item;
+            return UIBillboardsCom.inst;
         }
 
-        private bool MultiLineContent(int packId) {
-            ThemeInfo info = GameModel.inst.FetchThemeInfo(packId);
+        private bool MultiLineContent(int themeId) {
+            ThemeInfo info = GameModel.inst.FetchThemeInfo(themeId);
             return info != null && info.arrBriefPackId != null && info.arrBriefPackId.Length >= MULTI_LINE_ITEM_CNT;
         }
 
@@ -171,8 +169,8 @@ namespace UI.Lobby {
         }
 
         private void UpdateThemeDetail(int index, UIThemeDetailItem item) {
-            int packId = _lstNormalThemes[index];
-            item.UpdateTheme(packId);
+            int themeId = _lstNormalThemes[index];
+            item.UpdateTheme(themeId);
         }
 
         private void OnTry2ChangePackIcon(object param) {
