@@ -221,10 +221,9 @@ namespace UI.Lobby
             this.InitEffectPrefab();
 
             gpEffectHolder.visible = true;
-            GameObject obj = _wrapper == null ? GameObject.Instantiate(prefabUI) : null;
             if (_wrapper == null)
             {
-                _wrapper = new GoWrapper(obj);
+                _wrapper = new GoWrapper(GameObject.Instantiate(prefabUI));
                 gpEffectHolder.SetNativeObject(_wrapper);
             }
         }
